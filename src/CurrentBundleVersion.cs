@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class CurrentBundleVersion
+{
+    public readonly static string version = "1.7.1";
+}

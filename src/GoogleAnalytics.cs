@@ -1,0 +1,21 @@
+/*
+ * Scene singleton holding the analytics prefab and the tracker instance that gift code logs events
+ * through.
+ */
+using UnityEngine;
+
+public class GoogleAnalytics : Singleton<GoogleAnalytics>
+{
+    public GameObject m_analyticsPrefab;
+
+    public GoogleAnalyticsV3 p_googleAnalytics { get; set; }
+
+    protected override void Awakened()
+    {
+
+    }
+
+    void OnDestroy()
+    {
+    }
+}

@@ -1,0 +1,82 @@
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Xml;
+using System.Xml.Serialization;
+using UnityEngine;
+using System;
+
+public class Serializer{
+
+	/// <summary>
+	/// Returns null when the file is missing, unreadable or of another type; errors are only
+	/// logged.
+	/// </summary>
+	public static T Load<T>(string filename)where T: class
+	{
+
+		if(File.Exists(filename))
+		{
+			try
+			{
+				using(Stream stream = File.OpenRead(filename))
+				{
+					BinaryFormatter	serializer	= new BinaryFormatter();
+
+					return serializer.Deserialize(stream) as T;
+				}
+			}
+			catch(Exception e)
+			{
+				
+				Debug.Log (e.Message);
+			}
+		}
+
+		return null;
+
+	}
+
+	public static void Save<T>(string filename, T data)where T: class
+	{
+		// OpenWrite does not truncate, so a shorter payload leaves old trailing bytes in the file.
+		using(Stream stream = File.OpenWrite(filename))
+		{
+			BinaryFormatter	serializer	= new BinaryFormatter();
+			serializer.Serialize(stream, data);
+		}
+	}
+
+	/// <summary>
+	/// ASCII encoding turns non-ASCII characters into '?'.
+	/// </summary>
+	public static string SaveToString<T>(T instance)
+	{
+		XmlSerializer serializer = new XmlSerializer(typeof(T));
+
+		using (MemoryStream stream = new MemoryStream()) {
+			
+			serializer.Serialize ( stream, instance);
+
+			return System.Text.Encoding.ASCII.GetString (stream.ToArray ());
+		}
+
+	}
+
+	public static T LoadFromString<T>(string xmlString)
+{
+	XmlSerializer serializer = new XmlSerializer(typeof(T));
+	T result;
+	// Text before the XML declaration is dropped; a string without "<?xml" makes Substring throw.
+	int lastIndex = xmlString.IndexOf ("<?xml");
+	using (MemoryStream stream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes(xmlString.Substring(lastIndex)))) {
+		XmlReaderSettings settings = new XmlReaderSettings();
+		settings.DtdProcessing = DtdProcessing.Prohibit;
+		settings.XmlResolver = null;
+		using (XmlReader reader = XmlReader.Create(stream, settings)) {
+			result = (T)serializer.Deserialize (reader);
+		}
+	}
+
+	return result;
+}
+}
