@@ -45,6 +45,7 @@ public class AdAdapter : MonoBehaviour
     private void Awake()
     {
         m_unityAds = GetComponent<UnityAdsManager>();
+        m_adsInterface = GetComponent(typeof(IAdEvents)) as IAdEvents;
         padController = FindObjectOfType<PadController>();
         p_blockBGAds = false;
 
@@ -122,6 +123,10 @@ public class AdAdapter : MonoBehaviour
         };
         RankingCloudAdapter.OnGCActivityWillShow += delegate {
             p_blockBGAds = true;
+        };
+        RankingCloudAdapter.OnReadyForAdRequest += delegate {
+            RequestBanner();
+            RequestInterstitial();
         };
 
 

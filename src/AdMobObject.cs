@@ -5,7 +5,7 @@ using GoogleMobileAds.Api;
 using UnityEngine;
 
 
-public class AdMobObject : MonoBehaviour
+public class AdMobObject : MonoBehaviour, IAdEvents
 {
     volatile bool m_bannerLoaded;
     InterstitialAd m_interstitial;

@@ -37,7 +37,8 @@ public class CloudSaveConflictManager : MonoBehaviour {
 
 	void OnEnable()
 	{
-		
+		FillSaveInfo(localInfo, Singleton<SaveLoadManager>.Instance.GetLocalSaveData(), true);
+		FillSaveInfo(cloudInfo, Singleton<SaveLoadManager>.Instance.GetCloudConflictedSaveData(), false);
 	}
 
 	/// <summary>

@@ -12,7 +12,8 @@ public class GoogleAnalytics : Singleton<GoogleAnalytics>
 
     protected override void Awakened()
     {
-
+        GameObject analytics = Instantiate(m_analyticsPrefab) as GameObject;
+        p_googleAnalytics = analytics.GetComponent<GoogleAnalyticsV3>();
     }
 
     void OnDestroy()

@@ -25,6 +25,7 @@ public class IAPManager : MonoBehaviour, IProductEvents
     {
         ProductManager.instance.m_productStoreManager.OnConnectedToStoreEvent -= OnConnectedToStore;
         ProductManager.instance.m_productStoreManager.OnPurchaseCancelledEvent -= OnPurchaseCancelled;
+        ProductManager.instance.m_productStoreManager.OnPurchaseSuccessfulEvent -= OnPurchaseSuccessful;
     }
 
     void OnConnectedToStore()

@@ -54,7 +54,7 @@ public class MyDebug : MonoBehaviour {
     {
         for (int i = 0; i < GameManager.WorldsInfo.worldItemInfoList.Count; i++)
         {
-            WorldItemInfo woridItemInfo = GameManager.WorldsInfo.GetWorldItemInfo(i);
+            WorldItemInfo woridItemInfo = GameManager.WorldsInfo.GetWorldItemInfo(i + 1);
             if (woridItemInfo.record > 10000)
                 woridItemInfo.record = 0;
             else

@@ -76,6 +76,7 @@ public class OneOfButtonsGroup : MonoBehaviour
                 this.SetActiveObjectList(normalState, true);
                 this.SetActiveObjectList(turnOffState, false);
                 this.state = this.valueWhenActive;
+                return;
             }
             
             this.SetActiveObjectList(normalState, false);

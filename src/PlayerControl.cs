@@ -436,7 +436,7 @@ public class PlayerControl : MonoBehaviour {
 		else if(!boostOn && boost)
 		{
 			VibrationManager.PlayBoosters();
-			Singleton<CameraShake>.Instance.StartShakeContinuous(amp : 1f);
+			Singleton<CameraShake>.Instance.StartShakeContinuous(1f);
 		}
 		boostOn = boost;
 	}

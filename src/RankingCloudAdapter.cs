@@ -98,7 +98,7 @@ public class RankingCloudAdapter : Singleton<RankingCloudAdapter>
 		{ Achievements.achievement_long_distance_racer_5, "ACHIEVEMENT_ID_LONG_DISTANCE_RACER_5" },
 
 		{ Achievements.achievement_upgrade_frenzy, "ACHIEVEMENT_ID_UPGRADE_FRENZY" },
-		{ Achievements.achievement_booster_frenzy, "ACHIEVEMENT_ID_UPGRADE_FRENZY" },
+		{ Achievements.achievement_booster_frenzy, "ACHIEVEMENT_ID_BOOSTER_FRENZY" },
 
 		{ Achievements.achievement_empty_tank, "ACHIEVEMENT_ID_EMPTY_TANK" },
 

@@ -17,10 +17,12 @@ public class ShipStoreInteraction : MonoBehaviour
 
     public void BuyWithCoins()
     {
+        shipStoreManager.TryBuyShip(shipEnum);
     }
 
     public void WorldSelectScreen()
     {
+        shipStoreManager.TryGoToWorldScreen(shipEnum);
     }
 
     public bool IsIntersecting(Vector2 position)

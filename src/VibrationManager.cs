@@ -16,6 +16,8 @@ public class VibrationManager : MonoBehaviour
 
     static void PlayEffect(int id)
     {
+        if (PlayerPrefs.GetFloat("Vibrations", 0) != 0)
+            TouchSense.instance.playBuiltinEffect(id);
     }
 
     public static void PlayExplosion()

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ColorManager : MonoBehaviour
+{
+	public Material skyboxMaterial;
+
+	public void changeSkyboxColor(Color color)
+	{
+		skyboxMaterial.color = color;
+	}
+}

@@ -1,0 +1,7 @@
+public interface IStoresMethod
+{
+	bool p_IsConnected { get; }
+
+	void ConnectToStore();
+	void RestorePurchases();
+}

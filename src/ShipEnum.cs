@@ -1,0 +1,6 @@
+public enum ShipEnum
+{
+	FirstShip = 0,
+	SecondShip,
+	SaltSHAKER
+}

@@ -1,0 +1,8 @@
+public enum UpgradeEnum
+{
+	Battery,
+	Coins,
+	Magnet,
+	Multiplier,
+	Energy = Battery
+}
