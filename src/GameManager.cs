@@ -243,10 +243,11 @@ public class GameManager : MonoBehaviour
 	/// </summary>
 	public void StartGame(bool levelWasCached)
 	{
-		// The HUD opens first: the ship model's ShipPosition finds the energy slider in its Awake.
-		ShowOnly(HUD);
+		// The HUD's RadialTimer finds the player when it opens, and the ship model's ShipPosition
+		// finds the HUD's energy slider in its Awake.
 		Time.timeScale = 1f;
 		Player.gameObject.SetActive(true);
+		ShowOnly(HUD);
 		Player.Reset();
 		Player.SetShipModel(Singleton<ShipStoreManager>.Instance.GetShipModel(ShipsInfo.activeShip));
 		LevelManager.StartGame();

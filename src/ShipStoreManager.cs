@@ -199,7 +199,7 @@ public class ShipStoreManager : Singleton<ShipStoreManager> {
         ShipItemInfo shipInfo = GameManager.ShipsInfo.GetShipItemInfo(shipEnum);
         ShipStoreInteraction activeShipStoreIntreraction = roundedScroll.GetClosestCenterItem().GetComponent<ShipStoreInteraction>();
         if (shipInfo.isBought && activeShipStoreIntreraction.shipEnum == shipEnum) {
-            OnShopExit();
+            OnShopExitConfirmed();
             GameManager.OnShowWorldSelectionPressedStatic();
         }
     }

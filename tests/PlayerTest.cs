@@ -43,5 +43,7 @@ public abstract class PlayerTest : IDisposable
 		Console.SetOut(consoleOut);
 		PlayerLoop.Reset();
 		try { Directory.Delete(dir, true); } catch (IOException) { }
+		// A script's exception is logged by the engine and the frame goes on, as in Unity; in a test it is a fault.
+		Assert.DoesNotContain("Exception: ", output.ToString());
 	}
 }

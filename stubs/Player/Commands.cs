@@ -138,8 +138,12 @@ public static class Commands
 		foreach (Text text in Object.FindObjectsOfType<Text>())
 			if (text.isActiveAndEnabled && !string.IsNullOrEmpty(text.text))
 				output.Add("  " + text.name + ": " + text.text.Replace("\n", " / "));
-		output.Add("buttons: " + string.Join(", ", Object.FindObjectsOfType<Button>().Where(b => b.gameObject.activeInHierarchy)
-			.Select(b => b.name + (b.enabled && b.interactable ? "" : " (off)"))));
+		output.Add("sliders: " + string.Join(", ", Object.FindObjectsOfType<Slider>().Where(s => s.gameObject.activeInHierarchy)
+			.Select(s => s.name + " " + s.value.ToString("0.00", CultureInfo.InvariantCulture))));
+		// Buttons and the other objects that take pointer events (option toggles, carousel items); sliders are left out.
+		output.Add("buttons: " + string.Join(", ", Object.FindObjectsOfType<MonoBehaviour>()
+			.Where(b => b.gameObject.activeInHierarchy && b is IEventSystemHandler && (b is Button || !(b is Selectable)))
+			.GroupBy(b => b.gameObject).Select(g => g.Key.name + (g.OfType<Button>().Any(b => !b.enabled || !b.interactable) ? " (off)" : ""))));
 	}
 
 	static string Names(IEnumerable<Component> components)

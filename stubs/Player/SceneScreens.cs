@@ -49,7 +49,8 @@ public static partial class Scene
 	// The prize machine's ship prize reads the store's builder, which BuildStore makes after BuildScreens.
 	static void LinkScreens()
 	{
-		Set(Object.FindObjectOfType<ShipPrize>(), "shipStoreBuilder", Object.FindObjectOfType<ShipStoreBuildier>());
+		Transform canvas = GameObject.Find("Canvas").transform;
+		Set(canvas.GetComponentsInChildren<ShipPrize>(true)[0], "shipStoreBuilder", canvas.GetComponentsInChildren<ShipStoreBuildier>(true)[0]);
 	}
 
 	static void BuildMainMenu(Transform c, GameManager gm)
@@ -276,7 +277,8 @@ public static partial class Scene
 		PlayerLoop.MakePrefab(card);
 
 		PrizeMachine machine = screen.AddComponent<PrizeMachine>();
-		Set(machine, "selectedCurveOverTime", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+		// It starts at 0.1: the strip reads prizes from howManySpawn/2 cards left of the position, so it must be 3 or more.
+		Set(machine, "selectedCurveOverTime", AnimationCurve.Linear(0f, 0.1f, 1f, 1f));
 		Set(machine, "snapCurve", AnimationCurve.Linear(0f, 0f, 1f, 0f));
 		Set(machine, "prizeMachineClip", new AudioClip { name = "PrizeMachineClick" });
 		Set(machine, "itemAmmount", 30);

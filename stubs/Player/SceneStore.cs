@@ -22,7 +22,7 @@ public static partial class Scene
 
 	static ShipStoreManager BuildShipStore(Transform canvas, GameManager gm)
 	{
-		GameObject store = StoreUI("ShipStore", canvas, 0f, 0f, 1280f, 720f);
+		GameObject store = StoreUI("ShipStore", canvas, 640f, 360f, 1280f, 720f);
 		store.AddComponent<ShipStoreMenu>();
 		PadMenuShipStore pad = store.AddComponent<PadMenuShipStore>();
 		ShipStoreManager ssm = store.AddComponent<ShipStoreManager>();
@@ -30,8 +30,8 @@ public static partial class Scene
 		pad.buttons = new GameObject[3 * 10 + 9];
 		StoreText("ShipStoreTitle", store.transform, 640f, 680f, "SHIP STORE");
 
-		GameObject scroll = StoreUI("ContentScroll", store.transform, 0f, 0f, 1280f, 720f);
-		GameObject content = StoreUI("ShipStoreContent", scroll.transform, 0f, 0f, 1280f, 720f);
+		GameObject scroll = StoreUI("ContentScroll", store.transform, 640f, 360f, 1280f, 720f);
+		GameObject content = StoreUI("ShipStoreContent", scroll.transform, 640f, 360f, 1280f, 720f);
 		RoundedScroll rs = scroll.AddComponent<RoundedScroll>();
 		rs.content = content;
 		rs.values16_9 = new RoundedScroll.RoundedScrollValues();
@@ -43,7 +43,7 @@ public static partial class Scene
 		ratio.scale16_9 = ratio.scale4_3 = 1f;
 
 		// The drag band across the middle of the screen; dragging left brings the next ship in.
-		GameObject area = StoreUI("ShipStoreScrollArea", store.transform, 0f, 0f, 1280f, 720f);
+		GameObject area = StoreUI("ShipStoreScrollArea", store.transform, 640f, 360f, 1280f, 720f);
 		GameObject band = StoreUI("ShipStoreScrollBand", area.transform, 640f, 360f, 1280f, 432f);
 		band.GetComponent<RectTransform>().anchorMin = new Vector2(0f, 0.2f);
 		band.GetComponent<RectTransform>().anchorMax = new Vector2(1f, 0.8f);
@@ -67,11 +67,11 @@ public static partial class Scene
 			StoreUpgradeDefinition(UpgradeEnum.Multiplier, "MULTIPLIER", "Credit multipliers last longer.") });
 		builder.shipDefinitionList = new List<ShipDefinition> {
 			StoreShip(builderObject.transform, ShipEnum.FirstShip, "FIRST SHIP", 0, true,
-				StoreUpgrade(UpgradeEnum.Battery, 400), StoreUpgrade(UpgradeEnum.Magnet, 500), StoreUpgrade(UpgradeEnum.Multiplier, 600)),
+				StoreUpgrade(UpgradeEnum.Battery, 100), StoreUpgrade(UpgradeEnum.Magnet, 150), StoreUpgrade(UpgradeEnum.Multiplier, 200)),
 			StoreShip(builderObject.transform, ShipEnum.SecondShip, "SECOND SHIP", 5000, false,
-				StoreUpgrade(UpgradeEnum.Battery, 500), StoreUpgrade(UpgradeEnum.Coins, 600), StoreUpgrade(UpgradeEnum.Magnet, 700)),
+				StoreUpgrade(UpgradeEnum.Battery, 150), StoreUpgrade(UpgradeEnum.Coins, 200), StoreUpgrade(UpgradeEnum.Magnet, 250)),
 			StoreShip(builderObject.transform, ShipEnum.SaltSHAKER, "SALT SHAKER", 15000, false,
-				StoreUpgrade(UpgradeEnum.Battery, 800), StoreUpgrade(UpgradeEnum.Coins, 900)) };
+				StoreUpgrade(UpgradeEnum.Battery, 200), StoreUpgrade(UpgradeEnum.Coins, 250)) };
 
 		// Pad ids 1 (the centred ship), 2 (back) and 3 (start); the cards' buttons add their own.
 		GameObject center = StoreUI("ShipStoreCenter", store.transform, 640f, 360f, 320f, 420f);
@@ -93,12 +93,12 @@ public static partial class Scene
 		interaction.button = card.GetComponent<RectTransform>();
 		visual.iconIamge = StoreImage("ShipIcon", card.transform, 0f, 80f, 160f, 160f, Color.white);
 		visual.nameAnimation = StoreAnimation(card, "ShipNameHolder", 180f);
-		visual.nameText = StoreText("ShipName", visual.nameAnimation.animateStuff, 0f, 0f, "");
-		StoreButton("ShipStoreGoButton", visual.nameAnimation.animateStuff, 120f, 0f, interaction.WorldSelectScreen);
+		visual.nameText = StoreText("ShipName", visual.nameAnimation.animateStuff, 0f, 180f, "");
+		StoreButton("ShipStoreGoButton", visual.nameAnimation.animateStuff, 120f, 180f, interaction.WorldSelectScreen);
 		visual.priceAnimation = StoreAnimation(card, "ShipPriceHolder", -30f);
-		visual.priceText = StoreText("ShipPrice", visual.priceAnimation.animateStuff, 0f, 0f, "");
+		visual.priceText = StoreText("ShipPrice", visual.priceAnimation.animateStuff, 0f, -30f, "");
 		visual.buyAnimation = StoreAnimation(card, "ShipBuyHolder", -90f);
-		GameObject buy = StoreButton("ShipStoreBuyButton", visual.buyAnimation.animateStuff, 0f, 0f, interaction.BuyWithCoins);
+		GameObject buy = StoreButton("ShipStoreBuyButton", visual.buyAnimation.animateStuff, 0f, -90f, interaction.BuyWithCoins);
 		StorePadShip(buy, 4, null);
 		visual.buyButtonImage = buy;
 		visual.butButton = buy.GetComponent<Button>();
@@ -122,10 +122,10 @@ public static partial class Scene
 		visual.priceText = StoreText("UpgradePrice", slot.transform, 60f, 10f, "");
 		GameObject bar = StoreUI("UpgradeProgress", slot.transform, 0f, -15f, 120f, 10f);
 		visual.progressBar = bar.AddComponent<ProgressBar>();
-		visual.progressBar.slicePrefab = StoreImage("UpgradeSlice", null, 0f, 0f, 10f, 10f, Color.white).gameObject;
+		visual.progressBar.slicePrefab = StoreImage("UpgradeSlice", null, 0f, 0f, 5f, 10f, Color.white).gameObject;
 		PlayerLoop.MakePrefab(visual.progressBar.slicePrefab);
-		visual.progressBar.maxSliceQuantity = 6;
-		visual.progressBar.spacing = 20f;
+		visual.progressBar.maxSliceQuantity = 20;
+		visual.progressBar.spacing = 6f;
 		visual.progressBar.boughtColor = Color.green;
 		visual.progressBar.availableColor = Color.white;
 		visual.progressBar.lockedColor = Color.gray;
@@ -168,12 +168,13 @@ public static partial class Scene
 		return ship;
 	}
 
+	// Levels 1 to 20: UpgradeToMultiplierAdapter gives level / 20, so the top level is the full effect.
 	static Upgrade StoreUpgrade(UpgradeEnum type, int price)
 	{
 		Upgrade upgrade = new Upgrade();
 		Set(upgrade, "type", type);
 		Set(upgrade, "minValue", 1);
-		Set(upgrade, "maxValue", 6);
+		Set(upgrade, "maxValue", 20);
 		Set(upgrade, "price", price);
 		return upgrade;
 	}
@@ -190,7 +191,7 @@ public static partial class Scene
 
 	static void BuildUpgradeInfo(Transform canvas, ShipStoreManager ssm)
 	{
-		GameObject screen = StoreUI("UpgradeInfoScreen", canvas, 0f, 0f, 1280f, 720f);
+		GameObject screen = StoreUI("UpgradeInfoScreen", canvas, 640f, 360f, 1280f, 720f);
 		UpgradeInfoScreen info = screen.AddComponent<UpgradeInfoScreen>();
 		Set(info, "upgradeName", StoreText("UpgradeInfoName", screen.transform, 640f, 500f, ""));
 		Set(info, "commentText", StoreText("UpgradeInfoComment", screen.transform, 640f, 400f, ""));
@@ -203,13 +204,13 @@ public static partial class Scene
 
 	static void BuildWorldSelection(Transform canvas, GameManager gm, PadController pc)
 	{
-		GameObject screen = StoreUI("WorldSelection", canvas, 0f, 0f, 1280f, 720f);
+		GameObject screen = StoreUI("WorldSelection", canvas, 640f, 360f, 1280f, 720f);
 		WorldMenu menu = screen.AddComponent<WorldMenu>();
 		WorldSelectManager manager = screen.AddComponent<WorldSelectManager>();
 		StoreText("WorldSelectionTitle", screen.transform, 640f, 680f, "SELECT WORLD");
 
-		GameObject scroll = StoreUI("WorldScroll", screen.transform, 0f, 0f, 1280f, 720f);
-		GameObject content = StoreUI("WorldScrollContent", scroll.transform, 0f, 0f, 1280f, 720f);
+		GameObject scroll = StoreUI("WorldScroll", screen.transform, 640f, 420f, 1280f, 240f);
+		GameObject content = StoreUI("WorldScrollContent", scroll.transform, 640f, 420f, 1280f, 240f);
 		ScrollRect scrollRect = scroll.AddComponent<ScrollRect>();
 		scrollRect.content = content.GetComponent<RectTransform>();
 		ShopScroll shopScroll = scroll.AddComponent<ShopScroll>();
@@ -222,16 +223,17 @@ public static partial class Scene
 		int[] prices = { 0, 5000, 10000 };
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject item = StoreImage("World" + (i + 1), content.transform, 640f + 400f * i, 420f, 300f, 200f, new Color(0.2f, 0.3f, 0.2f)).gameObject;
+			float x = 640f + 400f * i;
+			GameObject item = StoreImage("World" + (i + 1), content.transform, x, 420f, 300f, 200f, new Color(0.2f, 0.3f, 0.2f)).gameObject;
 			item.tag = "ScrollItem";
 			WorldItemInteraction world = item.AddComponent<WorldItemInteraction>();
 			world.worldID = i + 1;
 			world.name = names[i];
 			world.distanceToWin = distances[i];
 			world.priceCoins = prices[i];
-			world.worldNameText = StoreText("World" + (i + 1) + "Name", item.transform, 0f, 60f, "");
-			world.worldRecordText = StoreText("World" + (i + 1) + "Record", item.transform, 0f, -60f, "");
-			world.lockImageObject = StoreImage("World" + (i + 1) + "Lock", item.transform, 0f, 0f, 60f, 60f, Color.red).gameObject;
+			world.worldNameText = StoreText("World" + (i + 1) + "Name", item.transform, x, 480f, "");
+			world.worldRecordText = StoreText("World" + (i + 1) + "Record", item.transform, x, 360f, "");
+			world.lockImageObject = StoreImage("World" + (i + 1) + "Lock", item.transform, x, 420f, 60f, 60f, Color.red).gameObject;
 			StoreWorldPointer pointer = item.AddComponent<StoreWorldPointer>();
 			pointer.down.AddPersistentListener(axis.StartDrag);
 			pointer.up.AddPersistentListener(axis.EndDrag);
@@ -239,8 +241,7 @@ public static partial class Scene
 
 		GameObject buyPanel = StoreUI("WorldSelectionBuyPanel", screen.transform, 640f, 200f, 600f, 100f);
 		BuyButtonsVisual buyVisual = buyPanel.AddComponent<BuyButtonsVisual>();
-		buyVisual.coinPriceText = StoreText("WorldSelectionPrice", buyPanel.transform, 540f, 220f, "");
-		buyVisual.dollarPriceText = StoreText("WorldSelectionDollarPrice", buyPanel.transform, 740f, 220f, "");
+		buyVisual.coinPriceText = StoreText("WorldSelectionPrice", buyPanel.transform, 640f, 220f, "");
 		buyVisual.distanceText = StoreText("WorldSelectionDistance", buyPanel.transform, 540f, 180f, "");
 		buyVisual.worldText = StoreText("WorldSelectionDistanceWorld", buyPanel.transform, 740f, 180f, "");
 		GameObject buy = StoreButton("WorldSelectionBuyButton", buyPanel.transform, 640f, 130f, manager.BuyWorldWithCoins);
@@ -284,7 +285,7 @@ public static partial class Scene
 
 	static void BuildPremiumShop(Transform canvas, GameManager gm)
 	{
-		GameObject screen = StoreUI("PremiumShop", canvas, 0f, 0f, 1280f, 720f);
+		GameObject screen = StoreUI("PremiumShop", canvas, 640f, 360f, 1280f, 720f);
 		screen.AddComponent<MenuScreen>();
 		PremiumShop shop = screen.AddComponent<PremiumShop>();
 		IAPManager iap = screen.AddComponent<IAPManager>();
@@ -322,7 +323,7 @@ public static partial class Scene
 
 	static void BuildCloudConflict(Transform canvas, GameManager gm)
 	{
-		GameObject screen = StoreUI("CloudConflict", canvas, 0f, 0f, 1280f, 720f);
+		GameObject screen = StoreUI("CloudConflict", canvas, 640f, 360f, 1280f, 720f);
 		screen.AddComponent<MenuScreen>();
 		CloudSaveConflictManager conflict = screen.AddComponent<CloudSaveConflictManager>();
 		StoreText("CloudConflictTitle", screen.transform, 640f, 680f, "SAVED GAMES DIFFER");
@@ -366,7 +367,7 @@ public static partial class Scene
 		GameObject sections = StoreUI("DebugLevelSections", canvas, 100f, 500f, 200f, 300f);
 		StoreText("levelSectionNames", sections.transform, 100f, 500f, "");
 
-		GameObject screen = StoreUI("DebugPanel", canvas, 0f, 0f, 1280f, 720f);
+		GameObject screen = StoreUI("DebugPanel", canvas, 640f, 360f, 1280f, 720f);
 		screen.AddComponent<MenuScreen>();
 		StoreText("DebugPanelTitle", screen.transform, 640f, 680f, "DEVELOPER PANEL");
 		MyDebug debug = screen.AddComponent<MyDebug>();
@@ -386,7 +387,7 @@ public static partial class Scene
 		StorePadMenu(screen, PadMenu.MenuType.MainMenu, pads[0], column);
 	}
 
-	// A UI object: a RectTransform at (x, y) in screen pixels (the canvas sits at the origin).
+	// A UI object: a RectTransform centred at (x, y) in screen pixels.
 	static GameObject StoreUI(string name, Transform parent, float x, float y, float width, float height)
 	{
 		GameObject go = new GameObject(name);

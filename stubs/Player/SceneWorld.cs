@@ -92,7 +92,7 @@ public static partial class Scene
 	{
 		IList defs = NewList(typeof(PowerupManager).Assembly.GetType("PowerUpMultiplierDefinition"));
 		AddDefinition(defs, UpgradeEnum.Battery, true, 0.5f, true, 1f, 2f);
-		AddDefinition(defs, UpgradeEnum.Multiplier, true, 0.2f, false, 1f, 3f);
+		AddDefinition(defs, UpgradeEnum.Multiplier, true, 0.5f, false, 1f, 3f);
 		AddDefinition(defs, UpgradeEnum.Coins, true, 1.5f, true, 1f, 2f);
 		AddDefinition(defs, UpgradeEnum.Magnet, false, 0f, false, 1f, 3f);
 		Set(Obj("PowerupManager").AddComponent<PowerupManager>(), "powerupDefinitionList", defs);
@@ -256,7 +256,8 @@ public static partial class Scene
 		BlockDetails details = go.AddComponent<BlockDetails>();
 		details.id = id;
 		details.width = PIECE_WIDTH;
-		details.length = PIECE_LENGTH;
+		// An empty plane spans the 1000 units a continue moves the player back behind the oldest piece (LevelManager.GetDistanceToMovePlayerBack).
+		details.length = id < 990 ? PIECE_LENGTH : 1000f;
 		for (int i = 0; i < energyPoints; i++)
 			Obj("EnergyPoint", go.transform, 0f, 6f, -40f + i * 60f).AddComponent<PowerupSpawnPoint>().spawnEnergy = true;
 		if (id < 990)

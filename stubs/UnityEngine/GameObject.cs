@@ -114,14 +114,15 @@ namespace UnityEngine
             foreach (var c in m_Components) if (c is T t) list.Add(t);
             return list.ToArray();
         }
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
+        public T GetComponentInChildren<T>(bool includeInactive)
         {
-            if (!m_ActiveInHierarchy) return default;
+            if (!includeInactive && !m_ActiveInHierarchy) return default;
             var t = GetComponent<T>();
             if (t != null) return t;
             foreach (var ch in m_Transform.m_Children)
             {
-                t = ch.m_GameObject.GetComponentInChildren<T>();
+                t = ch.m_GameObject.GetComponentInChildren<T>(includeInactive);
                 if (t != null) return t;
             }
             return default;
@@ -164,8 +165,10 @@ namespace UnityEngine
         {
             bool rooted = name.StartsWith("/");
             var parts = (rooted ? name.Substring(1) : name).Split(new[] { '/' }, 2);
-            foreach (var g in PlayerLoop.s_Objects.ToArray())
+            var all = PlayerLoop.s_Objects;
+            for (int i = 0; i < all.Count; i++)
             {
+                var g = all[i];
                 if (g.m_Destroyed || g.m_Prefab || !g.m_ActiveInHierarchy || g.m_Name != parts[0]) continue;
                 if (rooted && g.m_Transform.m_Parent != null) continue;
                 if (parts.Length == 1) return g;

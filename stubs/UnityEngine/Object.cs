@@ -45,8 +45,10 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object => FindAll<T>().ToArray();
         static IEnumerable<T> FindAll<T>() where T : Object
         {
-            foreach (var go in PlayerLoop.s_Objects.ToArray())
+            var all = PlayerLoop.s_Objects;
+            for (int i = 0; i < all.Count; i++)
             {
+                var go = all[i];
                 if (go.m_Destroyed || go.m_Prefab || !go.m_ActiveInHierarchy) continue;
                 if (go is T g) { yield return g; continue; }
                 foreach (var c in go.m_Components) if (c is T t && !c.m_Destroyed) yield return t;
@@ -145,7 +147,7 @@ namespace UnityEngine
             if (depth > 8) return false;
             bool typeEngine = t.Assembly == s_Engine;
             if (t.IsValueType && typeEngine) return true;
-            if (t.IsArray)
+            if (t.IsSZArray)
             {
                 var a = (Array)v;
                 var na = Array.CreateInstance(t.GetElementType(), a.Length);
@@ -161,7 +163,7 @@ namespace UnityEngine
                 result = nl;
                 return true;
             }
-            if (!typeEngine && !t.IsDefined(typeof(SerializableAttribute), false)) return false;
+            if (!typeEngine && (t.IsArray || t.Namespace?.StartsWith("System") == true || !t.IsDefined(typeof(SerializableAttribute), false))) return false;
             object n;
             try { n = Activator.CreateInstance(t, true); } catch (MissingMethodException) { n = RuntimeHelpers.GetUninitializedObject(t); }
             CopyFields(v, n, map, depth + 1);

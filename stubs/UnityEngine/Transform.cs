@@ -43,8 +43,9 @@ namespace UnityEngine
         {
             if (m_Parent == null) { pos = m_LocalPosition; rot = m_LocalRotation; scale = m_LocalScale; return; }
             m_Parent.World(out var pp, out var pr, out var ps);
-            pos = pp + pr * Vector3.Scale(ps, m_LocalPosition);
-            rot = pr * m_LocalRotation;
+            bool turned = pr.x != 0 || pr.y != 0 || pr.z != 0;
+            pos = pp + (turned ? pr * Vector3.Scale(ps, m_LocalPosition) : Vector3.Scale(ps, m_LocalPosition));
+            rot = turned ? pr * m_LocalRotation : m_LocalRotation;
             scale = Vector3.Scale(ps, m_LocalScale);
         }
         static float Div(float a, float b) => b == 0 ? 0 : a / b;

@@ -1,0 +1,246 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using State = GameManager.GameState;
+
+// Jobs 12-22 of JOBS.md, each played through the console player's commands.
+public class JobTests2 : PlayerTest
+{
+	static bool Active(string name)
+	{
+		return GameObject.Find(name) != null;
+	}
+
+	static string Text(string name)
+	{
+		return GameObject.Find(name).GetComponent<Text>().text;
+	}
+
+	static AudioSource Music()
+	{
+		return SoundManager.soundMan.GetComponents<AudioSource>().Single(a => a.loop);
+	}
+
+	// Runs frames until the condition holds (at most the given seconds) and returns what was printed.
+	string Until(Func<bool> done, int seconds)
+	{
+		string shown = "";
+		for (int i = 0; i < seconds * 4 && !done(); i++)
+			shown += Run("frames 15");
+		return shown;
+	}
+
+	// From the start of the player through the store and world selection into a run, one second in.
+	string StartRun()
+	{
+		string shown = Run("seconds 3", "click MainMenuPlayButton", "click ShipStoreStartButton", "click WorldSelectionStartButton");
+		shown += Until(() => GameManager.CurrentState == State.Playing, 10);
+		Assert.Equal(State.Playing, GameManager.CurrentState);
+		return shown + Run("seconds 1");
+	}
+
+	// Runs straight on until the ship crashes, declining a continue offer, and returns what was printed.
+	string RunToGameOver()
+	{
+		string shown = Until(() => GameManager.CurrentState != State.Playing, 60);
+		if (GameManager.CurrentState == State.NoAds)
+			shown += Run("click ContinueCloseButton");
+		Assert.Equal(State.Dead, GameManager.CurrentState);
+		return shown;
+	}
+
+	[Fact]
+	public void JobPauseAndResumeThroughCountdown()
+	{
+		StartRun();
+		Assert.True(Music().isPlaying);
+		Run("click HUDPauseButton");
+		Assert.Equal(State.Paused, GameManager.CurrentState);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.False(Music().isPlaying);
+		float z = GameManager.Player.transform.position.z;
+		Run("seconds 1", "click PauseResumeButton", "frames 30");
+		Assert.Equal(z, GameManager.Player.transform.position.z);
+		Assert.Equal(State.Paused, GameManager.CurrentState);
+		Assert.True(Active("PauseCount3"));
+		Assert.False(Active("PauseResumeButton"));
+		Run("seconds 2");
+		Assert.Equal(State.Playing, GameManager.CurrentState);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Music().isPlaying);
+		Assert.True(GameManager.Player.transform.position.z > z);
+		Assert.False(Active("Pause"));
+		Assert.True(Active("HUDPauseButton"));
+		Run("click HUDPauseButton", "click PauseExitButton");
+		Assert.Equal(State.InMenus, GameManager.CurrentState);
+		Assert.True(Active("MainMenu"));
+	}
+
+	[Fact]
+	public void JobFreeGiftThroughPrizeMachine()
+	{
+		StartRun();
+		RunToGameOver();
+		Assert.False(Active("RestartFreeGiftButton"));
+		// The first gift waits the shorter of its two waits, one minute.
+		Run("seconds 61");
+		int credits = GameManager.TotalCredits;
+		string shown = Run("click RestartFreeGiftButton");
+		Assert.True(Active("PrizeMachine"));
+		Match won = Regex.Match(shown, "PRIZE NAME: (.+) AMMOUNT");
+		Assert.True(won.Success, shown);
+		int amount = PrizeMachine.Instance.GetLastWonAmmount();
+		if (won.Groups[1].Value == "COINS")
+			Assert.Equal(credits + amount, GameManager.TotalCredits);
+		else if (won.Groups[1].Value == "WORLD")
+			Assert.True(GameManager.WorldsInfo.GetWorldItemInfo(2).isBought);
+		else
+			Assert.True(GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.SecondShip).isBought);
+		Run("seconds 2");
+		Assert.Equal((credits + amount).ToString(), Text("RestartCredits"));
+		Assert.False(Active("RestartFreeGiftButton"));
+		DateTime next = DateTime.Parse(PlayerPrefs.GetString("NextFreeGiftTimeFreeGift", ""));
+		Assert.InRange(next, DateTime.UtcNow.AddMinutes(9), DateTime.UtcNow.AddMinutes(21));
+	}
+
+	[Fact]
+	public void JobCoinPackUnpaidAndRestoreFindsNothing()
+	{
+		Run("seconds 3", "click MainMenuPremiumShopButton");
+		Assert.Equal("1000", Text("PremiumShopLittlePackCoins"));
+		bool restored = false;
+		Find<ProductStoreManager>().OnRestoreTransactionsFinishedEvent += () => restored = true;
+		Assert.Contains("Billing: purchase com.runner.coins1 not paid", Run("click PremiumShopLittlePackButton"));
+		Assert.True(Active("PremiumShopCancelPopup"));
+		Assert.False(Active("PremiumShopSuccessfulPopup"));
+		Assert.Equal(0, GameManager.TotalCredits);
+		Assert.Equal("0", Text("PremiumShopCoins"));
+		Run("click PremiumShopCancelOkButton", "click PremiumShopRestoreButton");
+		Assert.True(restored);
+		Assert.False(Active("PremiumShopSuccessfulPopup"));
+		Assert.Equal(0, GameManager.TotalCredits);
+	}
+
+	[Fact]
+	public void JobSignInReportsRecordStoresRankUnlocksAchievements()
+	{
+		// A record saved before the player ever signed in.
+		GameManager.WorldsInfo.GetWorldItemInfo(1).record = 3500;
+		GameManager.SaveWorldsInfo();
+		Start();
+		string shown = Run("seconds 4");
+		Assert.Contains("PlayGames: signed in", shown);
+		Assert.Contains("PlayGames: score 3500 submitted to leaderboard_cubus_score", shown);
+		Assert.Contains("PlayGames: achievement achievement_cubus_master unlocked", shown);
+		Assert.Contains("PlayGames: achievement achievement_1k_racer unlocked", shown);
+		// 2k is hidden until 1k is unlocked; 4k is revealed then but not reached.
+		Assert.Contains("PlayGames: achievement achievement_2k_racer unlocked", shown);
+		Assert.DoesNotContain("achievement_4k_racer unlocked", shown);
+		Assert.Equal(1, PlayerPrefsAdapter.GetWorldDistanceRank(1));
+		Run("click MainMenuPlayButton", "click ShipStoreStartButton");
+		Assert.Equal("1st", Text("WorldSelectionRank"));
+		Assert.Contains("PlayGames: leaderboard leaderboard_cubus_score shown", Run("click WorldSelectionRankingButton"));
+	}
+
+	[Fact]
+	public void JobCloudSaveUploadedAfterCrashAppliedOnNextSignIn()
+	{
+		StartRun();
+		RunToGameOver();
+		int credits = GameManager.TotalCredits;
+		Assert.True(credits > 0);
+		Assert.True(File.Exists(Path.Combine(dir, "playgames-snapshots", "SaveGame")));
+		// The same account signs in on a new device.
+		File.Delete(PlayerPrefs.FilePath);
+		Start();
+		Assert.Equal(0, GameManager.TotalCredits);
+		Run("seconds 4");
+		Assert.Equal(credits, GameManager.TotalCredits);
+		Start();
+		Assert.Equal(credits, GameManager.TotalCredits);
+	}
+
+	[Fact]
+	public void JobVolumeSliderAndOptionToggleSaved()
+	{
+		Run("seconds 3", "click MainMenuOptionsButton");
+		Assert.True(Active("OptionsVibrationsButtonOn"));
+		GameObject.Find("OptionsMusicSlider").GetComponent<Slider>().value = 0.25f;
+		Run("click OptionsVibrationsButton");
+		Assert.Equal(0.25f, Music().volume);
+		Assert.Equal(0f, PlayerPrefs.GetFloat("Vibrations"));
+		Assert.True(Active("OptionsVibrationsButtonOff"));
+		Assert.False(Active("OptionsVibrationsButtonOn"));
+		Run("click OptionsMusicMuteButton");
+		Assert.Equal(0f, Music().volume);
+		Run("click OptionsMusicMuteButton");
+		Assert.Equal(0.25f, Music().volume);
+
+		Start();
+		Run("seconds 3", "click MainMenuOptionsButton");
+		Assert.Equal(0.25f, GameObject.Find("OptionsMusicSlider").GetComponent<Slider>().value);
+		Assert.Equal(0.25f, Music().volume);
+		Assert.True(Active("OptionsVibrationsButtonOff"));
+		Assert.False(Active("OptionsVibrationsButtonOn"));
+	}
+
+	[Fact]
+	public void JobPadMovesHighlightAndPressesButton()
+	{
+		Run("seconds 3", "pad Xbox 360 For Windows", "padaxis 6th 1", "padaxis 6th 0");
+		Assert.True(Active("MainMenuPremiumShopButtonHighlight"));
+		Assert.False(Active("MainMenuPlayButtonHighlight"));
+		Run("padbutton 0 down", "padbutton 0 up");
+		Assert.True(Active("PremiumShop"));
+		Assert.False(Active("MainMenu"));
+	}
+
+	[Fact]
+	public void JobBackQuitsAfterInterstitial()
+	{
+		Run("seconds 3");
+		string shown = Run("key Escape down", "key Escape up", "seconds 1");
+		int ad = shown.IndexOf("AdMob: interstitial shown"), quit = shown.IndexOf("Application.Quit");
+		Assert.True(ad >= 0 && quit > ad, shown);
+		Assert.True(PlayerLoop.QuitRequested);
+	}
+
+	[Fact]
+	public void JobVibrationOnlyWhileOptionOn()
+	{
+		Assert.Contains("Vibration: effect 8", StartRun() + Run("seconds 2"));
+		Run("click HUDPauseButton", "click PauseExitButton", "click MainMenuOptionsButton", "click OptionsVibrationsButton", "click OptionsBackButton");
+		string shown = StartRun() + Run("seconds 2");
+		Assert.Contains("HUDInfoText: ENERGY", Run("show"));
+		Assert.DoesNotContain("Vibration:", shown);
+	}
+
+	[Fact]
+	public void JobStoreLinkCarriesReferralName()
+	{
+		string shown = Run("seconds 3", "click MainMenuWebIcon");
+		Assert.Matches(@"OpenURL: https://play\.google\.com/store/apps/details\?id=\S+&referrer=utm_source%3Dconsoleplayer%26", shown);
+	}
+
+	[Fact]
+	public void JobDeveloperPanelToggles()
+	{
+		Scene.Build(PlayerPrefs.FilePath, 1, true);
+		Run("seconds 3", "click MainMenuDebugButton");
+		Assert.Equal("True", Text("DebugPanelGodMode"));
+		Run("click DebugPanelGodModeButton");
+		Assert.Equal("False", Text("DebugPanelGodMode"));
+		Assert.False(MyDebug.GodMode);
+		Run("click DebugPanelMoneyButton");
+		Assert.Equal(10001, GameManager.TotalCredits);
+		Run("click DebugPanelRecordsButton");
+		Assert.All(GameManager.WorldsInfo.worldItemInfoList, w => Assert.Equal(10001, w.record));
+		Run("click DebugPanelMoneyButton", "click DebugPanelRecordsButton");
+		Assert.Equal(0, GameManager.TotalCredits);
+		Assert.All(GameManager.WorldsInfo.worldItemInfoList, w => Assert.Equal(0, w.record));
+	}
+}

@@ -1,0 +1,201 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using State = GameManager.GameState;
+
+// Saved data: the encrypted values, the XML round trips, the default and migrated progress, the cloud save's choice
+// and the ranking's synchronisation.
+public class SaveRules : RuleTest
+{
+	static string Tampered(string first, string second)
+	{
+		return new SimpleAES().Encrypt(first + "|::AAA::|" + second);
+	}
+
+	[Fact]
+	public void EncryptedValuesRoundTripAndRejectDifferingCopies()
+	{
+		AntiHackInt value = new AntiHackInt("Secret");
+		value.p_value = 1234;
+		value.SaveToPrefs();
+		Assert.DoesNotContain("1234", PlayerPrefs.GetString("Secret", ""));
+		AntiHackInt loaded = new AntiHackInt("Secret");
+		loaded.LoadFromPrefs();
+		Assert.Equal(1234, loaded.p_value);
+		PlayerPrefs.SetString("Secret", Tampered("1234", "9999"));
+		loaded.LoadFromPrefs();
+		Assert.Equal(0, loaded.p_value);
+
+		PlayerPrefs.SetString("TotalCredits", Tampered("500", "900"));
+		Start();
+		Assert.Equal(0, GameManager.TotalCredits);
+	}
+
+	[Fact]
+	public void PrefsAndSerializerXmlRoundTrip()
+	{
+		WorldsInfo worlds = new WorldsInfo(3);
+		worlds.GetWorldItemInfo(2).isBought = true;
+		worlds.GetWorldItemInfo(3).record = 4321;
+		Prefs.Save("Worlds", worlds);
+		WorldsInfo back = Prefs.Load<WorldsInfo>("Worlds");
+		Assert.Equal(new[] { 1, 2, 3 }, back.worldItemInfoList.Select(w => w.worldID));
+		Assert.Equal(new[] { false, true, false }, back.worldItemInfoList.Select(w => w.isBought));
+		Assert.Equal(4321, back.GetWorldItemInfo(3).record);
+		Assert.Null(Prefs.Load<WorldsInfo>("Missing"));
+
+		SaveLoadManager.SaveData data = Singleton<SaveLoadManager>.Instance.GetLocalSaveData();
+		data.coins = 77;
+		data.shipsInfo.activeShip = ShipEnum.SaltSHAKER;
+		SaveLoadManager.SaveData copy = Serializer.LoadFromString<SaveLoadManager.SaveData>("header" + Serializer.SaveToString(data));
+		Assert.Equal(77, copy.coins);
+		Assert.Equal(ShipEnum.SaltSHAKER, copy.shipsInfo.activeShip);
+		Assert.Equal(new[] { true, false, false }, copy.shipsInfo.shipItemInfoList.Select(s => s.isBought));
+		Assert.Equal(new[] { 1, 1, 1 }, copy.shipsInfo.GetShipItemInfo(ShipEnum.FirstShip).upgradeInfoList.Select(u => u.value));
+	}
+
+	[Fact]
+	public void FirstStartDefaultsAndOlderShipKeysMigrate()
+	{
+		Assert.Equal(new[] { 1, 2, 3 }, GameManager.WorldsInfo.worldItemInfoList.Select(w => w.worldID));
+		Assert.Equal(new[] { true, false, false }, GameManager.WorldsInfo.worldItemInfoList.Select(w => w.isBought));
+		Assert.Equal(new[] { true, false, false }, GameManager.ShipsInfo.shipItemInfoList.Select(s => s.isBought));
+		Assert.Equal(ShipEnum.FirstShip, GameManager.ShipsInfo.activeShip);
+		Assert.All(GameManager.ShipsInfo.shipItemInfoList.SelectMany(s => s.upgradeInfoList), u => Assert.Equal(1, u.value));
+
+		// An older version kept each owned ship under its name and the active one under "ActiveSkin".
+		PlayerPrefs.DeleteKey("ShipsInfo");
+		PlayerPrefs.SetInt("SaltSHAKER", 1);
+		PlayerPrefs.SetString("ActiveSkin", "SaltSHAKER");
+		Start();
+		Assert.Equal(new[] { true, false, true }, GameManager.ShipsInfo.shipItemInfoList.Select(s => s.isBought));
+		Assert.Equal(ShipEnum.SaltSHAKER, GameManager.ShipsInfo.activeShip);
+		Assert.False(PlayerPrefs.HasKey("SaltSHAKER"));
+		Start();
+		Assert.True(GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.SaltSHAKER).isBought);
+	}
+
+	static string CloudSave(int coins, bool secondShip, bool secondWorld)
+	{
+		SaveLoadManager.SaveData data = Serializer.LoadFromString<SaveLoadManager.SaveData>(Serializer.SaveToString(Singleton<SaveLoadManager>.Instance.GetLocalSaveData()));
+		data.coins = coins;
+		data.shipsInfo.GetShipItemInfo(ShipEnum.SecondShip).isBought = secondShip;
+		data.worldsInfo.GetWorldItemInfo(2).isBought = secondWorld;
+		data.date = "01/02/2030";
+		return Serializer.SaveToString(data);
+	}
+
+	[Fact]
+	public void BetterSaveWinsAndIsApplied()
+	{
+		SaveLoadManager saves = Singleton<SaveLoadManager>.Instance;
+		GameManager.TotalCredits = 100;
+		GP_Snapshot local = new GP_Snapshot { stringData = CloudSave(100, false, false) };
+		GP_Snapshot richer = new GP_Snapshot { stringData = CloudSave(900, false, false) };
+		GP_Snapshot poorer = new GP_Snapshot { stringData = CloudSave(50, false, false) };
+		GP_Snapshot withShip = new GP_Snapshot { stringData = CloudSave(100, true, false) };
+		Assert.Same(richer, saves.ConflictResolver(richer, local));
+		Assert.Same(local, saves.ConflictResolver(poorer, local));
+		// Neither is better: the cloud side is kept for the player to choose.
+		Assert.Same(richer, saves.ConflictResolver(richer, withShip));
+
+		ISavedGames cloud = Singleton<RankingCloudAdapter>.Instance.p_saveGameInstance;
+		cloud.p_loadedGamestate = poorer.stringData;
+		saves.LoadGame();
+		Assert.Equal(100, GameManager.TotalCredits);
+		cloud.p_loadedGamestate = CloudSave(900, true, true);
+		saves.LoadGame();
+		Assert.False(saves.IsConflict());
+		Start();
+		Assert.Equal(900, GameManager.TotalCredits);
+		Assert.True(GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.SecondShip).isBought);
+		Assert.True(GameManager.WorldsInfo.GetWorldItemInfo(2).isBought);
+	}
+
+	[Fact]
+	public void ConflictDialogShowsBothSidesAndAppliesTheChoice()
+	{
+		Run("seconds 3");
+		SaveLoadManager saves = Singleton<SaveLoadManager>.Instance;
+		GameManager.TotalCredits = 100;
+		GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.SecondShip).isBought = true;
+		Singleton<RankingCloudAdapter>.Instance.p_saveGameInstance.p_loadedGamestate = CloudSave(900, false, true);
+		saves.LoadGame();
+		Assert.True(saves.IsConflict());
+		Assert.Equal(100, GameManager.TotalCredits);
+		Run("frames 1", "click MainMenuCloudButton");
+		string shown = Run("show");
+		foreach (string text in new[] { "CloudConflictLocalShips: 2", "CloudConflictLocalWorlds: 1", "CloudConflictLocalCoins: 100", "CloudConflictLocalDate: ACTUAL",
+			"CloudConflictCloudShips: 1", "CloudConflictCloudWorlds: 2", "CloudConflictCloudCoins: 900", "CloudConflictCloudDate: 01/02/2030" })
+			Assert.Contains(text, shown);
+		Run("click CloudConflictCloudButton");
+		Assert.False(saves.IsConflict());
+		Assert.Equal(900, GameManager.TotalCredits);
+		Assert.False(GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.SecondShip).isBought);
+		Assert.Equal("MainMenu", GameManager.MenuSystem.p_current.name);
+	}
+
+	[Fact]
+	public void RankingReportsUnderTheCapAndAdoptsHigherServerScores()
+	{
+		Run("seconds 3");
+		GameManager.WorldsInfo.GetWorldItemInfo(1).record = 500;
+		GameManager.WorldsInfo.GetWorldItemInfo(2).record = 90000;
+		RankingCloudAdapter ranking = Singleton<RankingCloudAdapter>.Instance;
+		((GooglePlay)ranking.p_rankingInstance).p_cubusRanking = new RankingData(3500, 7, false);
+		string shown = Printed(() => ranking.SynchronizeScore(true));
+		Assert.Contains("score 500 submitted to leaderboard_cubus_score", shown);
+		Assert.DoesNotContain("score 90000", shown);
+		Assert.Equal(7, PlayerPrefsAdapter.GetWorldDistanceRank(1));
+		Assert.Equal(3500, GameManager.WorldsInfo.GetWorldItemInfo(1).record);
+		Assert.True(GameManager.WorldsInfo.GetWorldItemInfo(2).isBought);
+	}
+}
+
+// The game flow: its states, the record and the credits it saves.
+public class FlowRules : RuleTest
+{
+	[Fact]
+	public void StatesFollowTheFlowAndThePlayerRestsOutsideARun()
+	{
+		Assert.Equal(State.Splash, GameManager.CurrentState);
+		System.Collections.Generic.List<State> states = new System.Collections.Generic.List<State>();
+		GameManager.OnGameStateChanged += states.Add;
+		StartRun();
+		Run("click HUDPauseButton");
+		Assert.Equal(0f, Time.timeScale);
+		Run("click PauseExitButton");
+		Assert.Equal(new[] { State.InMenus, State.Ready, State.Playing, State.Paused, State.InMenus }, states);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(GameManager.Player.gameObject.activeSelf);
+		// The next run has its pause button back.
+		Run("click MainMenuPlayButton", "click ShipStoreStartButton", "click WorldSelectionStartButton", "seconds 1");
+		Assert.NotNull(GameObject.Find("HUDPauseButton"));
+	}
+
+	[Fact]
+	public void RecordSavedOnlyWhenBeatenAndDistanceUnlocksTheNextWorld()
+	{
+		Run("seconds 3");
+		GameManager.LevelManager.TotalDistance = 3200;
+		GameManager.OnGameOver();
+		Assert.Equal(State.Dead, GameManager.CurrentState);
+		GameManager.LevelManager.TotalDistance = 1000;
+		GameManager.OnGameOver();
+		Start();
+		Assert.Equal(3200, GameManager.WorldsInfo.GetWorldItemInfo(1).record);
+		Assert.True(GameManager.WorldsInfo.GetWorldItemInfo(2).isBought);
+		Assert.False(GameManager.WorldsInfo.GetWorldItemInfo(3).isBought);
+	}
+
+	[Fact]
+	public void CreditsAwardedTimesTheMultiplierAndSaved()
+	{
+		PowerupManager.SetCreditMultiplier();
+		PowerupManager.SetCreditMultiplier();
+		GameManager.AwardCredits(50);
+		Assert.Equal(150, GameManager.TotalCredits);
+		Start();
+		Assert.Equal(150, GameManager.TotalCredits);
+	}
+}

@@ -1,0 +1,235 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using State = GameManager.GameState;
+
+// Ads, rate-me, the crash log, vibration and the premium shop's crediting.
+public class AdRules : RuleTest
+{
+	static string Ago(double seconds)
+	{
+		return (DateTime.UtcNow.Ticks - TimeSpan.FromSeconds(seconds).Ticks).ToString();
+	}
+
+	[Fact]
+	public void CrashOffersAContinueOnlyWhenTheAdIsFreshAndTheRunWorthIt()
+	{
+		Run("seconds 3");
+		GameManager.WorldsInfo.GetWorldItemInfo(1).record = 1000;
+		State Crash(float distance)
+		{
+			GameManager.LevelManager.TotalDistance = distance;
+			GameManager.OnCrash();
+			return GameManager.CurrentState;
+		}
+		// 40% of the record, five runs since the last offer: offered; then too soon, or too short.
+		Assert.Equal(State.NoAds, Crash(400));
+		Assert.Equal(State.Dead, Crash(400));
+		Assert.Equal(State.Dead, Crash(250));
+		// Beyond 1000 always offered, until the rewarded ad has been shown.
+		Assert.Equal(State.NoAds, Crash(1500));
+		Find<AdAdapter>().UnityAdWillShow();
+		Assert.Equal(State.Dead, Crash(1500));
+	}
+
+	[Fact]
+	public void InterstitialWaitsAfterInstallAndBetweenAds()
+	{
+		Run("seconds 3");
+		AdAdapter ads = Find<AdAdapter>();
+		Assert.False(ads.ShowInterstitial(false));
+		PlayerPrefs.SetString("_adsFreeTime", Ago(301));
+		Assert.Contains("AdMob: interstitial shown", Printed(() => Assert.True(ads.ShowInterstitial(false))));
+		Run("frames 2");
+		Assert.False(ads.IsTimeAllowShowFullAds());
+		PlayerPrefs.SetString("_adsShownTime", Ago(91));
+		Assert.True(ads.ShowInterstitial(false));
+	}
+
+	[Fact]
+	public void BannerShownInMenusAndHiddenInPlay()
+	{
+		Assert.Contains("AdMob: banner shown", Run("seconds 3"));
+		Assert.Contains("AdMob: banner hidden", Run("click MainMenuPlayButton", "click ShipStoreStartButton", "click WorldSelectionStartButton", "seconds 2"));
+		Assert.Contains("AdMob: banner shown", Run("click HUDPauseButton"));
+	}
+
+	[Fact]
+	public void RateMeAfterThirtySessionsOnANewRecordAtMostDaily()
+	{
+		Run("seconds 3");
+		RateMeLikeMe rate = Singleton<RateMeLikeMe>.Instance;
+		PlayerPrefs.SetInt("TotalSessionTimes", 30);
+		Assert.False(rate.IsRateMeTime(600, true));
+		PlayerPrefs.SetInt("TotalSessionTimes", 31);
+		Assert.False(rate.IsRateMeTime(500, true));
+		Assert.False(rate.IsRateMeTime(600, false));
+		rate.TryShowRateMePopup(600, true);
+		Assert.Equal("RateMe", GameManager.MenuSystem.p_current.name);
+		Assert.False(rate.IsRateMeTime(600, true));
+		PlayerPrefs.SetString("_rateMeLastTime", Ago(25 * 3600));
+		Assert.True(rate.IsRateMeTime(600, true));
+		PlayerPrefs.SetInt("_ratedShowTimes", 3);
+		Assert.False(rate.IsRateMeTime(600, true));
+	}
+
+	[Fact]
+	public void CrashLoggedToAnalytics()
+	{
+		StartRun();
+		string shown = Printed(() => GameManager.Player.GetComponent<PlayerCrash>().Crash(GameManager.CameraMover.transform.position, false));
+		Assert.Contains("Analytics: CrashReason: CrashReason: EnergyOut", shown);
+	}
+
+	[Fact]
+	public void VibrationOnlyWhileTheOptionIsOnAndOffWithAPad()
+	{
+		Run("seconds 3");
+		PlayerPrefs.DeleteKey("Vibrations");
+		Assert.DoesNotContain("Vibration", Printed(VibrationManager.PlayNewRecord));
+		PlayerPrefs.SetFloat("Vibrations", 1f);
+		Assert.Contains("Vibration: effect 52", Printed(VibrationManager.PlayNewRecord));
+		Run("pad Xbox", "click MainMenuOptionsButton", "frames 1");
+		Assert.Equal(0f, PlayerPrefs.GetFloat("Vibrations", 1f));
+		Assert.DoesNotContain("Vibration", Printed(VibrationManager.PlayNewRecord));
+	}
+
+	[Fact]
+	public void OnePurchaseCreditedOnceAfterTheShopOpenedTwice()
+	{
+		AndroidInAppPurchaseManager.AnswerPaid = true;
+		try
+		{
+			Run("seconds 3", "click MainMenuPremiumShopButton", "click PremiumShopBackButton", "click MainMenuPremiumShopButton");
+			Assert.Contains("paid", Run("click PremiumShopLittlePackButton", "frames 2"));
+			Assert.Equal(1000, GameManager.TotalCredits);
+		}
+		finally
+		{
+			AndroidInAppPurchaseManager.AnswerPaid = false;
+		}
+	}
+}
+
+// Gifts: the gift timer, the prize draw and each prize's effect; the option group's first look.
+public class GiftRules : RuleTest
+{
+	[Fact]
+	public void GiftTimerSurvivesARestartAndEndsAtItsTime()
+	{
+		TimeFromReboot timer = In<TimeFromReboot>("Restart", "RestartFreeGift");
+		Assert.InRange(timer.TimeToNextGift().TotalMinutes, 0.5, 2);
+		Assert.False(timer.IsReady());
+		timer.ChooseNewTime(true);
+		Start();
+		timer = In<TimeFromReboot>("Restart", "RestartFreeGift");
+		Assert.InRange(timer.TimeToNextGift().TotalMinutes, 9.9, 20);
+		PlayerPrefs.SetString("NextFreeGiftTimeFreeGift", DateTime.UtcNow.AddSeconds(-1).ToString());
+		Assert.True(timer.IsReady());
+		Assert.Equal("00:00", In<UnityEngine.UI.Text>("Restart", "RestartFreeGiftTimer").text);
+	}
+
+	[Fact]
+	public void PrizesDrawnByWeightAndApplied()
+	{
+		RandomPrizeSupplier supplier = In<RandomPrizeSupplier>("PrizeMachine");
+		Prize Named(string name) => supplier.GetComponentsInChildren<Prize>(true).Single(p => p.gameObject.name == name);
+		supplier.Refresh();
+		ILookup<string, Prize> drawn = Enumerable.Range(0, 2300).Select(_ => supplier.GetRandomPrize()).ToLookup(p => p.gameObject.name);
+		// Weights 8, 12, 2 and 1.
+		Assert.InRange(drawn["PrizeCoins"].Count(), 650, 950);
+		Assert.InRange(drawn["PrizeFewCoins"].Count(), 1050, 1350);
+		Assert.InRange(drawn["PrizeShip"].Count(), 130, 280);
+		Assert.InRange(drawn["PrizeWorld"].Count(), 50, 150);
+
+		Named("PrizeCoins").ApplyPrize();
+		Named("PrizeShip").ApplyPrize();
+		Named("PrizeWorld").ApplyPrize();
+		Start();
+		Assert.Equal(500, GameManager.TotalCredits);
+		Assert.True(GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.SecondShip).isBought);
+		Assert.True(GameManager.WorldsInfo.GetWorldItemInfo(2).isBought);
+
+		// With every ship and world owned they are never drawn.
+		GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.SaltSHAKER).isBought = true;
+		GameManager.WorldsInfo.GetWorldItemInfo(3).isBought = true;
+		supplier = In<RandomPrizeSupplier>("PrizeMachine");
+		supplier.Refresh();
+		Assert.All(Enumerable.Range(0, 300).Select(_ => supplier.GetRandomPrize()), p => Assert.IsType<CoinsPrize>(p));
+	}
+
+	[Fact]
+	public void OptionGroupOnByDefaultShowsOnWhenItsKeyIsMissing()
+	{
+		PlayerPrefs.DeleteKey("steering");
+		Start();
+		OneOfButtonsGroup touch = In<OneOfButtonsGroup>("Options", "OptionsTouchButton"), tilt = In<OneOfButtonsGroup>("Options", "OptionsTiltButton");
+		Assert.True(touch.normalState[0].activeSelf);
+		Assert.False(touch.turnOffState[0].activeSelf);
+		Assert.False(tilt.normalState[0].activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("steering"));
+	}
+}
+
+// The pad: PadController's edges and dead zone, PadMenu's moves, and its stick repeat while paused (Invoker).
+public class PadRules : RuleTest
+{
+	[Fact]
+	public void PressAndReleaseLastOneFrameAndSmallStickValuesAreZero()
+	{
+		PadController pad = GameManager.PadC;
+		Run("pad Xbox", "padbutton 0 down");
+		Assert.Equal(1, pad.PadCount());
+		Assert.True(pad.isPressed(ControllerButtons.BUTA) && pad.isDown(ControllerButtons.BUTA));
+		Run("frames 1");
+		Assert.False(pad.isPressed(ControllerButtons.BUTA));
+		Assert.True(pad.isDown(ControllerButtons.BUTA));
+		Run("padbutton 0 up");
+		Assert.True(pad.isReleased(ControllerButtons.BUTA));
+		Run("frames 1");
+		Assert.False(pad.isReleased(ControllerButtons.BUTA));
+		Run("padaxis X 0.04");
+		Assert.Equal(0f, pad.getAnalog(ControllerAnalogs.LEFTX));
+		Run("padaxis X 0.5");
+		Assert.Equal(0.5f, pad.getAnalog(ControllerAnalogs.LEFTX));
+	}
+
+	[Fact]
+	public void MenuMovesOnlyToShownNeighbours()
+	{
+		Run("seconds 3", "pad Xbox", "frames 1");
+		PadMenu menu = Menu("MainMenu").GetComponent<PadMenu>();
+		string Move(string hat, int value)
+		{
+			Run("padaxis " + hat + " " + value, "padaxis " + hat + " 0");
+			return menu.Selected.name;
+		}
+		Assert.Equal("MainMenuPlayButton", menu.Selected.name);
+		Assert.Equal("MainMenuPremiumShopButton", Move("6th", 1));
+		Assert.Equal("MainMenuDebugButton", Move("5th", 1));
+		Assert.Equal("MainMenuDebugButton", Move("5th", 1));
+		Assert.Equal("MainMenuPremiumShopButton", Move("5th", -1));
+		GameObject.Find("MainMenuDebugButton").SetActive(false);
+		Assert.Equal("MainMenuPremiumShopButton", Move("5th", 1));
+		Assert.Equal("MainMenuOptionsButton", Move("5th", -1));
+		Assert.Equal("MainMenuPlayButton", Move("6th", -1));
+	}
+
+	[Fact]
+	public void StickRepeatsWhilePausedAfterItsDelay()
+	{
+		StartRun();
+		Run("pad Xbox", "click HUDPauseButton", "frames 1");
+		PadMenu menu = Menu("Pause").GetComponent<PadMenu>();
+		Assert.Equal("PauseResumeButton", menu.Selected.name);
+		Run("padaxis Y 1");
+		Assert.Equal("PauseExitButton", menu.Selected.name);
+		// Time stands still; the next stick step waits 0.3 s of unscaled time.
+		Run("padaxis Y -1", "frames 10");
+		Assert.Equal("PauseExitButton", menu.Selected.name);
+		Run("frames 10");
+		Assert.Equal("PauseResumeButton", menu.Selected.name);
+		Assert.Equal(0f, Time.timeScale);
+	}
+}
