@@ -362,8 +362,10 @@ public class GameManager : MonoBehaviour
 	public void OnFullAdShowClick()
 	{
 		LevelManager.PrepareLevelToGameContinue();
+		// Measured from the oldest piece before the empty planes go behind it: the player lands on them.
+		Vector3 moveBack = LevelManager.GetDistanceToMovePlayerBack();
 		LevelManager.PrepareEmptyPlane();
-		Player.PrepareToContinue(LevelManager.GetDistanceToMovePlayerBack());
+		Player.PrepareToContinue(moveBack);
 		SoundManager.UnFadeMusicAfterAd();
 		ShowOnly(HUD);
 		SetState(GameState.Playing);

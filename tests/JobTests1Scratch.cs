@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Xunit.Abstractions;
 
@@ -11,38 +12,21 @@ public class JobScratch1 : PlayerTest
 	public JobScratch1(ITestOutputHelper log) { this.log = log; }
 
 	[Fact]
-	public void Autopilot()
+	public void Drags()
 	{
-		Run("seconds 3", "click MainMenuPlayButton", "seconds 1", "drag 640 360 900 360", "release", "seconds 1", "click ShipStoreStartButton", "click WorldSelectionStartButton");
-		for (int i = 0; i < 600 && GameManager.CurrentState != GameManager.GameState.Playing; i++) PlayerLoop.Frame();
-		PlayerControl p = GameManager.Player;
-		int key = 0;
-		float lastE = 1f;
-		for (int f = 0; f < 60 * 900 && GameManager.CurrentState == GameManager.GameState.Playing; f++)
-		{
-			Vector3 pos = p.transform.position;
-			var obst = UnityEngine.Object.FindObjectsOfType<BoxCollider>().Where(c => c.gameObject.activeInHierarchy && c.tag == "Obstackle" && c.transform.position.z > pos.z - 8 && c.transform.position.z < pos.z + 150).Select(c => c.transform.position).ToList();
-			var energy = UnityEngine.Object.FindObjectsOfType<EnergyPowerUp>().Where(c => c.gameObject.activeInHierarchy).Select(c => c.transform.position).ToList();
-			float vx = p.GetVelocityX() / Time.fixedDeltaTime;
-			float baseLane = Mathf.Round(pos.x / 10f) * 10f;
-			float best = float.NaN; float bestCost = float.MaxValue;
-			foreach (float lane in new[] { baseLane, baseLane - 10f, baseLane + 10f, baseLane - 20f, baseLane + 20f })
-			{
-				float cost = Math.Abs(lane - pos.x);
-				if (obst.Any(o => Math.Abs(o.x - lane) < 7f)) cost += 1000f;
-				if (energy.Any(e => e.z > pos.z - 3 && e.z < pos.z + 150 && Math.Abs(e.x - lane) < 8f)) cost += 100f;
-				if (cost < bestCost) { bestCost = cost; best = lane; }
-			}
-			float diff = best - (pos.x + vx / 4f);
-			int want = diff > 1f ? 1 : diff < -1f ? -1 : 0;
-			if (f % 10 == 0) log.WriteLine($"t {f/60f:0.00} x {pos.x:0.0} vx {vx:0.0} z {pos.z:0} best {best} cost {bestCost:0} e {p.GetComponent<PlayerEnergy>().GetEnergyAmount():0.00} obst " + string.Join(" ", obst.Select(o => $"({o.x:0},{o.z:0})")));
-			if (want != key) { Input.SetAxis("Horizontal", want); key = want; }
-			PlayerLoop.Frame();
-			float en = p.GetComponent<PlayerEnergy>().GetEnergyAmount();
-			if (en > lastE + 0.01f) log.WriteLine($"t {f/60f:0.0} z {pos.z:0} refill");
-			lastE = en;
-		}
-		log.WriteLine(Run("show"));
-		log.WriteLine(output.ToString().Split('\n').Where(l => l.Contains("Crash")).Aggregate("", (a, b) => a + b + "\n"));
+		Run("seconds 3", "click MainMenuPlayButton", "seconds 1");
+		foreach (string d in new[] { "drag 640 360 600 360", "drag 640 360 680 360", "drag 640 360 560 360", "drag 640 360 720 360", "drag 640 360 500 360", "drag 640 360 780 360", "drag 640 360 540 360", "drag 640 360 740 360" })
+			log.WriteLine(d + " -> " + Run(d, "release", "seconds 1", "show").Split('\n').First(l => l.Contains("ShipName")));
+		foreach (Text t in UnityEngine.Object.FindObjectsOfType<Text>()) if (t.name == "UpgradePrice") log.WriteLine(t.transform.parent.name + " " + t.text + " " + t.transform.parent.parent.parent.name + " " + t.gameObject.activeInHierarchy);
+	}
+
+	[Fact]
+	public void Multi()
+	{
+		Scene.Build(Path.Combine(dir, "PlayerPrefs.txt"), 1, true);
+		Run("seconds 3", "click MainMenuPlayButton", "seconds 1", "drag 640 360 900 360", "release", "seconds 1", "click ShipStoreStartButton", "seconds 1", "click WorldSelectionStartButton");
+		for (int i = 0; i < 60 * 200 && PowerupManager.GetCreditMultiplier() == 1f; i++) PlayerLoop.Frame();
+		int c = GameManager.TotalCredits; string info = "";
+		for (int i = 0; i < 60 * 20; i++) { PlayerLoop.Frame(); string ni = GameObject.Find("HUDInfoText")?.GetComponent<Text>().text; if (c != GameManager.TotalCredits || ni != info) log.WriteLine($"{i} {GameManager.TotalCredits - c} {ni} x{PowerupManager.GetCreditMultiplier()}"); c = GameManager.TotalCredits; info = ni; }
 	}
 }

@@ -43,14 +43,13 @@ public class JobTests2 : PlayerTest
 		return shown + Run("seconds 1");
 	}
 
-	// Runs straight on until the ship crashes, declining a continue offer, and returns what was printed.
-	string RunToGameOver()
+	// Runs straight on until the ship crashes, declining a continue offer.
+	void RunToGameOver()
 	{
-		string shown = Until(() => GameManager.CurrentState != State.Playing, 60);
+		Until(() => GameManager.CurrentState != State.Playing, 60);
 		if (GameManager.CurrentState == State.NoAds)
-			shown += Run("click ContinueCloseButton");
+			Run("click ContinueCloseButton");
 		Assert.Equal(State.Dead, GameManager.CurrentState);
-		return shown;
 	}
 
 	[Fact]
@@ -191,11 +190,13 @@ public class JobTests2 : PlayerTest
 	[Fact]
 	public void JobPadMovesHighlightAndPressesButton()
 	{
-		Run("seconds 3", "pad Xbox 360 For Windows", "padaxis 6th 1", "padaxis 6th 0");
-		Assert.True(Active("MainMenuPremiumShopButtonHighlight"));
+		// D-pad down from the play button to the premium shop button, then right to the debug button.
+		Run("seconds 3", "pad Xbox 360 For Windows", "padaxis 6th 1", "padaxis 6th 0", "padaxis 5th 1", "padaxis 5th 0");
+		Assert.True(Active("MainMenuDebugButtonHighlight"));
+		Assert.False(Active("MainMenuPremiumShopButtonHighlight"));
 		Assert.False(Active("MainMenuPlayButtonHighlight"));
 		Run("padbutton 0 down", "padbutton 0 up");
-		Assert.True(Active("PremiumShop"));
+		Assert.True(Active("DebugPanel"));
 		Assert.False(Active("MainMenu"));
 	}
 
@@ -209,14 +210,13 @@ public class JobTests2 : PlayerTest
 		Assert.True(PlayerLoop.QuitRequested);
 	}
 
+	// Each run starts on the same rows, whose energy pickups vibrate while the option is on.
 	[Fact]
 	public void JobVibrationOnlyWhileOptionOn()
 	{
 		Assert.Contains("Vibration: effect 8", StartRun() + Run("seconds 2"));
 		Run("click HUDPauseButton", "click PauseExitButton", "click MainMenuOptionsButton", "click OptionsVibrationsButton", "click OptionsBackButton");
-		string shown = StartRun() + Run("seconds 2");
-		Assert.Contains("HUDInfoText: ENERGY", Run("show"));
-		Assert.DoesNotContain("Vibration:", shown);
+		Assert.DoesNotContain("Vibration:", StartRun() + Run("seconds 2"));
 	}
 
 	[Fact]

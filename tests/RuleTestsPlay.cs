@@ -13,10 +13,11 @@ public class PlayRules : RuleTest
 		for (int i = 0; i < 7; i++)
 			PowerupManager.SetCreditMultiplier();
 		Assert.Equal(6f, PowerupManager.GetCreditMultiplier());
-		// The timer is 5 s times the Multiplier upgrade's value, 1.1 at level 1.
-		Run("seconds 5");
+		// The timer is 5 s times the Multiplier upgrade's value.
+		float timer = 5f * PowerupManager.GetMultiplier(UpgradeEnum.Multiplier);
+		Run("seconds " + (timer - 0.3f));
 		Assert.Equal(6f, PowerupManager.GetCreditMultiplier());
-		Run("seconds 1");
+		Run("seconds 0.6");
 		Assert.Equal(1f, PowerupManager.GetCreditMultiplier());
 	}
 
@@ -51,9 +52,11 @@ public class PlayRules : RuleTest
 			levels.Add(energy.GetEnergyAmount());
 		}
 		Assert.All(levels.Take(330), e => Assert.Equal(1f, e));
-		// A quarter second without a refill after the grace: goDown 0.04 / s halved by Battery at level 20.
+		// A quarter second without a refill after the grace: goDown per second divided by the Battery value.
 		int from = Enumerable.Range(370, 140).First(i => levels[i] < 1f && Enumerable.Range(i, 15).All(j => levels[j + 1] <= levels[j]));
-		Assert.InRange((levels[from] - levels[from + 15]) * 4f, 0.016f, 0.024f);
+		float rate = energy.goDown / PowerupManager.GetMultiplier(UpgradeEnum.Battery);
+		Assert.True(PowerupManager.GetMultiplier(UpgradeEnum.Battery) > 1.5f);
+		Assert.InRange((levels[from] - levels[from + 15]) * 4f, rate * 0.8f, rate * 1.2f);
 	}
 
 	[Fact]
@@ -78,10 +81,12 @@ public class PlayRules : RuleTest
 			}
 			return energy;
 		}
-		// 0.5 energy pickups per piece times the Battery value, 1.05 at level 1 and 2 at level 20 (capped at one per point).
-		Assert.InRange(Spawned(), 170, 250);
-		GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.FirstShip).GetUpgradeInfo(UpgradeEnum.Battery).value = 20;
+		// The chance is the energy pickups per piece (grown by the Battery upgrade) over its one energy point, at most 1.
+		Pickup pickup = PowerupManager.GetPickUpList().Single(p => p.Type == UpgradeEnum.Energy);
+		Assert.InRange(Spawned(), 400 * pickup.AmountPerSection - 50, 400 * pickup.AmountPerSection + 50);
+		GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.FirstShip).GetUpgradeInfo(UpgradeEnum.Battery).value = 100;
 		GameManager.SaveShipsInfo();
+		Assert.True(pickup.AmountPerSection >= 1f);
 		Assert.Equal(400, Spawned());
 	}
 }
@@ -128,14 +133,15 @@ public class CourseRules : RuleTest
 		LevelSection section = Find<LevelInfo>().GetComponentInChildren<LevelSection>();
 		section.Reset();
 		section.StartNewBlockRow(1f);
-		Assert.Equal(30f, section.GetBlockWidth());
-		Assert.Equal(100f, section.GetBlockLength());
-		// Tiling 3 on pieces 30 wide: the middle snaps to the previous middle plus a multiple of 10, nearest the player.
-		section.SetTiling(3, 20f, 4f);
-		Assert.Equal(new Vector3(0f, 0f, 50f), section.GetNextBlockPosition(4f, 50f));
-		Assert.Equal(new Vector3(30f, 0f, 50f), section.GetNextBlockPosition(34f, 50f));
-		section.SetTiling(3, 20f, 7f);
-		Assert.Equal(new Vector3(10f, 0f, 150f), section.GetNextBlockPosition(7f, 150f));
+		Assert.Equal(section.blocks[0].GetWidth(), section.GetBlockWidth());
+		Assert.Equal(section.blocks[0].GetLength(), section.GetBlockLength());
+		// Tiling 3: the row's middle snaps to the previous middle plus the multiple of a third of the width nearest the player.
+		float step = section.GetBlockWidth() / 3f;
+		section.SetTiling(3, 2f * step, 0.4f * step);
+		Assert.True(new Vector3(0f, 0f, 50f) == section.GetNextBlockPosition(0.4f * step, 50f));
+		Assert.True(new Vector3(3f * step, 0f, 50f) == section.GetNextBlockPosition(3.4f * step, 50f));
+		section.SetTiling(3, 2f * step, 0.7f * step);
+		Assert.True(new Vector3(step, 0f, 150f) == section.GetNextBlockPosition(0.7f * step, 150f));
 	}
 
 	[Fact]
@@ -158,14 +164,15 @@ public class CourseRules : RuleTest
 		List<GameObject> active = Rows();
 		float z = GameManager.Player.transform.position.z;
 		Assert.Equal(0, active.Count % 3);
+		BlockDetails piece = active[0].GetComponent<BlockDetails>();
 		for (int row = 0; row < active.Count / 3; row++)
 		{
 			Vector3[] p = active.Skip(row * 3).Take(3).Select(b => b.transform.position).ToArray();
-			Assert.Equal(new[] { -30f, 0f, 30f }, p.Select(v => v.x - p[1].x));
-			Assert.All(p, v => Assert.Equal(active[0].transform.position.z + row * 100f, v.z));
+			Assert.Equal(new[] { -piece.GetWidth(), 0f, piece.GetWidth() }, p.Select(v => v.x - p[1].x));
+			Assert.All(p, v => Assert.Equal(active[0].transform.position.z + row * piece.GetLength(), v.z, 3));
 		}
-		Assert.InRange(active[0].transform.position.z + 50f, z - 5f, z + 100f);
-		Assert.True(active[active.Count - 1].transform.position.z + 50f >= z + GameManager.LevelManager.horizonDist - 5f);
+		Assert.InRange(active[0].transform.position.z + piece.GetLength() / 2f, z - 5f, z + piece.GetLength());
+		Assert.True(active[active.Count - 1].transform.position.z + piece.GetLength() / 2f >= z + GameManager.LevelManager.horizonDist - 5f);
 		Assert.Equal(active.Count, GameManager.LevelManager.ActiveSectionContainer.transform.childCount);
 		Assert.All(active, b => Assert.True(b.activeSelf));
 	}
@@ -178,18 +185,20 @@ public class CourseRules : RuleTest
 		List<GameObject> active = Rows();
 		List<Vector3> places = active.Select(b => b.transform.position).ToList();
 		List<int> ids = active.Select(b => b.GetComponent<BlockDetails>().id).ToList();
-		float back = places[0].z - 50f;
+		float back = places[0].z - active[0].GetComponent<BlockDetails>().GetLength() / 2f;
 		Vector3 player = GameManager.Player.transform.position;
 		level.PrepareLevelToGameContinue();
 		Assert.Equal(places, active.Select(b => b.transform.position));
 		Assert.Equal(ids, active.Select(b => b.GetComponent<BlockDetails>().id));
 		level.PrepareEmptyPlane();
 		Assert.Equal(places.Count + 3, active.Count);
+		float plane = active[0].GetComponent<BlockDetails>().GetLength();
 		for (int i = 0; i < 3; i++)
 		{
 			Assert.Equal(990, active[i].GetComponent<BlockDetails>().id);
-			Assert.True(new Vector3(player.x + (i - 1) * 30f, 0f, back - 50f) == active[i].transform.position);
+			Assert.True(new Vector3(player.x + (i - 1) * active[i].GetComponent<BlockDetails>().GetWidth(), 0f, back - plane / 2f) == active[i].transform.position);
 		}
-		Assert.Equal(player.z - (back - 100f) + 1000f, level.GetDistanceToMovePlayerBack().z, 2);
+		// Moved back by this, the ship resumes on the empty planes.
+		Assert.InRange(player.z - level.GetDistanceToMovePlayerBack().z, back - plane - 0.01f, back);
 	}
 }

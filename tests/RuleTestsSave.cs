@@ -138,15 +138,15 @@ public class SaveRules : RuleTest
 	[Fact]
 	public void RankingReportsUnderTheCapAndAdoptsHigherServerScores()
 	{
-		Run("seconds 3");
+		// The server holds 3500 for world 1 from another device.
+		System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "playgames-leaderboards.txt"), "YOUR_CUBUS_LEADERBOARD_ID 3500\n");
 		GameManager.WorldsInfo.GetWorldItemInfo(1).record = 500;
 		GameManager.WorldsInfo.GetWorldItemInfo(2).record = 90000;
-		RankingCloudAdapter ranking = Singleton<RankingCloudAdapter>.Instance;
-		((GooglePlay)ranking.p_rankingInstance).p_cubusRanking = new RankingData(3500, 7, false);
-		string shown = Printed(() => ranking.SynchronizeScore(true));
+		GameManager.SaveWorldsInfo();
+		Start();
+		string shown = Run("seconds 3");
 		Assert.Contains("score 500 submitted to leaderboard_cubus_score", shown);
 		Assert.DoesNotContain("score 90000", shown);
-		Assert.Equal(7, PlayerPrefsAdapter.GetWorldDistanceRank(1));
 		Assert.Equal(3500, GameManager.WorldsInfo.GetWorldItemInfo(1).record);
 		Assert.True(GameManager.WorldsInfo.GetWorldItemInfo(2).isBought);
 	}

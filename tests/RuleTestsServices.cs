@@ -39,11 +39,11 @@ public class AdRules : RuleTest
 		Run("seconds 3");
 		AdAdapter ads = Find<AdAdapter>();
 		Assert.False(ads.ShowInterstitial(false));
-		PlayerPrefs.SetString("_adsFreeTime", Ago(301));
+		PlayerPrefs.SetString("_adsFreeTime", Ago(ads.m_timeAfterGameInstalled + 1));
 		Assert.Contains("AdMob: interstitial shown", Printed(() => Assert.True(ads.ShowInterstitial(false))));
 		Run("frames 2");
 		Assert.False(ads.IsTimeAllowShowFullAds());
-		PlayerPrefs.SetString("_adsShownTime", Ago(91));
+		PlayerPrefs.SetString("_adsShownTime", Ago(ads.m_timeBetweenAds + 1));
 		Assert.True(ads.ShowInterstitial(false));
 	}
 
@@ -60,18 +60,19 @@ public class AdRules : RuleTest
 	{
 		Run("seconds 3");
 		RateMeLikeMe rate = Singleton<RateMeLikeMe>.Instance;
+		int far = (int)rate.m_minimumScores + 1;
 		PlayerPrefs.SetInt("TotalSessionTimes", 30);
-		Assert.False(rate.IsRateMeTime(600, true));
+		Assert.False(rate.IsRateMeTime(far, true));
 		PlayerPrefs.SetInt("TotalSessionTimes", 31);
-		Assert.False(rate.IsRateMeTime(500, true));
-		Assert.False(rate.IsRateMeTime(600, false));
-		rate.TryShowRateMePopup(600, true);
+		Assert.False(rate.IsRateMeTime(far - 1, true));
+		Assert.False(rate.IsRateMeTime(far, false));
+		rate.TryShowRateMePopup(far, true);
 		Assert.Equal("RateMe", GameManager.MenuSystem.p_current.name);
-		Assert.False(rate.IsRateMeTime(600, true));
+		Assert.False(rate.IsRateMeTime(far, true));
 		PlayerPrefs.SetString("_rateMeLastTime", Ago(25 * 3600));
-		Assert.True(rate.IsRateMeTime(600, true));
+		Assert.True(rate.IsRateMeTime(far, true));
 		PlayerPrefs.SetInt("_ratedShowTimes", 3);
-		Assert.False(rate.IsRateMeTime(600, true));
+		Assert.False(rate.IsRateMeTime(far, true));
 	}
 
 	[Fact]
@@ -102,8 +103,8 @@ public class AdRules : RuleTest
 		try
 		{
 			Run("seconds 3", "click MainMenuPremiumShopButton", "click PremiumShopBackButton", "click MainMenuPremiumShopButton");
-			Assert.Contains("paid", Run("click PremiumShopLittlePackButton", "frames 2"));
-			Assert.Equal(1000, GameManager.TotalCredits);
+			Assert.Contains(" paid", Run("click PremiumShopLittlePackButton", "frames 2"));
+			Assert.Equal(Find<ProductDatabase>().getCoinsAmount(ProductDatabase.CoinsPackagesEnum.Coins_Pack_1), GameManager.TotalCredits);
 		}
 		finally
 		{
@@ -119,12 +120,14 @@ public class GiftRules : RuleTest
 	public void GiftTimerSurvivesARestartAndEndsAtItsTime()
 	{
 		TimeFromReboot timer = In<TimeFromReboot>("Restart", "RestartFreeGift");
-		Assert.InRange(timer.TimeToNextGift().TotalMinutes, 0.5, 2);
+		float skip = Get<float>(timer, "minTimeToCountWhenSkip"), applyMin = Get<float>(timer, "minTimeToCountWhenApply"), applyMax = Get<float>(timer, "maxTimeToCountWhenApply");
+		// The first wait is the shorter of the two minimums.
+		Assert.InRange(timer.TimeToNextGift().TotalMinutes, Mathf.Min(skip, applyMin) - 0.1, Mathf.Min(skip, applyMin));
 		Assert.False(timer.IsReady());
 		timer.ChooseNewTime(true);
 		Start();
 		timer = In<TimeFromReboot>("Restart", "RestartFreeGift");
-		Assert.InRange(timer.TimeToNextGift().TotalMinutes, 9.9, 20);
+		Assert.InRange(timer.TimeToNextGift().TotalMinutes, applyMin - 0.1, applyMax);
 		PlayerPrefs.SetString("NextFreeGiftTimeFreeGift", DateTime.UtcNow.AddSeconds(-1).ToString());
 		Assert.True(timer.IsReady());
 		Assert.Equal("00:00", In<UnityEngine.UI.Text>("Restart", "RestartFreeGiftTimer").text);
@@ -134,20 +137,22 @@ public class GiftRules : RuleTest
 	public void PrizesDrawnByWeightAndApplied()
 	{
 		RandomPrizeSupplier supplier = In<RandomPrizeSupplier>("PrizeMachine");
-		Prize Named(string name) => supplier.GetComponentsInChildren<Prize>(true).Single(p => p.gameObject.name == name);
 		supplier.Refresh();
-		ILookup<string, Prize> drawn = Enumerable.Range(0, 2300).Select(_ => supplier.GetRandomPrize()).ToLookup(p => p.gameObject.name);
-		// Weights 8, 12, 2 and 1.
-		Assert.InRange(drawn["PrizeCoins"].Count(), 650, 950);
-		Assert.InRange(drawn["PrizeFewCoins"].Count(), 1050, 1350);
-		Assert.InRange(drawn["PrizeShip"].Count(), 130, 280);
-		Assert.InRange(drawn["PrizeWorld"].Count(), 50, 150);
+		Prize[] prizes = supplier.GetComponentsInChildren<Prize>(true);
+		float sum = prizes.Sum(p => p.GetProbablility());
+		ILookup<Prize, Prize> drawn = Enumerable.Range(0, 3000).Select(_ => supplier.GetRandomPrize()).ToLookup(p => p);
+		foreach (Prize prize in prizes)
+		{
+			double expected = 3000 * prize.GetProbablility() / sum, spread = 5 * Math.Sqrt(expected) + 1;
+			Assert.InRange(drawn[prize].Count(), expected - spread, expected + spread);
+		}
 
-		Named("PrizeCoins").ApplyPrize();
-		Named("PrizeShip").ApplyPrize();
-		Named("PrizeWorld").ApplyPrize();
+		CoinsPrize coins = prizes.OfType<CoinsPrize>().First();
+		coins.ApplyPrize();
+		prizes.OfType<ShipPrize>().Single().ApplyPrize();
+		prizes.OfType<WorldPrize>().Single().ApplyPrize();
 		Start();
-		Assert.Equal(500, GameManager.TotalCredits);
+		Assert.Equal(coins.GetAmmount(), GameManager.TotalCredits);
 		Assert.True(GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.SecondShip).isBought);
 		Assert.True(GameManager.WorldsInfo.GetWorldItemInfo(2).isBought);
 

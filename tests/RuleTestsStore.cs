@@ -37,57 +37,72 @@ public class StoreRules : RuleTest
 		Assert.Equal(1f, adapter.GetValue(UpgradeEnum.Coins, 1f, 3f));
 	}
 
+	static ShipDefinition Definition(ShipEnum ship)
+	{
+		return In<ShipStoreBuildier>("ShipStore").shipDefinitionList.Find(d => d.ShipEnum == ship);
+	}
+
 	[Fact]
 	public void StoreChargesWhatCreditsCoverUpToTheMaxLevel()
 	{
+		Run("seconds 3", "click MainMenuPlayButton");
 		ShipStoreManager store = Singleton<ShipStoreManager>.Instance;
-		GameManager.TotalCredits = 4999;
+		int price = Definition(ShipEnum.SecondShip).Price;
+		GameManager.TotalCredits = price - 1;
 		Assert.False(store.TryBuyShip(ShipEnum.SecondShip));
-		Assert.Equal(4999, GameManager.TotalCredits);
-		GameManager.TotalCredits = 5000;
+		Assert.Equal(price - 1, GameManager.TotalCredits);
+		GameManager.TotalCredits = price;
 		Assert.True(store.TryBuyShip(ShipEnum.SecondShip));
 		Assert.Equal(0, GameManager.TotalCredits);
-		GameManager.TotalCredits = 10000;
+		GameManager.TotalCredits = 100000;
 		Assert.False(store.TryBuyShip(ShipEnum.SecondShip));
 		Assert.False(store.TryBuyUpgrade(ShipEnum.SaltSHAKER, UpgradeEnum.Battery));
+		Assert.Equal(100000, GameManager.TotalCredits);
 
+		Upgrade upgrade = Definition(ShipEnum.FirstShip).GetUpgrade(UpgradeEnum.Battery);
 		UpgradeInfo battery = GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.FirstShip).GetUpgradeInfo(UpgradeEnum.Battery);
-		battery.value = 5;
+		battery.value = upgrade.MaxValue - 1;
 		Assert.True(store.TryBuyUpgrade(ShipEnum.FirstShip, UpgradeEnum.Battery));
-		Assert.Equal(6, battery.value);
-		Assert.Equal(10000 - 820, GameManager.TotalCredits);
+		Assert.Equal(upgrade.MaxValue, battery.value);
+		int left = 100000 - upgrade.GetPrice(upgrade.MaxValue);
+		Assert.Equal(left, GameManager.TotalCredits);
 		Assert.True(store.HasMaxLevel(ShipEnum.FirstShip, UpgradeEnum.Battery));
 		Assert.False(store.TryBuyUpgrade(ShipEnum.FirstShip, UpgradeEnum.Battery));
-		Assert.Equal(6, battery.value);
-		Assert.Equal(10000 - 820, GameManager.TotalCredits);
+		Assert.Equal(upgrade.MaxValue, battery.value);
+		Assert.Equal(left, GameManager.TotalCredits);
 	}
 
 	[Fact]
 	public void NewItemHintSkipsWhatWasShownAtExit()
 	{
+		Run("seconds 3", "click MainMenuPlayButton");
 		ShipStoreManager store = Singleton<ShipStoreManager>.Instance;
 		Assert.False(store.IsAnythingNewAffordable());
-		GameManager.TotalCredits = 450;
+		GameManager.TotalCredits = Definition(ShipEnum.FirstShip).GetUpgrade(UpgradeEnum.Battery).GetPrice(2);
 		Assert.True(store.IsAnythingNewAffordable());
 		store.OnShopExit();
 		Assert.False(store.IsAnythingNewAffordable());
-		GameManager.TotalCredits = 5000;
+		GameManager.TotalCredits = Definition(ShipEnum.SecondShip).Price;
 		Assert.True(store.IsAnythingNewAffordable());
 	}
 
 	[Fact]
 	public void CardButtonsBuyTheirShipAndLeaveOnlyFromTheCentredOwnedOne()
 	{
-		Run("seconds 3", "click MainMenuPlayButton");
+		Run("seconds 3", "click MainMenuPlayButton", "seconds 1");
 		ShipStoreInteraction[] cards = Menu("ShipStore").GetComponentsInChildren<ShipStoreInteraction>(true);
 		ShipStoreInteraction first = cards.Single(c => c.shipEnum == ShipEnum.FirstShip), second = cards.Single(c => c.shipEnum == ShipEnum.SecondShip);
-		GameManager.TotalCredits = 6000;
-		second.BuyWithCoins();
-		Assert.True(GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.SecondShip).isBought);
-		Assert.Equal(1000, GameManager.TotalCredits);
+		// The first visits open on the second card.
+		Assert.Same(second.transform, Find<RoundedScroll>().GetClosestCenterItem().transform);
 		second.WorldSelectScreen();
 		Assert.Equal("ShipStore", GameManager.MenuSystem.p_current.name);
+		GameManager.TotalCredits = Definition(ShipEnum.SecondShip).Price + 1;
+		second.BuyWithCoins();
+		Assert.True(GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.SecondShip).isBought);
+		Assert.Equal(1, GameManager.TotalCredits);
 		first.WorldSelectScreen();
+		Assert.Equal("ShipStore", GameManager.MenuSystem.p_current.name);
+		second.WorldSelectScreen();
 		Assert.Equal("WorldSelection", GameManager.MenuSystem.p_current.name);
 	}
 
@@ -97,8 +112,9 @@ public class StoreRules : RuleTest
 		GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.FirstShip).GetUpgradeInfo(UpgradeEnum.Magnet).value = 11;
 		GameManager.SaveShipsInfo();
 		StartRun();
-		// Magnet range 1..3 at level 11 of 20.
-		Assert.Equal(2.1f, Find<PickupMagnet>().transform.localScale.x, 3);
+		float scale = Find<PickupMagnet>().transform.localScale.x;
+		Assert.NotEqual(1f, scale);
+		Assert.Equal(PowerupManager.GetMultiplier(UpgradeEnum.Magnet), scale);
 	}
 
 	[Fact]

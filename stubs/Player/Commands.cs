@@ -12,20 +12,33 @@ using Object = UnityEngine.Object;
 public static class Commands
 {
 	const string HELP = "commands: frames N | seconds S | key NAME down|up (left, right, up, down: axes; or a KeyCode such as Escape) | click NAME"
-		+ " | touch X Y | drag X1 Y1 X2 Y2 | release | background | foreground | pad NAME | pad (none) | padbutton B down|up | padaxis A V | show | prefs | quit";
+		+ " | touch X Y | drag X1 Y1 X2 Y2 | release | background | foreground | pad NAME | pad none | padbutton B down|up | padaxis A V | show | prefs | quit";
+
+	static readonly Dictionary<string, int> ARGUMENTS = new Dictionary<string, int> {
+		{ "frames", 1 }, { "seconds", 1 }, { "key", 2 }, { "click", 1 }, { "touch", 2 }, { "drag", 4 }, { "padbutton", 2 }, { "padaxis", 2 } };
 
 	public static string Execute(string line)
 	{
 		List<string> output = new List<string>();
 		string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		int needed;
 		try
 		{
-			if (w.Length > 0 && !w[0].StartsWith("#"))
+			if (w.Length == 0 || w[0].StartsWith("#"))
+				return "";
+			if (ARGUMENTS.TryGetValue(w[0], out needed) && w.Length <= needed)
+				output.Add("error: " + w[0] + " takes " + needed + " argument(s) (help lists them)");
+			else
 				Run(w, line.Trim(), output);
+		}
+		catch (FormatException e)
+		{
+			output.Add("error: " + e.Message);
 		}
 		catch (Exception e)
 		{
-			output.Add("error: " + e.Message);
+			// A script's exception in a handler the command called is logged as the engine logs those in the frame loop.
+			output.Add("Exception: " + e);
 		}
 		foreach (string o in output)
 			Console.WriteLine(o);
@@ -45,7 +58,10 @@ public static class Commands
 				if (target == null)
 					output.Add("error: no active object named " + name);
 				else
+				{
+					Input.SetMouse(target.transform.position, false);
 					Then(() => ExecuteEvents.Click(target));
+				}
 				break;
 			case "touch": Touch(new Vector3(Num(w[1]), Num(w[2])), TouchPhase.Began, Vector2.zero); break;
 			case "drag": Drag(new Vector3(Num(w[1]), Num(w[2])), new Vector3(Num(w[3]), Num(w[4]))); break;

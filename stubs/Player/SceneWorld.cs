@@ -222,6 +222,7 @@ public static partial class Scene
 			fall.Direction = Directions.left;
 			fall.DegreesToRotate = 90f;
 			Obstacles(pillars, pillar, Block("Block", 0f, 30f));
+			// The invincibility pickup sits on its piece, not in a pool: typed Magnet, which PowerUpsBank.ReturnPowerUp leaves alone.
 			BlockDetails bonus = Piece(p + "Bonus", w * 10 + 4, 1);
 			GameObject shield = Pickup<InsensivityBonus>("InsensivityBonus", UpgradeEnum.Magnet, Color.white, "INVINCIBLE", false);
 			shield.transform.SetParent(bonus.transform);
@@ -256,7 +257,7 @@ public static partial class Scene
 		BlockDetails details = go.AddComponent<BlockDetails>();
 		details.id = id;
 		details.width = PIECE_WIDTH;
-		// An empty plane spans the 1000 units a continue moves the player back behind the oldest piece (LevelManager.GetDistanceToMovePlayerBack).
+		// An empty plane is the cleared stretch a continue starts on (LevelManager.PrepareEmptyPlane, GetDistanceToMovePlayerBack's 1000).
 		details.length = id < 990 ? PIECE_LENGTH : 1000f;
 		for (int i = 0; i < energyPoints; i++)
 			Obj("EnergyPoint", go.transform, 0f, 6f, -40f + i * 60f).AddComponent<PowerupSpawnPoint>().spawnEnergy = true;

@@ -1,0 +1,319 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+using State = GameManager.GameState;
+
+// Jobs 1-11 of JOBS.md, each played through the console player's commands.
+public class JobTests1 : PlayerTest
+{
+	// Main menu -> ship store (the first visits open on the second ship; a drag to the right centres
+	// the first, owned one) -> its start button -> world selection.
+	// A drag of about 100 pixels moves the carousel by one ship.
+	const string TO_STORE = "click MainMenuPlayButton", FIRST_SHIP = "drag 640 360 900 360", NEXT_SHIP = "drag 640 360 540 360", PREVIOUS_SHIP = "drag 640 360 740 360";
+
+	void ToWorlds()
+	{
+		Run(TO_STORE, "seconds 1", FIRST_SHIP, "release", "seconds 1", "click ShipStoreStartButton", "seconds 1");
+	}
+
+	// A run in the first world; debug starts the player as --debug does (the developer panel's god mode is on).
+	void StartRun(bool debug = false)
+	{
+		if (debug)
+			Scene.Build(Path.Combine(dir, "PlayerPrefs.txt"), 1, true);
+		Run("seconds 3");
+		ToWorlds();
+		Run("click WorldSelectionStartButton");
+		Assert.True(Until(() => GameManager.CurrentState == State.Playing, 5f));
+	}
+
+	static bool Until(Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds * 60f; i++)
+		{
+			if (done())
+				return true;
+			PlayerLoop.Frame();
+		}
+		return done();
+	}
+
+	static string Text(string name)
+	{
+		return GameObject.Find(name).GetComponent<Text>().text;
+	}
+
+	static ShipItemInfo Ship(ShipEnum ship)
+	{
+		return GameManager.ShipsInfo.GetShipItemInfo(ship);
+	}
+
+	[Fact]
+	public void Job01_StartShowsTheMainMenuWithTheSavedProgress()
+	{
+		Assert.Contains("state: Splash | screens: Splash", Run("show"));
+		string start = Run("seconds 3", "show");
+		Assert.Contains("AdMob: banner shown", start);
+		Assert.Contains("state: InMenus | screens: MainMenu | world: 1 | ship: FirstShip", start);
+		Assert.Equal(1, PlayerPrefs.GetInt("TotalRunAppTimes"));
+
+		GameManager.TotalCredits = 1234;
+		GameManager.WorldsInfo.GetWorldItemInfo(2).isBought = true;
+		GameManager.SaveWorldsInfo();
+		GameManager.SelectedWorldID = 2;
+		Ship(ShipEnum.SecondShip).isBought = true;
+		GameManager.ShipsInfo.activeShip = ShipEnum.SecondShip;
+		GameManager.SaveShipsInfo();
+		Start();
+		start = Run("seconds 3", "show");
+		Assert.Contains("state: InMenus | screens: MainMenu | world: 2 | ship: SecondShip", start);
+		Assert.Contains("credits: 1234 ", start);
+		Assert.True(GameManager.WorldsInfo.GetWorldItemInfo(2).isBought);
+		Assert.True(Ship(ShipEnum.SecondShip).isBought);
+		Assert.Equal(2, PlayerPrefs.GetInt("TotalRunAppTimes"));
+	}
+
+	[Fact]
+	public void Job02_BuyAShipAndBeRefusedWhenShort()
+	{
+		GameManager.TotalCredits = 6000;
+		Run("seconds 3", TO_STORE, "seconds 1");
+		Assert.Equal("SECOND SHIP", Text("ShipName"));
+		Assert.Equal("5000", Text("ShipPrice"));
+		Run("click ShipStoreBuyButton");
+		Assert.Equal(1000, GameManager.TotalCredits);
+		Assert.True(Ship(ShipEnum.SecondShip).isBought);
+
+		Run(NEXT_SHIP, "release", "seconds 1");
+		Assert.Equal("SALT SHAKER", Text("ShipName"));
+		Run("click ShipStoreBuyButton");
+		Assert.Equal(1000, GameManager.TotalCredits);
+		Assert.False(Ship(ShipEnum.SaltSHAKER).isBought);
+
+		Start();
+		Assert.True(Ship(ShipEnum.SecondShip).isBought);
+		Assert.Equal(1000, GameManager.TotalCredits);
+	}
+
+	[Fact]
+	public void Job03_ChooseAShipAndReachWorldSelection()
+	{
+		Ship(ShipEnum.SecondShip).isBought = true;
+		GameManager.SaveShipsInfo();
+		Start();
+		Run("seconds 3", TO_STORE, "seconds 1", "click ShipStoreStartButton");
+		Assert.Contains("screens: WorldSelection | world: 1 | ship: SecondShip", Run("show"));
+		Start();
+		Assert.Equal(ShipEnum.SecondShip, GameManager.ShipsInfo.activeShip);
+
+		// A card's go button leaves only from an owned ship.
+		Run("seconds 3", TO_STORE, "seconds 1", NEXT_SHIP, "release", "seconds 1", "click ShipStoreGoButton");
+		Assert.Contains("screens: ShipStore", Run("show"));
+		Assert.Null(GameObject.Find("ShipStoreStartButton"));
+		Run(PREVIOUS_SHIP, "release", "seconds 1");
+		Assert.Equal("SECOND SHIP", Text("ShipName"));
+		Run("click ShipStoreGoButton");
+		Assert.Contains("screens: WorldSelection", Run("show"));
+	}
+
+	[Fact]
+	public void Job04_BuyUpgradeLevelsUpToMax()
+	{
+		Run("seconds 3", "click MainMenuDebugButton", "click DebugPanelMoneyButton", "click DebugPanelBackButton");
+		Assert.Equal(10001, GameManager.TotalCredits);
+		Run(TO_STORE, "seconds 1", FIRST_SHIP, "release", "seconds 1");
+		Text price = GameObject.Find("ShipStoreBatteryUpgrade").transform.Find("UpgradePrice").GetComponent<Text>();
+		Upgrade upgrade = Find<ShipStoreBuildier>().shipDefinitionList.Find(d => d.ShipEnum == ShipEnum.FirstShip).GetUpgrade(UpgradeEnum.Battery);
+		UpgradeInfo battery = Ship(ShipEnum.FirstShip).GetUpgradeInfo(UpgradeEnum.Battery);
+		float drain = PowerupManager.GetMultiplier(UpgradeEnum.Battery);
+		Assert.Equal(upgrade.MinValue, battery.value);
+		Assert.Equal(upgrade.GetPrice(battery.value + 1).ToString(), price.text);
+
+		int credits = GameManager.TotalCredits - int.Parse(price.text);
+		Run("click ShipStoreBatteryBuyButton");
+		Assert.Equal(upgrade.MinValue + 1, battery.value);
+		Assert.Equal(credits, GameManager.TotalCredits);
+		Assert.Equal(upgrade.GetPrice(battery.value + 1).ToString(), price.text);
+		Assert.True(PowerupManager.GetMultiplier(UpgradeEnum.Battery) > drain);
+		Start();
+		Assert.Equal(upgrade.MinValue + 1, Ship(ShipEnum.FirstShip).GetUpgradeInfo(UpgradeEnum.Battery).value);
+
+		GameManager.TotalCredits = 1000000;
+		Run("seconds 3", TO_STORE, "seconds 1", FIRST_SHIP, "release", "seconds 1");
+		price = GameObject.Find("ShipStoreBatteryUpgrade").transform.Find("UpgradePrice").GetComponent<Text>();
+		battery = Ship(ShipEnum.FirstShip).GetUpgradeInfo(UpgradeEnum.Battery);
+		for (int level = battery.value; level < upgrade.MaxValue; level++)
+		{
+			credits = GameManager.TotalCredits - int.Parse(price.text);
+			Run("click ShipStoreBatteryBuyButton");
+			Assert.Equal(credits, GameManager.TotalCredits);
+		}
+		Assert.Equal(upgrade.MaxValue, battery.value);
+		Assert.Equal("MAX", price.text);
+		Run("click ShipStoreBatteryBuyButton");
+		Assert.Equal(upgrade.MaxValue, battery.value);
+		Assert.Equal(credits, GameManager.TotalCredits);
+
+		ExecuteEvents.Click(GameObject.Find("ShipStoreBatteryUpgrade").transform.Find("ButtonInfo").gameObject);
+		Run("seconds 1");
+		Assert.Equal("BATTERY", Text("UpgradeInfoName"));
+	}
+
+	[Fact]
+	public void Job05_BuyAWorldAndSelectIt()
+	{
+		GameManager.TotalCredits = 6000;
+		Run("seconds 3");
+		ToWorlds();
+		Assert.Equal("RECORD: 0", Text("World1Record"));
+		Assert.Equal("1st", Text("WorldSelectionRank"));
+		Run("drag 640 420 240 420", "release", "seconds 2");
+		Assert.Equal("5000", Text("WorldSelectionPrice"));
+		Assert.Equal("3000 M", Text("WorldSelectionDistance"));
+		Assert.Equal("IN CUBUS", Text("WorldSelectionDistanceWorld"));
+		Run("click WorldSelectionBuyButton", "seconds 1");
+		Assert.Equal(1000, GameManager.TotalCredits);
+		Assert.True(GameManager.WorldsInfo.GetWorldItemInfo(2).isBought);
+		Assert.Equal(2, GameManager.SelectedWorldID);
+		Assert.Null(GameObject.Find("WorldSelectionBuyButton"));
+
+		Run("drag 640 420 240 420", "release", "seconds 2");
+		Assert.Equal("10000", Text("WorldSelectionPrice"));
+		Run("click WorldSelectionBuyButton", "seconds 1");
+		Assert.Equal(1000, GameManager.TotalCredits);
+		Assert.False(GameManager.WorldsInfo.GetWorldItemInfo(3).isBought);
+
+		Start();
+		Assert.True(GameManager.WorldsInfo.GetWorldItemInfo(2).isBought);
+		Assert.Equal(2, GameManager.SelectedWorldID);
+	}
+
+	[Fact]
+	public void Job06_StartARunThroughTheLoadingScreen()
+	{
+		Run("seconds 3");
+		ToWorlds();
+		Run("click WorldSelectionStartButton");
+		Assert.Contains("screens: Loading", Run("show"));
+		Slider loading = GameObject.Find("LoadingSlider").GetComponent<Slider>();
+		bool partway = false;
+		Assert.True(Until(() => { partway |= loading.value > 0f && loading.value < 1f; return GameManager.CurrentState == State.Playing; }, 5f));
+		Assert.True(partway);
+		Assert.Equal(1f, loading.value);
+		Assert.Contains("screens: HUD", Run("show", "seconds 1"));
+		Assert.Contains(Find<SoundManager>().GetComponents<AudioSource>(), a => a.isPlaying && a.clip != null && a.clip.name == "Cubus");
+
+		for (int second = 0; second < 5; second++)
+		{
+			Run("seconds 1");
+			float z = GameManager.Player.transform.position.z;
+			BlockDetails[] rows = UnityEngine.Object.FindObjectsOfType<BlockDetails>();
+			Assert.True(rows.Max(b => b.transform.position.z) > z + 250f, "rows built ahead of " + z);
+			Assert.True(rows.Min(b => b.transform.position.z) > z - 200f, "rows recycled behind " + z);
+		}
+		Assert.Equal(State.Playing, GameManager.CurrentState);
+	}
+
+	[Fact]
+	public void Job07_SteerLeftAndRight()
+	{
+		StartRun(debug: true);
+		Transform ship = GameManager.Player.transform;
+		Run("seconds 3");
+		float x = ship.position.x;
+		Run("key right down", "seconds 1");
+		Assert.True(ship.position.x > x + 5f);
+		Assert.True(GameManager.Player.GetHorizontalTilt() < -5f);
+		x = ship.position.x;
+		Run("key right up", "key left down", "seconds 2");
+		Assert.True(ship.position.x < x - 5f);
+		Assert.True(GameManager.Player.GetHorizontalTilt() > 5f);
+		Run("key left up");
+		Assert.Equal((int)ship.position.z / 10, (int)GameManager.CurrentDistance);
+	}
+
+	[Fact]
+	public void Job08_CollectCreditsAndAMultiplier()
+	{
+		StartRun(debug: true);
+		Assert.True(Until(() => GameManager.TotalCredits > 0, 20f));
+		Assert.Equal(50, GameManager.TotalCredits);
+		Assert.Equal("CREDITS +50", Text("HUDInfoText"));
+
+		Assert.True(Until(() => PowerupManager.GetCreditMultiplier() > 1f, 200f));
+		Assert.Equal(2f, PowerupManager.GetCreditMultiplier());
+		Assert.NotNull(GameObject.Find("HUDMultiplierX2"));
+		int credits = GameManager.TotalCredits;
+		Assert.True(Until(() => { bool doubled = Text("HUDInfoText") == "CREDITS +100" && GameManager.TotalCredits == credits + 100; credits = GameManager.TotalCredits; return doubled; }, 5f));
+		Assert.True(Until(() => PowerupManager.GetCreditMultiplier() == 1f, 30f));
+	}
+
+	[Fact]
+	public void Job09_CrashIntoAnObstacleThenRunOutOfEnergy()
+	{
+		StartRun();
+		Assert.True(Until(() => GameManager.CurrentState == State.Dead, 20f));
+		string crash = output.ToString();
+		Assert.Contains("CrashReason: Explosion", crash);
+		Assert.Contains("Vibration: effect", crash);
+		Assert.False(GameManager.Player.gameObject.activeSelf);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<ParticleSystem>(), p => p.name.StartsWith("Explosion"));
+		Assert.Contains("screens: Restart", Run("show"));
+
+		Run("click RestartReplayButton");
+		Assert.True(Until(() => GameManager.CurrentState == State.Playing, 5f));
+		PlayerEnergy energy = GameManager.Player.GetComponent<PlayerEnergy>();
+		Assert.True(Until(() => energy.GetEnergyAmount() < 1f, 8f));
+		Assert.True(GameManager.Player.transform.position.z > 500f, "no drain in the first seconds");
+		// A leaking tank: the drain the game runs each step, made fast.
+		energy.goDown = 20f;
+		Assert.True(Until(() => GameManager.CurrentState == State.Dead, 2f));
+		Assert.Contains("CrashReason: EnergyOut", output.ToString());
+		Assert.True(GameManager.Player.gameObject.activeSelf);
+		Assert.Contains("screens: Restart", Run("show"));
+	}
+
+	[Fact]
+	public void Job10_ContinueAfterTheRewardedAd()
+	{
+		StartRun(debug: true);
+		Assert.True(Until(() => GameManager.CurrentDistance > 310f, 60f));
+		MyDebug.GodMode = false;
+		Assert.True(Until(() => GameManager.CurrentState != State.Playing, 30f));
+		Assert.Contains("state: NoAds | screens: Continue", Run("seconds 1.5", "show"));
+
+		Assert.Contains("UnityAds: rewarded video watched", Run("click ContinueAdButton"));
+		Assert.Contains("state: Playing | screens: HUD", Run("show"));
+		Assert.True(GameManager.Player.gameObject.activeSelf);
+		Assert.Equal(1f, GameManager.Player.GetComponent<PlayerEnergy>().GetEnergyAmount());
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType<BlockDetails>(), b => b.id == 990);
+		float z = GameManager.Player.transform.position.z;
+		Run("seconds 2");
+		Assert.Equal(State.Playing, GameManager.CurrentState);
+		Assert.True(GameManager.Player.transform.position.z > z + 100f);
+	}
+
+	[Fact]
+	public void Job11_GameOverSavesTheRecordSeenAfterARestart()
+	{
+		StartRun();
+		Assert.True(Until(() => GameManager.CurrentState == State.Dead, 20f));
+		int distance = (int)GameManager.CurrentDistance;
+		Assert.True(distance > 10);
+		Assert.Contains("screens: Restart", Run("show"));
+		Assert.Equal(distance + "M", Text("RestartDistance"));
+		Assert.Equal(distance + "M", Text("RestartRecord"));
+		Assert.Equal(GameManager.TotalCredits.ToString(), Text("RestartCredits"));
+
+		Start();
+		Run("seconds 3");
+		ToWorlds();
+		Assert.Equal("RECORD: " + distance, Text("World1Record"));
+		Run("click WorldSelectionBackButton", "click ShipStoreBackButton");
+		Assert.Contains("screens: MainMenu", Run("show"));
+	}
+}
