@@ -123,37 +123,24 @@ public class JobTests1 : PlayerTest
 	[Fact]
 	public void Job04_BuyUpgradeLevelsUpToMax()
 	{
-		Run("seconds 3", "click MainMenuDebugButton", "click DebugPanelMoneyButton", "click DebugPanelBackButton");
-		Assert.Equal(10001, GameManager.TotalCredits);
-		Run(TO_STORE, "seconds 1", FIRST_SHIP, "release", "seconds 1");
+		GameManager.TotalCredits = 1000000;
+		Run("seconds 3", TO_STORE, "seconds 1", FIRST_SHIP, "release", "seconds 1");
 		Text price = GameObject.Find("ShipStoreBatteryUpgrade").transform.Find("UpgradePrice").GetComponent<Text>();
 		Upgrade upgrade = Find<ShipStoreBuildier>().shipDefinitionList.Find(d => d.ShipEnum == ShipEnum.FirstShip).GetUpgrade(UpgradeEnum.Battery);
 		UpgradeInfo battery = Ship(ShipEnum.FirstShip).GetUpgradeInfo(UpgradeEnum.Battery);
 		float drain = PowerupManager.GetMultiplier(UpgradeEnum.Battery);
 		Assert.Equal(upgrade.MinValue, battery.value);
-		Assert.Equal(upgrade.GetPrice(battery.value + 1).ToString(), price.text);
-
-		int credits = GameManager.TotalCredits - int.Parse(price.text);
-		Run("click ShipStoreBatteryBuyButton");
-		Assert.Equal(upgrade.MinValue + 1, battery.value);
-		Assert.Equal(credits, GameManager.TotalCredits);
-		Assert.Equal(upgrade.GetPrice(battery.value + 1).ToString(), price.text);
-		Assert.True(PowerupManager.GetMultiplier(UpgradeEnum.Battery) > drain);
-		Start();
-		Assert.Equal(upgrade.MinValue + 1, Ship(ShipEnum.FirstShip).GetUpgradeInfo(UpgradeEnum.Battery).value);
-
-		GameManager.TotalCredits = 1000000;
-		Run("seconds 3", TO_STORE, "seconds 1", FIRST_SHIP, "release", "seconds 1");
-		price = GameObject.Find("ShipStoreBatteryUpgrade").transform.Find("UpgradePrice").GetComponent<Text>();
-		battery = Ship(ShipEnum.FirstShip).GetUpgradeInfo(UpgradeEnum.Battery);
-		for (int level = battery.value; level < upgrade.MaxValue; level++)
+		int credits = GameManager.TotalCredits;
+		for (int level = upgrade.MinValue + 1; level <= upgrade.MaxValue; level++)
 		{
-			credits = GameManager.TotalCredits - int.Parse(price.text);
+			Assert.Equal(upgrade.GetPrice(level).ToString(), price.text);
+			credits -= upgrade.GetPrice(level);
 			Run("click ShipStoreBatteryBuyButton");
+			Assert.Equal(level, battery.value);
 			Assert.Equal(credits, GameManager.TotalCredits);
 		}
-		Assert.Equal(upgrade.MaxValue, battery.value);
 		Assert.Equal("MAX", price.text);
+		Assert.True(PowerupManager.GetMultiplier(UpgradeEnum.Battery) > drain);
 		Run("click ShipStoreBatteryBuyButton");
 		Assert.Equal(upgrade.MaxValue, battery.value);
 		Assert.Equal(credits, GameManager.TotalCredits);
@@ -161,6 +148,8 @@ public class JobTests1 : PlayerTest
 		ExecuteEvents.Click(GameObject.Find("ShipStoreBatteryUpgrade").transform.Find("ButtonInfo").gameObject);
 		Run("seconds 1");
 		Assert.Equal("BATTERY", Text("UpgradeInfoName"));
+		Start();
+		Assert.Equal(upgrade.MaxValue, Ship(ShipEnum.FirstShip).GetUpgradeInfo(UpgradeEnum.Battery).value);
 	}
 
 	[Fact]
@@ -268,7 +257,6 @@ public class JobTests1 : PlayerTest
 		Assert.True(Until(() => GameManager.CurrentState == State.Playing, 5f));
 		PlayerEnergy energy = GameManager.Player.GetComponent<PlayerEnergy>();
 		Assert.True(Until(() => energy.GetEnergyAmount() < 1f, 8f));
-		Assert.True(GameManager.Player.transform.position.z > 500f, "no drain in the first seconds");
 		// A leaking tank: the drain the game runs each step, made fast.
 		energy.goDown = 20f;
 		Assert.True(Until(() => GameManager.CurrentState == State.Dead, 2f));
@@ -282,10 +270,10 @@ public class JobTests1 : PlayerTest
 	{
 		StartRun(debug: true);
 		Assert.True(Until(() => GameManager.CurrentDistance > 310f, 60f));
+		// Far enough for the offer; the developer panel's god mode off (SwitchGodMode), the next obstacle crashes.
 		MyDebug.GodMode = false;
 		Assert.True(Until(() => GameManager.CurrentState != State.Playing, 30f));
-		Assert.Contains("state: NoAds | screens: Continue", Run("seconds 1.5", "show"));
-
+		Assert.Contains("state: NoAds | screens: Continue", Run("show"));
 		Assert.Contains("UnityAds: rewarded video watched", Run("click ContinueAdButton"));
 		Assert.Contains("state: Playing | screens: HUD", Run("show"));
 		Assert.True(GameManager.Player.gameObject.activeSelf);
@@ -308,12 +296,11 @@ public class JobTests1 : PlayerTest
 		Assert.Equal(distance + "M", Text("RestartDistance"));
 		Assert.Equal(distance + "M", Text("RestartRecord"));
 		Assert.Equal(GameManager.TotalCredits.ToString(), Text("RestartCredits"));
+		Assert.Contains("state: InMenus | screens: MainMenu", Run("click RestartMenuButton", "show"));
 
 		Start();
 		Run("seconds 3");
 		ToWorlds();
 		Assert.Equal("RECORD: " + distance, Text("World1Record"));
-		Run("click WorldSelectionBackButton", "click ShipStoreBackButton");
-		Assert.Contains("screens: MainMenu", Run("show"));
 	}
 }

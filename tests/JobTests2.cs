@@ -229,6 +229,7 @@ public class JobTests2 : PlayerTest
 	[Fact]
 	public void JobDeveloperPanelToggles()
 	{
+		// The player started with --debug.
 		Scene.Build(PlayerPrefs.FilePath, 1, true);
 		Run("seconds 3", "click MainMenuDebugButton");
 		Assert.Equal("True", Text("DebugPanelGodMode"));

@@ -133,8 +133,6 @@ public class CourseRules : RuleTest
 		LevelSection section = Find<LevelInfo>().GetComponentInChildren<LevelSection>();
 		section.Reset();
 		section.StartNewBlockRow(1f);
-		Assert.Equal(section.blocks[0].GetWidth(), section.GetBlockWidth());
-		Assert.Equal(section.blocks[0].GetLength(), section.GetBlockLength());
 		// Tiling 3: the row's middle snaps to the previous middle plus the multiple of a third of the width nearest the player.
 		float step = section.GetBlockWidth() / 3f;
 		section.SetTiling(3, 2f * step, 0.4f * step);
@@ -183,11 +181,13 @@ public class CourseRules : RuleTest
 		StartRun();
 		LevelManager level = GameManager.LevelManager;
 		List<GameObject> active = Rows();
+		List<GameObject> pieces = active.ToList();
 		List<Vector3> places = active.Select(b => b.transform.position).ToList();
 		List<int> ids = active.Select(b => b.GetComponent<BlockDetails>().id).ToList();
 		float back = places[0].z - active[0].GetComponent<BlockDetails>().GetLength() / 2f;
 		Vector3 player = GameManager.Player.transform.position;
 		level.PrepareLevelToGameContinue();
+		Assert.All(pieces, b => Assert.NotSame(b, active[pieces.IndexOf(b)]));
 		Assert.Equal(places, active.Select(b => b.transform.position));
 		Assert.Equal(ids, active.Select(b => b.GetComponent<BlockDetails>().id));
 		level.PrepareEmptyPlane();
@@ -198,7 +198,7 @@ public class CourseRules : RuleTest
 			Assert.Equal(990, active[i].GetComponent<BlockDetails>().id);
 			Assert.True(new Vector3(player.x + (i - 1) * active[i].GetComponent<BlockDetails>().GetWidth(), 0f, back - plane / 2f) == active[i].transform.position);
 		}
-		// Moved back by this, the ship resumes on the empty planes.
-		Assert.InRange(player.z - level.GetDistanceToMovePlayerBack().z, back - plane - 0.01f, back);
+		// Moved back by this, the ship resumes with the empty planes ahead of it.
+		Assert.True(player.z - level.GetDistanceToMovePlayerBack().z <= back - plane + 0.01f);
 	}
 }

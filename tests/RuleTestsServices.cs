@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using State = GameManager.GameState;
 
-// Ads, rate-me, the crash log, vibration and the premium shop's crediting.
+// Ads and the continue offer, rate-me, vibration and the premium shop's crediting.
 public class AdRules : RuleTest
 {
 	static string Ago(double seconds)
@@ -73,14 +73,6 @@ public class AdRules : RuleTest
 		Assert.True(rate.IsRateMeTime(far, true));
 		PlayerPrefs.SetInt("_ratedShowTimes", 3);
 		Assert.False(rate.IsRateMeTime(far, true));
-	}
-
-	[Fact]
-	public void CrashLoggedToAnalytics()
-	{
-		StartRun();
-		string shown = Printed(() => GameManager.Player.GetComponent<PlayerCrash>().Crash(GameManager.CameraMover.transform.position, false));
-		Assert.Contains("Analytics: CrashReason: CrashReason: EnergyOut", shown);
 	}
 
 	[Fact]

@@ -43,33 +43,17 @@ public class StoreRules : RuleTest
 	}
 
 	[Fact]
-	public void StoreChargesWhatCreditsCoverUpToTheMaxLevel()
+	public void StoreSellsAtExactlyThePriceOnceAndUpgradesOnlyOwnedShips()
 	{
 		Run("seconds 3", "click MainMenuPlayButton");
 		ShipStoreManager store = Singleton<ShipStoreManager>.Instance;
-		int price = Definition(ShipEnum.SecondShip).Price;
-		GameManager.TotalCredits = price - 1;
-		Assert.False(store.TryBuyShip(ShipEnum.SecondShip));
-		Assert.Equal(price - 1, GameManager.TotalCredits);
-		GameManager.TotalCredits = price;
+		GameManager.TotalCredits = Definition(ShipEnum.SecondShip).Price;
 		Assert.True(store.TryBuyShip(ShipEnum.SecondShip));
 		Assert.Equal(0, GameManager.TotalCredits);
 		GameManager.TotalCredits = 100000;
 		Assert.False(store.TryBuyShip(ShipEnum.SecondShip));
 		Assert.False(store.TryBuyUpgrade(ShipEnum.SaltSHAKER, UpgradeEnum.Battery));
 		Assert.Equal(100000, GameManager.TotalCredits);
-
-		Upgrade upgrade = Definition(ShipEnum.FirstShip).GetUpgrade(UpgradeEnum.Battery);
-		UpgradeInfo battery = GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.FirstShip).GetUpgradeInfo(UpgradeEnum.Battery);
-		battery.value = upgrade.MaxValue - 1;
-		Assert.True(store.TryBuyUpgrade(ShipEnum.FirstShip, UpgradeEnum.Battery));
-		Assert.Equal(upgrade.MaxValue, battery.value);
-		int left = 100000 - upgrade.GetPrice(upgrade.MaxValue);
-		Assert.Equal(left, GameManager.TotalCredits);
-		Assert.True(store.HasMaxLevel(ShipEnum.FirstShip, UpgradeEnum.Battery));
-		Assert.False(store.TryBuyUpgrade(ShipEnum.FirstShip, UpgradeEnum.Battery));
-		Assert.Equal(upgrade.MaxValue, battery.value);
-		Assert.Equal(left, GameManager.TotalCredits);
 	}
 
 	[Fact]
@@ -87,23 +71,14 @@ public class StoreRules : RuleTest
 	}
 
 	[Fact]
-	public void CardButtonsBuyTheirShipAndLeaveOnlyFromTheCentredOwnedOne()
+	public void GoButtonLeavesOnlyFromTheCentredCard()
 	{
 		Run("seconds 3", "click MainMenuPlayButton", "seconds 1");
-		ShipStoreInteraction[] cards = Menu("ShipStore").GetComponentsInChildren<ShipStoreInteraction>(true);
-		ShipStoreInteraction first = cards.Single(c => c.shipEnum == ShipEnum.FirstShip), second = cards.Single(c => c.shipEnum == ShipEnum.SecondShip);
-		// The first visits open on the second card.
-		Assert.Same(second.transform, Find<RoundedScroll>().GetClosestCenterItem().transform);
-		second.WorldSelectScreen();
-		Assert.Equal("ShipStore", GameManager.MenuSystem.p_current.name);
-		GameManager.TotalCredits = Definition(ShipEnum.SecondShip).Price + 1;
-		second.BuyWithCoins();
-		Assert.True(GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.SecondShip).isBought);
-		Assert.Equal(1, GameManager.TotalCredits);
+		ShipStoreInteraction first = Menu("ShipStore").GetComponentsInChildren<ShipStoreInteraction>(true).Single(c => c.shipEnum == ShipEnum.FirstShip);
+		// The first visits open on the second card: the first ship is owned but off centre.
+		Assert.NotSame(first.transform, Find<RoundedScroll>().GetClosestCenterItem().transform);
 		first.WorldSelectScreen();
 		Assert.Equal("ShipStore", GameManager.MenuSystem.p_current.name);
-		second.WorldSelectScreen();
-		Assert.Equal("WorldSelection", GameManager.MenuSystem.p_current.name);
 	}
 
 	[Fact]

@@ -459,11 +459,16 @@ public static partial class Scene
 		PadButton pad = go.AddComponent<PadButton>();
 		pad.button = type;
 		pad.buttonId = id;
+		UiHighlight(go);
+		return pad;
+	}
+
+	static void UiHighlight(GameObject go)
+	{
 		RectTransform rect = go.GetComponent<RectTransform>();
 		GameObject highlight = UiImage(go.name + "Highlight", go.transform, rect.position.x, rect.position.y, rect.sizeDelta.x + 10f, rect.sizeDelta.y + 10f, Color.yellow).gameObject;
 		highlight.tag = "Highlight";
 		highlight.SetActive(false);
-		return pad;
 	}
 
 	// neighbours[i] are button i's up, right, down and left; one button alone has none.

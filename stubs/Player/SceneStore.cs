@@ -22,16 +22,16 @@ public static partial class Scene
 
 	static ShipStoreManager BuildShipStore(Transform canvas, GameManager gm)
 	{
-		GameObject store = StoreUI("ShipStore", canvas, 640f, 360f, 1280f, 720f);
+		GameObject store = UiObj("ShipStore", canvas, 640f, 360f, 1280f, 720f);
 		store.AddComponent<ShipStoreMenu>();
 		PadMenuShipStore pad = store.AddComponent<PadMenuShipStore>();
 		ShipStoreManager ssm = store.AddComponent<ShipStoreManager>();
 		pad.ssm = ssm;
 		pad.buttons = new GameObject[3 * 10 + 9];
-		StoreText("ShipStoreTitle", store.transform, 640f, 680f, "SHIP STORE");
+		UiText("ShipStoreTitle", store.transform, 640f, 680f, "SHIP STORE");
 
-		GameObject scroll = StoreUI("ContentScroll", store.transform, 640f, 360f, 1280f, 720f);
-		GameObject content = StoreUI("ShipStoreContent", scroll.transform, 640f, 360f, 1280f, 720f);
+		GameObject scroll = UiObj("ContentScroll", store.transform, 640f, 360f, 1280f, 720f);
+		GameObject content = UiObj("ShipStoreContent", scroll.transform, 640f, 360f, 1280f, 720f);
 		RoundedScroll rs = scroll.AddComponent<RoundedScroll>();
 		rs.content = content;
 		rs.values16_9 = new RoundedScroll.RoundedScrollValues();
@@ -43,8 +43,8 @@ public static partial class Scene
 		ratio.scale16_9 = ratio.scale4_3 = 1f;
 
 		// The drag band across the middle of the screen; dragging left brings the next ship in.
-		GameObject area = StoreUI("ShipStoreScrollArea", store.transform, 640f, 360f, 1280f, 720f);
-		GameObject band = StoreUI("ShipStoreScrollBand", area.transform, 640f, 360f, 1280f, 432f);
+		GameObject area = UiObj("ShipStoreScrollArea", store.transform, 640f, 360f, 1280f, 720f);
+		GameObject band = UiObj("ShipStoreScrollBand", area.transform, 640f, 360f, 1280f, 432f);
 		band.GetComponent<RectTransform>().anchorMin = new Vector2(0f, 0.2f);
 		band.GetComponent<RectTransform>().anchorMax = new Vector2(1f, 0.8f);
 		ScrollAreaReceiver receiver = band.AddComponent<ScrollAreaReceiver>();
@@ -52,12 +52,12 @@ public static partial class Scene
 		area.AddComponent<ScrollAreaManager>();
 		area.AddComponent<ScrollAreaInput>().ignoreList = new List<RectTransform>();
 
-		GameObject builderObject = StoreUI("ShipStoreBuilder", store.transform, 0f, 0f, 0f, 0f);
+		GameObject builderObject = UiObj("ShipStoreBuilder", store.transform, 0f, 0f, 0f, 0f);
 		ShipStoreBuildier builder = builderObject.AddComponent<ShipStoreBuildier>();
 		builder.shipStoreHolder = content.GetComponent<RectTransform>();
 		builder.shipStoreItemPrefab = StoreShipCard();
 		builder.upgradeStoreItemPrefab = StoreUpgradeSlot();
-		builder.upgradeStoreItemDisabledPrefab = StoreImage("UpgradeStoreItemDisabled", null, 0f, 0f, 280f, 50f, Color.gray).gameObject;
+		builder.upgradeStoreItemDisabledPrefab = UiImage("UpgradeStoreItemDisabled", null, 0f, 0f, 280f, 50f, Color.gray).gameObject;
 		PlayerLoop.MakePrefab(builder.upgradeStoreItemDisabledPrefab);
 		builder.upgradeDefinitionContainer = builderObject.AddComponent<UpgradeDefinitionContainer>();
 		Set(builder.upgradeDefinitionContainer, "upgradeDefinitionList", new List<UpgradeDefinition> {
@@ -74,69 +74,69 @@ public static partial class Scene
 				StoreUpgrade(UpgradeEnum.Battery, 200), StoreUpgrade(UpgradeEnum.Coins, 250)) };
 
 		// Pad ids 1 (the centred ship), 2 (back) and 3 (start); the cards' buttons add their own.
-		GameObject center = StoreUI("ShipStoreCenter", store.transform, 640f, 360f, 320f, 420f);
+		GameObject center = UiObj("ShipStoreCenter", store.transform, 640f, 360f, 320f, 420f);
 		StorePadShip(center, 1, null).highlight = center.transform.GetChild(0).gameObject;
-		GameObject back = StoreButton("ShipStoreBackButton", store.transform, 100f, 60f, gm.OnBackPressed);
+		GameObject back = UiButton("ShipStoreBackButton", store.transform, 100f, 60f, gm.OnBackPressed);
 		StorePadShip(back, 2, null).resetable = true;
-		GameObject start = StoreButton("ShipStoreStartButton", store.transform, 1180f, 60f, ssm.OnShopExitConfirmed, GameManager.OnShowWorldSelectionPressedStatic);
+		GameObject start = UiButton("ShipStoreStartButton", store.transform, 1180f, 60f, ssm.OnShopExitConfirmed, GameManager.OnShowWorldSelectionPressedStatic);
 		StorePadShip(start, 3, null).resetable = true;
 		ssm.activeStartButton = start;
-		ssm.inactiveStartButton = StoreImage("ShipStoreStartLocked", store.transform, 1180f, 60f, 160f, 60f, Color.gray).gameObject;
+		ssm.inactiveStartButton = UiImage("ShipStoreStartLocked", store.transform, 1180f, 60f, 160f, 60f, Color.gray).gameObject;
 		return ssm;
 	}
 
 	static GameObject StoreShipCard()
 	{
-		GameObject card = StoreImage("ShipStoreItem", null, 0f, 0f, 300f, 400f, new Color(0.2f, 0.2f, 0.3f)).gameObject;
+		GameObject card = UiImage("ShipStoreItem", null, 0f, 0f, 300f, 400f, new Color(0.2f, 0.2f, 0.3f)).gameObject;
 		ShipStoreVisual visual = card.AddComponent<ShipStoreVisual>();
 		ShipStoreInteraction interaction = card.AddComponent<ShipStoreInteraction>();
 		interaction.button = card.GetComponent<RectTransform>();
-		visual.iconIamge = StoreImage("ShipIcon", card.transform, 0f, 80f, 160f, 160f, Color.white);
+		visual.iconIamge = UiImage("ShipIcon", card.transform, 0f, 80f, 160f, 160f, Color.white);
 		visual.nameAnimation = StoreAnimation(card, "ShipNameHolder", 180f);
-		visual.nameText = StoreText("ShipName", visual.nameAnimation.animateStuff, 0f, 180f, "");
-		StoreButton("ShipStoreGoButton", visual.nameAnimation.animateStuff, 120f, 180f, interaction.WorldSelectScreen);
+		visual.nameText = UiText("ShipName", visual.nameAnimation.animateStuff, 0f, 180f, "");
+		UiButton("ShipStoreGoButton", visual.nameAnimation.animateStuff, 120f, 180f, interaction.WorldSelectScreen);
 		visual.priceAnimation = StoreAnimation(card, "ShipPriceHolder", -30f);
-		visual.priceText = StoreText("ShipPrice", visual.priceAnimation.animateStuff, 0f, -30f, "");
+		visual.priceText = UiText("ShipPrice", visual.priceAnimation.animateStuff, 0f, -30f, "");
 		visual.buyAnimation = StoreAnimation(card, "ShipBuyHolder", -90f);
-		GameObject buy = StoreButton("ShipStoreBuyButton", visual.buyAnimation.animateStuff, 0f, -90f, interaction.BuyWithCoins);
+		GameObject buy = UiButton("ShipStoreBuyButton", visual.buyAnimation.animateStuff, 0f, -90f, interaction.BuyWithCoins);
 		StorePadShip(buy, 4, null);
 		visual.buyButtonImage = buy;
 		visual.butButton = buy.GetComponent<Button>();
-		visual.buyNormalSprite = StoreSprite("store_buyButton");
-		visual.buyGraySprite = StoreSprite("store_buyButton_gray");
+		visual.buyNormalSprite = UiSprite("store_buyButton");
+		visual.buyGraySprite = UiSprite("store_buyButton_gray");
 		visual.upgradeAnimation = StoreAnimation(card, "ShipUpgradeHolder", -260f);
 		visual.upgradeHolder = visual.upgradeAnimation.animateStuff;
-		visual.lockAffordable = StoreImage("ShipLockAffordable", card.transform, 0f, 80f, 60f, 60f, Color.yellow).gameObject;
-		visual.lockNotAffordable = StoreImage("ShipLockNotAffordable", card.transform, 0f, 80f, 60f, 60f, Color.red).gameObject;
+		visual.lockAffordable = UiImage("ShipLockAffordable", card.transform, 0f, 80f, 60f, 60f, Color.yellow).gameObject;
+		visual.lockNotAffordable = UiImage("ShipLockNotAffordable", card.transform, 0f, 80f, 60f, 60f, Color.red).gameObject;
 		PlayerLoop.MakePrefab(card);
 		return card;
 	}
 
 	static GameObject StoreUpgradeSlot()
 	{
-		GameObject slot = StoreImage("UpgradeStoreItem", null, 0f, 0f, 280f, 50f, new Color(0.3f, 0.3f, 0.4f)).gameObject;
+		GameObject slot = UiImage("UpgradeStoreItem", null, 0f, 0f, 280f, 50f, new Color(0.3f, 0.3f, 0.4f)).gameObject;
 		UpgradeStoreVisual visual = slot.AddComponent<UpgradeStoreVisual>();
 		UpgradeStoreInteraction interaction = slot.AddComponent<UpgradeStoreInteraction>();
-		visual.iconImage = StoreImage("UpgradeIcon", slot.transform, -120f, 0f, 40f, 40f, Color.white);
-		visual.nameText = StoreText("UpgradeName", slot.transform, -60f, 10f, "");
-		visual.priceText = StoreText("UpgradePrice", slot.transform, 60f, 10f, "");
-		GameObject bar = StoreUI("UpgradeProgress", slot.transform, 0f, -15f, 120f, 10f);
+		visual.iconImage = UiImage("UpgradeIcon", slot.transform, -120f, 0f, 40f, 40f, Color.white);
+		visual.nameText = UiText("UpgradeName", slot.transform, -60f, 10f, "");
+		visual.priceText = UiText("UpgradePrice", slot.transform, 60f, 10f, "");
+		GameObject bar = UiObj("UpgradeProgress", slot.transform, 0f, -15f, 120f, 10f);
 		visual.progressBar = bar.AddComponent<ProgressBar>();
-		visual.progressBar.slicePrefab = StoreImage("UpgradeSlice", null, 0f, 0f, 5f, 10f, Color.white).gameObject;
+		visual.progressBar.slicePrefab = UiImage("UpgradeSlice", null, 0f, 0f, 5f, 10f, Color.white).gameObject;
 		PlayerLoop.MakePrefab(visual.progressBar.slicePrefab);
 		visual.progressBar.maxSliceQuantity = 20;
 		visual.progressBar.spacing = 6f;
 		visual.progressBar.boughtColor = Color.green;
 		visual.progressBar.availableColor = Color.white;
 		visual.progressBar.lockedColor = Color.gray;
-		GameObject buy = StoreButton("UpgradeBuyButton", slot.transform, 100f, 0f, interaction.BuyUpgradeWithCoins);
+		GameObject buy = UiButton("UpgradeBuyButton", slot.transform, 100f, 0f, interaction.BuyUpgradeWithCoins);
 		visual.plusImage = buy.GetComponent<Image>();
-		visual.plusActiveSprite = StoreSprite("store_shipSkil_buyButton");
-		visual.plusGraySprite = StoreSprite("store_shipSkil_buyButton_gray");
+		visual.plusActiveSprite = UiSprite("store_shipSkil_buyButton");
+		visual.plusGraySprite = UiSprite("store_shipSkil_buyButton_gray");
 		visual.plusImage.sprite = visual.plusGraySprite;
 		StorePadShip(buy, 5, visual.plusImage).hangInput = true;
 		// PadMenuShipStore tells the info button by this name.
-		GameObject info = StoreButton("ButtonInfo", slot.transform, 130f, 0f, interaction.InfoPopUp);
+		GameObject info = UiButton("ButtonInfo", slot.transform, 130f, 0f, interaction.InfoPopUp);
 		StorePadShip(info, 6, visual.plusImage).hangInput = true;
 		slot.AddComponent<StoreSlotNames>().buyButton = buy;
 		PlayerLoop.MakePrefab(slot);
@@ -146,7 +146,7 @@ public static partial class Scene
 	static ShipStoreAnimation StoreAnimation(GameObject card, string holder, float y)
 	{
 		ShipStoreAnimation animation = card.AddComponent<ShipStoreAnimation>();
-		animation.animateStuff = StoreUI(holder, card.transform, 0f, y, 300f, 60f).GetComponent<RectTransform>();
+		animation.animateStuff = UiObj(holder, card.transform, 0f, y, 300f, 60f).GetComponent<RectTransform>();
 		animation.animationSpeed = 20f;
 		animation.xMoveCurve = AnimationCurve.Linear(0f, 0f, 1f, 0f);
 		animation.scaleCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
@@ -157,11 +157,11 @@ public static partial class Scene
 
 	static ShipDefinition StoreShip(Transform parent, ShipEnum type, string shipName, int price, bool ownByDefault, params Upgrade[] upgrades)
 	{
-		ShipDefinition ship = StoreUI("Ship" + type, parent, 0f, 0f, 0f, 0f).AddComponent<ShipDefinition>();
+		ShipDefinition ship = UiObj("Ship" + type, parent, 0f, 0f, 0f, 0f).AddComponent<ShipDefinition>();
 		Set(ship, "shipModel", ShipModels[(int)type]);
 		Set(ship, "shipEnum", type);
 		Set(ship, "shipName", shipName);
-		Set(ship, "shipIcon", StoreSprite("ship_" + type));
+		Set(ship, "shipIcon", UiSprite("ship_" + type));
 		Set(ship, "price", price);
 		Set(ship, "ownByDefault", ownByDefault);
 		Set(ship, "upgradeList", new List<Upgrade>(upgrades));
@@ -183,7 +183,7 @@ public static partial class Scene
 	{
 		UpgradeDefinition definition = new UpgradeDefinition();
 		Set(definition, "type", type);
-		Set(definition, "icon", StoreSprite("upgrade_" + type));
+		Set(definition, "icon", UiSprite("upgrade_" + type));
 		Set(definition, "comment", comment);
 		Set(definition, "name", upgradeName);
 		return definition;
@@ -191,30 +191,30 @@ public static partial class Scene
 
 	static void BuildUpgradeInfo(Transform canvas, ShipStoreManager ssm)
 	{
-		GameObject screen = StoreUI("UpgradeInfoScreen", canvas, 640f, 360f, 1280f, 720f);
+		GameObject screen = UiObj("UpgradeInfoScreen", canvas, 640f, 360f, 1280f, 720f);
 		UpgradeInfoScreen info = screen.AddComponent<UpgradeInfoScreen>();
-		Set(info, "upgradeName", StoreText("UpgradeInfoName", screen.transform, 640f, 500f, ""));
-		Set(info, "commentText", StoreText("UpgradeInfoComment", screen.transform, 640f, 400f, ""));
-		Set(info, "spriteHolder", StoreImage("UpgradeInfoIcon", screen.transform, 640f, 300f, 100f, 100f, Color.white));
-		GameObject close = StoreButton("UpgradeInfoScreenCloseButton", screen.transform, 640f, 150f, ssm.OnUpgradeInfoScreenClick);
-		StorePadMenu(screen, PadMenu.MenuType.UpgradeInfoMenu, StorePad(close, PadButton.ButtonType.Default, 0));
+		Set(info, "upgradeName", UiText("UpgradeInfoName", screen.transform, 640f, 500f, ""));
+		Set(info, "commentText", UiText("UpgradeInfoComment", screen.transform, 640f, 400f, ""));
+		Set(info, "spriteHolder", UiImage("UpgradeInfoIcon", screen.transform, 640f, 300f, 100f, 100f, Color.white));
+		GameObject close = UiButton("UpgradeInfoScreenCloseButton", screen.transform, 640f, 150f, ssm.OnUpgradeInfoScreenClick);
+		UiPadMenu(screen, PadMenu.MenuType.UpgradeInfoMenu, UiPad(close, PadButton.ButtonType.Default, 0));
 		ssm.upgradeInfoScreen = info;
 		ssm.GetComponent<PadMenuShipStore>().hintMenu = info;
 	}
 
 	static void BuildWorldSelection(Transform canvas, GameManager gm, PadController pc)
 	{
-		GameObject screen = StoreUI("WorldSelection", canvas, 640f, 360f, 1280f, 720f);
+		GameObject screen = UiObj("WorldSelection", canvas, 640f, 360f, 1280f, 720f);
 		WorldMenu menu = screen.AddComponent<WorldMenu>();
 		WorldSelectManager manager = screen.AddComponent<WorldSelectManager>();
-		StoreText("WorldSelectionTitle", screen.transform, 640f, 680f, "SELECT WORLD");
+		UiText("WorldSelectionTitle", screen.transform, 640f, 680f, "SELECT WORLD");
 
-		GameObject scroll = StoreUI("WorldScroll", screen.transform, 640f, 420f, 1280f, 240f);
-		GameObject content = StoreUI("WorldScrollContent", scroll.transform, 640f, 420f, 1280f, 240f);
+		GameObject scroll = UiObj("WorldScroll", screen.transform, 640f, 420f, 1280f, 240f);
+		GameObject content = UiObj("WorldScrollContent", scroll.transform, 640f, 420f, 1280f, 240f);
 		ScrollRect scrollRect = scroll.AddComponent<ScrollRect>();
 		scrollRect.content = content.GetComponent<RectTransform>();
 		ShopScroll shopScroll = scroll.AddComponent<ShopScroll>();
-		shopScroll.snapPoint = StoreUI("WorldSnapPoint", screen.transform, 640f, 420f, 10f, 10f).GetComponent<RectTransform>();
+		shopScroll.snapPoint = UiObj("WorldSnapPoint", screen.transform, 640f, 420f, 10f, 10f).GetComponent<RectTransform>();
 		shopScroll.zoomDistance = 200f;
 		ButtonScrollableAxisX axis = scroll.AddComponent<ButtonScrollableAxisX>();
 		axis.tolerateDistance = 20f;
@@ -224,56 +224,56 @@ public static partial class Scene
 		for (int i = 0; i < 3; i++)
 		{
 			float x = 640f + 400f * i;
-			GameObject item = StoreImage("World" + (i + 1), content.transform, x, 420f, 300f, 200f, new Color(0.2f, 0.3f, 0.2f)).gameObject;
+			GameObject item = UiImage("World" + (i + 1), content.transform, x, 420f, 300f, 200f, new Color(0.2f, 0.3f, 0.2f)).gameObject;
 			item.tag = "ScrollItem";
 			WorldItemInteraction world = item.AddComponent<WorldItemInteraction>();
 			world.worldID = i + 1;
 			world.name = names[i];
 			world.distanceToWin = distances[i];
 			world.priceCoins = prices[i];
-			world.worldNameText = StoreText("World" + (i + 1) + "Name", item.transform, x, 480f, "");
-			world.worldRecordText = StoreText("World" + (i + 1) + "Record", item.transform, x, 360f, "");
-			world.lockImageObject = StoreImage("World" + (i + 1) + "Lock", item.transform, x, 420f, 60f, 60f, Color.red).gameObject;
+			world.worldNameText = UiText("World" + (i + 1) + "Name", item.transform, x, 480f, "");
+			world.worldRecordText = UiText("World" + (i + 1) + "Record", item.transform, x, 360f, "");
+			world.lockImageObject = UiImage("World" + (i + 1) + "Lock", item.transform, x, 420f, 60f, 60f, Color.red).gameObject;
 			StoreWorldPointer pointer = item.AddComponent<StoreWorldPointer>();
 			pointer.down.AddPersistentListener(axis.StartDrag);
 			pointer.up.AddPersistentListener(axis.EndDrag);
 		}
 
-		GameObject buyPanel = StoreUI("WorldSelectionBuyPanel", screen.transform, 640f, 200f, 600f, 100f);
+		GameObject buyPanel = UiObj("WorldSelectionBuyPanel", screen.transform, 640f, 200f, 600f, 100f);
 		BuyButtonsVisual buyVisual = buyPanel.AddComponent<BuyButtonsVisual>();
-		buyVisual.coinPriceText = StoreText("WorldSelectionPrice", buyPanel.transform, 640f, 220f, "");
-		buyVisual.distanceText = StoreText("WorldSelectionDistance", buyPanel.transform, 540f, 180f, "");
-		buyVisual.worldText = StoreText("WorldSelectionDistanceWorld", buyPanel.transform, 740f, 180f, "");
-		GameObject buy = StoreButton("WorldSelectionBuyButton", buyPanel.transform, 640f, 130f, manager.BuyWorldWithCoins);
+		buyVisual.coinPriceText = UiText("WorldSelectionPrice", buyPanel.transform, 640f, 220f, "");
+		buyVisual.distanceText = UiText("WorldSelectionDistance", buyPanel.transform, 540f, 180f, "");
+		buyVisual.worldText = UiText("WorldSelectionDistanceWorld", buyPanel.transform, 740f, 180f, "");
+		GameObject buy = UiButton("WorldSelectionBuyButton", buyPanel.transform, 640f, 130f, manager.BuyWorldWithCoins);
 		buyVisual.buyCoinsButton = buy.GetComponent<Button>();
 		buyVisual.buyCoinsImage = buy.GetComponent<Image>();
-		buyVisual.normalBuyCoins = buyVisual.buyCoinsImage.sprite = StoreSprite("BTN_buyCoins");
-		buyVisual.disabledBuyCoins = StoreSprite("BTN_buyCoins_bw");
+		buyVisual.normalBuyCoins = buyVisual.buyCoinsImage.sprite = UiSprite("BTN_buyCoins");
+		buyVisual.disabledBuyCoins = UiSprite("BTN_buyCoins_bw");
 
-		GameObject ranking = StoreUI("WorldSelectionRanking", screen.transform, 1000f, 420f, 200f, 100f);
+		GameObject ranking = UiObj("WorldSelectionRanking", screen.transform, 1000f, 420f, 200f, 100f);
 		ranking.AddComponent<CanvasGroup>();
 		RankingVisual rankingVisual = ranking.AddComponent<RankingVisual>();
-		rankingVisual.holder = StoreUI("WorldSelectionRankingHolder", ranking.transform, 1000f, 420f, 200f, 100f);
-		rankingVisual.rankingText = StoreText("WorldSelectionRank", rankingVisual.holder.transform, 1000f, 440f, "");
-		rankingVisual.rankingButton = StoreButton("WorldSelectionRankingButton", rankingVisual.holder.transform, 1000f, 390f, rankingVisual.OnRankingPressed).GetComponent<Button>();
+		rankingVisual.holder = UiObj("WorldSelectionRankingHolder", ranking.transform, 1000f, 420f, 200f, 100f);
+		rankingVisual.rankingText = UiText("WorldSelectionRank", rankingVisual.holder.transform, 1000f, 440f, "");
+		rankingVisual.rankingButton = UiButton("WorldSelectionRankingButton", rankingVisual.holder.transform, 1000f, 390f, rankingVisual.OnRankingPressed).GetComponent<Button>();
 
-		GameObject rankInfo = StoreUI("WorldSelectionRankInfo", screen.transform, 640f, 620f, 400f, 40f);
+		GameObject rankInfo = UiObj("WorldSelectionRankInfo", screen.transform, 640f, 620f, 400f, 40f);
 		RankingUpdater updater = rankInfo.AddComponent<RankingUpdater>();
-		updater.holder = StoreUI("WorldSelectionRankInfoHolder", rankInfo.transform, 640f, 620f, 400f, 40f);
-		updater.text = StoreText("WorldSelectionRankInfoPlace", updater.holder.transform, 560f, 620f, "");
-		updater.worldNamer = StoreText("WorldSelectionRankInfoWorld", updater.holder.transform, 720f, 620f, "").gameObject.AddComponent<WorldNamer>();
+		updater.holder = UiObj("WorldSelectionRankInfoHolder", rankInfo.transform, 640f, 620f, 400f, 40f);
+		updater.text = UiText("WorldSelectionRankInfoPlace", updater.holder.transform, 560f, 620f, "");
+		updater.worldNamer = UiText("WorldSelectionRankInfoWorld", updater.holder.transform, 720f, 620f, "").gameObject.AddComponent<WorldNamer>();
 
-		GameObject start = StoreButton("WorldSelectionStartButton", screen.transform, 1180f, 60f, gm.OnStartGamePressed);
-		start.GetComponent<Image>().sprite = StoreSprite("BTN_03");
+		GameObject start = UiButton("WorldSelectionStartButton", screen.transform, 1180f, 60f, gm.OnStartGamePressed);
+		start.GetComponent<Image>().sprite = UiSprite("BTN_03");
 		menu.startButton = start.GetComponent<Button>();
-		GameObject back = StoreButton("WorldSelectionBackButton", screen.transform, 100f, 60f, gm.OnBackPressed);
+		GameObject back = UiButton("WorldSelectionBackButton", screen.transform, 100f, 60f, gm.OnBackPressed);
 
 		// Pad: 0 start, 1 the world scroll, 2 buy, 3 back; neighbours are up, right, down, left.
-		PadButton padStart = StorePad(start, PadButton.ButtonType.WorldButton, 0);
-		PadButton padScroll = StorePad(scroll, PadButton.ButtonType.WorldScroll, 1);
-		PadButton padBuy = StorePad(buy, PadButton.ButtonType.WorldButton, 2);
-		PadButton padBack = StorePad(back, PadButton.ButtonType.Default, 3);
-		PadMenu pad = StorePadMenu(screen, PadMenu.MenuType.WorldMenu, padScroll,
+		PadButton padStart = UiPad(start, PadButton.ButtonType.WorldButton, 0);
+		PadButton padScroll = UiPad(scroll, PadButton.ButtonType.WorldScroll, 1);
+		PadButton padBuy = UiPad(buy, PadButton.ButtonType.WorldButton, 2);
+		PadButton padBack = UiPad(back, PadButton.ButtonType.Default, 3);
+		PadMenu pad = UiPadMenu(screen, PadMenu.MenuType.WorldMenu, padScroll,
 			new[] { padScroll, null, null, padBack }, new[] { padStart, padBack, padBuy, null },
 			new[] { padScroll, padStart, null, padBack }, new[] { padScroll, padBuy, null, null });
 		PadRectScrollInput padScrollInput = scroll.AddComponent<PadRectScrollInput>();
@@ -285,31 +285,31 @@ public static partial class Scene
 
 	static void BuildPremiumShop(Transform canvas, GameManager gm)
 	{
-		GameObject screen = StoreUI("PremiumShop", canvas, 640f, 360f, 1280f, 720f);
+		GameObject screen = UiObj("PremiumShop", canvas, 640f, 360f, 1280f, 720f);
 		screen.AddComponent<MenuScreen>();
 		PremiumShop shop = screen.AddComponent<PremiumShop>();
 		IAPManager iap = screen.AddComponent<IAPManager>();
 		ProductDatabase database = Object.FindObjectOfType<ProductDatabase>();
 		ProductManager products = Object.FindObjectOfType<ProductManager>();
-		StoreText("PremiumShopTitle", screen.transform, 640f, 680f, "PREMIUM SHOP");
+		UiText("PremiumShopTitle", screen.transform, 640f, 680f, "PREMIUM SHOP");
 		Set(shop, "productDatabase", database);
-		Set(shop, "coinsText", StoreText("PremiumShopCoins", screen.transform, 640f, 620f, ""));
+		Set(shop, "coinsText", UiText("PremiumShopCoins", screen.transform, 640f, 620f, ""));
 		string[] packs = { "Little", "Medium", "Big", "Mega" };
 		UnityAction[] clicks = { iap.OnLittlePackButtonClicked, iap.OnMediumPackButtonClicked, iap.OnBigPackButtonClicked, iap.OnMegaPackButtonClicked };
 		List<GameObject> touchOnly = new List<GameObject>();
 		for (int i = 0; i < 4; i++)
 		{
-			Set(shop, packs[i].ToLower() + "PackText", StoreText("PremiumShop" + packs[i] + "PackCoins", screen.transform, 250f + 260f * i, 450f, ""));
-			touchOnly.Add(StoreButton("PremiumShop" + packs[i] + "PackButton", screen.transform, 250f + 260f * i, 380f, clicks[i]));
+			Set(shop, packs[i].ToLower() + "PackText", UiText("PremiumShop" + packs[i] + "PackCoins", screen.transform, 250f + 260f * i, 450f, ""));
+			touchOnly.Add(UiButton("PremiumShop" + packs[i] + "PackButton", screen.transform, 250f + 260f * i, 380f, clicks[i]));
 		}
-		touchOnly.Add(StoreButton("PremiumShopRestoreButton", screen.transform, 1180f, 60f, products.RequestRestore));
+		touchOnly.Add(UiButton("PremiumShopRestoreButton", screen.transform, 1180f, 60f, products.RequestRestore));
 		string[] popups = { "Error", "Successful", "Cancel" };
 		string[] messages = { "PURCHASE FAILED", "PURCHASE SUCCESSFUL", "PURCHASE CANCELLED" };
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject popup = StoreImage("PremiumShop" + popups[i] + "Popup", screen.transform, 640f, 360f, 500f, 250f, Color.black).gameObject;
-			StoreText("PremiumShop" + popups[i] + "Message", popup.transform, 640f, 400f, messages[i]);
-			StoreButton("PremiumShop" + popups[i] + "OkButton", popup.transform, 640f, 290f, () => popup.SetActive(false));
+			GameObject popup = UiImage("PremiumShop" + popups[i] + "Popup", screen.transform, 640f, 360f, 500f, 250f, Color.black).gameObject;
+			UiText("PremiumShop" + popups[i] + "Message", popup.transform, 640f, 400f, messages[i]);
+			UiButton("PremiumShop" + popups[i] + "OkButton", popup.transform, 640f, 290f, () => popup.SetActive(false));
 			Set(shop, popups[i].ToLower() + "Popup", popup);
 			popup.SetActive(false);
 		}
@@ -317,137 +317,74 @@ public static partial class Scene
 		Set(iap, "premiumShop", shop);
 		Set(iap, "productDatabase", database);
 		screen.AddComponent<PremiumShopDeactivator>().objectsToDeactivate = touchOnly.ToArray();
-		GameObject back = StoreButton("PremiumShopBackButton", screen.transform, 100f, 60f, gm.OnBackPressed);
-		StorePadMenu(screen, PadMenu.MenuType.MainMenu, StorePad(back, PadButton.ButtonType.Default, 0));
+		GameObject back = UiButton("PremiumShopBackButton", screen.transform, 100f, 60f, gm.OnBackPressed);
+		UiPadMenu(screen, PadMenu.MenuType.MainMenu, UiPad(back, PadButton.ButtonType.Default, 0));
 	}
 
 	static void BuildCloudConflict(Transform canvas, GameManager gm)
 	{
-		GameObject screen = StoreUI("CloudConflict", canvas, 640f, 360f, 1280f, 720f);
+		GameObject screen = UiObj("CloudConflict", canvas, 640f, 360f, 1280f, 720f);
 		screen.AddComponent<MenuScreen>();
 		CloudSaveConflictManager conflict = screen.AddComponent<CloudSaveConflictManager>();
-		StoreText("CloudConflictTitle", screen.transform, 640f, 680f, "SAVED GAMES DIFFER");
+		UiText("CloudConflictTitle", screen.transform, 640f, 680f, "SAVED GAMES DIFFER");
 		conflict.localInfo = StoreSaveInfo(screen.transform, "CloudConflictLocal", 400f);
 		conflict.cloudInfo = StoreSaveInfo(screen.transform, "CloudConflictCloud", 880f);
-		GameObject local = StoreButton("CloudConflictLocalButton", screen.transform, 400f, 150f, conflict.ChooseLocalSave);
-		GameObject cloud = StoreButton("CloudConflictCloudButton", screen.transform, 880f, 150f, conflict.ChooseCloudSave);
-		GameObject back = StoreButton("CloudConflictBackButton", screen.transform, 100f, 60f, gm.OnBackPressed);
+		GameObject local = UiButton("CloudConflictLocalButton", screen.transform, 400f, 150f, conflict.ChooseLocalSave);
+		GameObject cloud = UiButton("CloudConflictCloudButton", screen.transform, 880f, 150f, conflict.ChooseCloudSave);
+		GameObject back = UiButton("CloudConflictBackButton", screen.transform, 100f, 60f, gm.OnBackPressed);
 		conflict.backButton = back.GetComponent<Button>();
-		PadButton padLocal = StorePad(local, PadButton.ButtonType.Default, 0);
-		PadButton padCloud = StorePad(cloud, PadButton.ButtonType.Default, 1);
-		PadButton padBack = StorePad(back, PadButton.ButtonType.Default, 2);
-		StorePadMenu(screen, PadMenu.MenuType.MainMenu, padLocal,
+		PadButton padLocal = UiPad(local, PadButton.ButtonType.Default, 0);
+		PadButton padCloud = UiPad(cloud, PadButton.ButtonType.Default, 1);
+		PadButton padBack = UiPad(back, PadButton.ButtonType.Default, 2);
+		UiPadMenu(screen, PadMenu.MenuType.MainMenu, padLocal,
 			new[] { null, padCloud, padBack, null }, new[] { null, null, padBack, padLocal }, new[] { padLocal, null, null, null });
 
 		// The main menu's cloud icon: spinning while loading, a button to this dialog on a conflict.
-		GameObject status = StoreUI("MainMenuCloud", GameObject.Find("MainMenu").transform, 1200f, 660f, 80f, 80f);
+		GameObject status = UiObj("MainMenuCloud", GameObject.Find("MainMenu").transform, 1200f, 660f, 80f, 80f);
 		CloudButton cloudButton = status.AddComponent<CloudButton>();
-		cloudButton.holder = StoreUI("MainMenuCloudHolder", status.transform, 1200f, 660f, 80f, 80f);
-		cloudButton.loadingImage = StoreImage("MainMenuCloudLoading", cloudButton.holder.transform, 1200f, 660f, 60f, 60f, Color.white);
-		cloudButton.conflictImage = StoreImage("MainMenuCloudConflict", cloudButton.holder.transform, 1200f, 660f, 60f, 60f, Color.red);
-		cloudButton.conflictButton = StoreButton("MainMenuCloudButton", cloudButton.holder.transform, 1200f, 660f, gm.OnShowCloudConflictPressed).GetComponent<Button>();
+		cloudButton.holder = UiObj("MainMenuCloudHolder", status.transform, 1200f, 660f, 80f, 80f);
+		cloudButton.loadingImage = UiImage("MainMenuCloudLoading", cloudButton.holder.transform, 1200f, 660f, 60f, 60f, Color.white);
+		cloudButton.conflictImage = UiImage("MainMenuCloudConflict", cloudButton.holder.transform, 1200f, 660f, 60f, 60f, Color.red);
+		cloudButton.conflictButton = UiButton("MainMenuCloudButton", cloudButton.holder.transform, 1200f, 660f, gm.OnShowCloudConflictPressed).GetComponent<Button>();
 	}
 
 	static CloudSaveConflictManager.SaveConflictInfo StoreSaveInfo(Transform screen, string side, float x)
 	{
 		CloudSaveConflictManager.SaveConflictInfo info = new CloudSaveConflictManager.SaveConflictInfo();
-		StoreText(side + "Label", screen, x, 600f, side.EndsWith("Local") ? "THIS DEVICE" : "CLOUD");
-		info.shipCountText = StoreText(side + "Ships", screen, x, 540f, "");
-		info.upgradeCountText = StoreText(side + "Upgrades", screen, x, 490f, "");
-		info.worldCountText = StoreText(side + "Worlds", screen, x, 440f, "");
-		info.coinCountText = StoreText(side + "Coins", screen, x, 390f, "");
-		info.dateText = StoreText(side + "Date", screen, x, 340f, "");
-		info.timeText = StoreText(side + "Time", screen, x, 290f, "");
+		UiText(side + "Label", screen, x, 600f, side.EndsWith("Local") ? "THIS DEVICE" : "CLOUD");
+		info.shipCountText = UiText(side + "Ships", screen, x, 540f, "");
+		info.upgradeCountText = UiText(side + "Upgrades", screen, x, 490f, "");
+		info.worldCountText = UiText(side + "Worlds", screen, x, 440f, "");
+		info.coinCountText = UiText(side + "Coins", screen, x, 390f, "");
+		info.dateText = UiText(side + "Date", screen, x, 340f, "");
+		info.timeText = UiText(side + "Time", screen, x, 290f, "");
 		return info;
 	}
 
 	static void BuildDebugPanel(Transform canvas, GameManager gm)
 	{
 		// The section names LevelManager writes in debug mode, over every screen.
-		GameObject sections = StoreUI("DebugLevelSections", canvas, 100f, 500f, 200f, 300f);
-		StoreText("levelSectionNames", sections.transform, 100f, 500f, "");
+		GameObject sections = UiObj("DebugLevelSections", canvas, 100f, 500f, 200f, 300f);
+		UiText("levelSectionNames", sections.transform, 100f, 500f, "");
 
-		GameObject screen = StoreUI("DebugPanel", canvas, 640f, 360f, 1280f, 720f);
+		GameObject screen = UiObj("DebugPanel", canvas, 640f, 360f, 1280f, 720f);
 		screen.AddComponent<MenuScreen>();
-		StoreText("DebugPanelTitle", screen.transform, 640f, 680f, "DEVELOPER PANEL");
+		UiText("DebugPanelTitle", screen.transform, 640f, 680f, "DEVELOPER PANEL");
 		MyDebug debug = screen.AddComponent<MyDebug>();
 		debug.MyDebugCanvas = screen;
 		debug.levelSectionNameHandler = sections;
-		GameObject god = StoreButton("DebugPanelGodModeButton", screen.transform, 640f, 560f, debug.SwitchGodMode);
-		debug.GodModeButtonText = StoreText("DebugPanelGodMode", god.transform, 640f, 560f, "");
+		GameObject god = UiButton("DebugPanelGodModeButton", screen.transform, 640f, 560f, debug.SwitchGodMode);
+		debug.GodModeButtonText = UiText("DebugPanelGodMode", god.transform, 640f, 560f, "");
 		PadButton[] pads = {
-			StorePad(god, PadButton.ButtonType.Default, 0),
-			StorePad(StoreButton("DebugPanelMoneyButton", screen.transform, 640f, 460f, debug.SwichMoneyAmount), PadButton.ButtonType.Default, 1),
-			StorePad(StoreButton("DebugPanelRecordsButton", screen.transform, 640f, 360f, debug.SetWorldRecords), PadButton.ButtonType.Default, 2),
-			StorePad(StoreButton("DebugPanelResetPrefsButton", screen.transform, 640f, 260f, debug.ResetPrefs), PadButton.ButtonType.Default, 3),
-			StorePad(StoreButton("DebugPanelBackButton", screen.transform, 640f, 120f, gm.OnBackPressed), PadButton.ButtonType.Default, 4) };
+			UiPad(god, PadButton.ButtonType.Default, 0),
+			UiPad(UiButton("DebugPanelMoneyButton", screen.transform, 640f, 460f, debug.SwichMoneyAmount), PadButton.ButtonType.Default, 1),
+			UiPad(UiButton("DebugPanelRecordsButton", screen.transform, 640f, 360f, debug.SetWorldRecords), PadButton.ButtonType.Default, 2),
+			UiPad(UiButton("DebugPanelResetPrefsButton", screen.transform, 640f, 260f, debug.ResetPrefs), PadButton.ButtonType.Default, 3),
+			UiPad(UiButton("DebugPanelBackButton", screen.transform, 640f, 120f, gm.OnBackPressed), PadButton.ButtonType.Default, 4) };
 		PadButton[][] column = new PadButton[5][];
 		for (int i = 0; i < 5; i++)
 			column[i] = new[] { i > 0 ? pads[i - 1] : null, null, i < 4 ? pads[i + 1] : null, null };
-		StorePadMenu(screen, PadMenu.MenuType.MainMenu, pads[0], column);
-	}
-
-	// A UI object: a RectTransform centred at (x, y) in screen pixels.
-	static GameObject StoreUI(string name, Transform parent, float x, float y, float width, float height)
-	{
-		GameObject go = new GameObject(name);
-		RectTransform rect = go.AddComponent<RectTransform>();
-		if (parent != null)
-			rect.SetParent(parent);
-		rect.position = new Vector3(x, y, 0f);
-		rect.localScale = Vector3.one;
-		rect.sizeDelta = new Vector2(width, height);
-		return go;
-	}
-
-	static Image StoreImage(string name, Transform parent, float x, float y, float width, float height, Color color)
-	{
-		Image image = StoreUI(name, parent, x, y, width, height).AddComponent<Image>();
-		image.color = color;
-		return image;
-	}
-
-	static Text StoreText(string name, Transform parent, float x, float y, string text)
-	{
-		Text label = StoreUI(name, parent, x, y, 200f, 40f).AddComponent<Text>();
-		label.text = text;
-		label.color = Color.white;
-		return label;
-	}
-
-	static GameObject StoreButton(string name, Transform parent, float x, float y, params UnityAction[] calls)
-	{
-		GameObject go = StoreImage(name, parent, x, y, 160f, 60f, new Color(0.1f, 0.5f, 0.9f)).gameObject;
-		Button button = go.AddComponent<Button>();
-		foreach (UnityAction call in calls)
-			button.onClick.AddPersistentListener(call);
-		return go;
-	}
-
-	static Sprite StoreSprite(string name)
-	{
-		Sprite sprite = new Sprite();
-		sprite.name = name;
-		return sprite;
-	}
-
-	// The pad highlight: a child tagged "Highlight" that the pad menus switch on for the selection.
-	static GameObject StoreHighlight(GameObject go)
-	{
-		RectTransform rect = go.GetComponent<RectTransform>();
-		GameObject highlight = StoreImage(go.name + "Highlight", go.transform, rect.position.x, rect.position.y, rect.sizeDelta.x + 10f, rect.sizeDelta.y + 10f, Color.yellow).gameObject;
-		highlight.tag = "Highlight";
-		highlight.SetActive(false);
-		return highlight;
-	}
-
-	static PadButton StorePad(GameObject go, PadButton.ButtonType type, int id)
-	{
-		PadButton pad = go.AddComponent<PadButton>();
-		pad.button = type;
-		pad.buttonId = id;
-		StoreHighlight(go);
-		return pad;
+		UiPadMenu(screen, PadMenu.MenuType.MainMenu, pads[0], column);
 	}
 
 	static PadButtonShipStore StorePadShip(GameObject go, int id, Image upgradeImage)
@@ -455,22 +392,7 @@ public static partial class Scene
 		PadButtonShipStore pad = go.AddComponent<PadButtonShipStore>();
 		pad.id = id;
 		pad.upgradeImage = upgradeImage;
-		StoreHighlight(go);
-		return pad;
-	}
-
-	// neighbours[i] are button i's up, right, down and left; one button alone has none.
-	static PadMenu StorePadMenu(GameObject screen, PadMenu.MenuType type, PadButton reset, params PadButton[][] neighbours)
-	{
-		PadMenu pad = screen.AddComponent<PadMenu>();
-		pad.menu = type;
-		pad.button = ControllerButtons.BUTA;
-		pad.resetPosition = reset;
-		if (neighbours.Length == 0)
-			neighbours = new[] { new PadButton[4] };
-		pad.Buttons = new PadButtonArray[neighbours.Length];
-		for (int i = 0; i < neighbours.Length; i++)
-			pad.Buttons[i] = new PadButtonArray { PBArray = neighbours[i] };
+		UiHighlight(go);
 		return pad;
 	}
 }
