@@ -73,6 +73,7 @@ public class GameManager : MonoBehaviour
 	private string infoMessage;
 	private float infoTimeLeft;
 	private bool infoCountdown;
+	private bool readySeen;
 	private bool resuming;
 	private float countTime;
 	private int countedNumbers;
@@ -177,7 +178,10 @@ public class GameManager : MonoBehaviour
 		}
 		else if (CurrentState == GameState.Ready)
 		{
-			SetState(GameState.Playing);
+			// Playing starts a frame later, so the other scripts see Ready once: RadialTimer clears the power-up timer in it.
+			if (readySeen)
+				SetState(GameState.Playing);
+			readySeen = !readySeen;
 		}
 		else if (CurrentState == GameState.InMenus && menuSystem.p_current == menuSystem.GetScreen(MAIN_MENU) && Input.GetKeyDown(KeyCode.Escape))
 		{
@@ -256,6 +260,7 @@ public class GameManager : MonoBehaviour
 		pickupMagnet.setScale(PowerupManager.GetMultiplier(UpgradeEnum.Magnet));
 		PowerupManager.ResetAll();
 		TotalSessionTimes++;
+		readySeen = false;
 		SetState(GameState.Ready);
 	}
 
@@ -478,6 +483,8 @@ public class GameManager : MonoBehaviour
 
 	public void OnStartGamePressed()
 	{
-		StartRun();
+		// As WorldItemInteraction.Clicked: a cloud save applied over the local one can unbuy the selected world.
+		if (WorldsInfo.GetWorldItemInfo(SelectedWorldID).isBought)
+			StartRun();
 	}
 }

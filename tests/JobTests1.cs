@@ -13,7 +13,7 @@ public class JobTests1 : PlayerTest
 	// Main menu -> ship store (the first visits open on the second ship; a drag to the right centres
 	// the first, owned one) -> its start button -> world selection.
 	// A drag of about 100 pixels moves the carousel by one ship.
-	const string TO_STORE = "click MainMenuPlayButton", FIRST_SHIP = "drag 640 360 900 360", NEXT_SHIP = "drag 640 360 540 360", PREVIOUS_SHIP = "drag 640 360 740 360";
+	const string TO_STORE = "click MainMenuPlayButton", FIRST_SHIP = "drag 640 360 900 360", NEXT_SHIP = "drag 640 360 540 360";
 
 	void ToWorlds()
 	{
@@ -110,14 +110,14 @@ public class JobTests1 : PlayerTest
 		Start();
 		Assert.Equal(ShipEnum.SecondShip, GameManager.ShipsInfo.activeShip);
 
-		// A card's go button leaves only from an owned ship.
+		// A card's go button leaves only from an owned ship, and makes it the active one.
 		Run("seconds 3", TO_STORE, "seconds 1", NEXT_SHIP, "release", "seconds 1", "click ShipStoreGoButton");
 		Assert.Contains("screens: ShipStore", Run("show"));
 		Assert.Null(GameObject.Find("ShipStoreStartButton"));
-		Run(PREVIOUS_SHIP, "release", "seconds 1");
-		Assert.Equal("SECOND SHIP", Text("ShipName"));
+		Run(FIRST_SHIP, "release", "seconds 1");
+		Assert.Equal("FIRST SHIP", Text("ShipName"));
 		Run("click ShipStoreGoButton");
-		Assert.Contains("screens: WorldSelection", Run("show"));
+		Assert.Contains("screens: WorldSelection | world: 1 | ship: FirstShip", Run("show"));
 	}
 
 	[Fact]

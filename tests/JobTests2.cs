@@ -43,12 +43,10 @@ public class JobTests2 : PlayerTest
 		return shown + Run("seconds 1");
 	}
 
-	// Runs straight on until the ship crashes, declining a continue offer.
+	// Runs straight on until the ship crashes; a first run is too short for a continue offer.
 	void RunToGameOver()
 	{
 		Until(() => GameManager.CurrentState != State.Playing, 60);
-		if (GameManager.CurrentState == State.NoAds)
-			Run("click ContinueCloseButton");
 		Assert.Equal(State.Dead, GameManager.CurrentState);
 	}
 
@@ -239,6 +237,7 @@ public class JobTests2 : PlayerTest
 		Run("click DebugPanelMoneyButton");
 		Assert.Equal(10001, GameManager.TotalCredits);
 		Run("click DebugPanelRecordsButton");
+		Assert.Equal(new[] { 1, 2, 3 }, GameManager.WorldsInfo.worldItemInfoList.Select(w => w.worldID));
 		Assert.All(GameManager.WorldsInfo.worldItemInfoList, w => Assert.Equal(10001, w.record));
 		Run("click DebugPanelMoneyButton", "click DebugPanelRecordsButton");
 		Assert.Equal(0, GameManager.TotalCredits);

@@ -3,15 +3,23 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Power-ups and energy in play: the credit multiplier, the booster achievement, the energy drain and the spawner.
+// Power-ups and energy in play: the credit multiplier and its achievement, the energy drain and the spawner.
 public class PlayRules : RuleTest
 {
 	[Fact]
-	public void CreditMultiplierStepsToSixAndRunsOut()
+	public void CreditMultiplierStepsToSixUnlockingBoosterFrenzyAndRunsOut()
 	{
 		Run("seconds 3");
-		for (int i = 0; i < 7; i++)
-			PowerupManager.SetCreditMultiplier();
+		// Booster frenzy has its own achievement id, so upgrade frenzy unlocked first does not hide it.
+		Singleton<RankingCloudAdapter>.Instance.p_rankingInstance.AchievementUnlock(Achievements.achievement_upgrade_frenzy);
+		PowerupManager.SetCreditMultiplier();
+		PowerupManager.SetCreditMultiplier();
+		Assert.Equal(3f, PowerupManager.GetCreditMultiplier());
+		Assert.Contains("achievement_booster_frenzy unlocked", Printed(() =>
+		{
+			for (int i = 0; i < 5; i++)
+				PowerupManager.SetCreditMultiplier();
+		}));
 		Assert.Equal(6f, PowerupManager.GetCreditMultiplier());
 		// The timer is 5 s times the Multiplier upgrade's value.
 		float timer = 5f * PowerupManager.GetMultiplier(UpgradeEnum.Multiplier);
@@ -19,19 +27,6 @@ public class PlayRules : RuleTest
 		Assert.Equal(6f, PowerupManager.GetCreditMultiplier());
 		Run("seconds 0.6");
 		Assert.Equal(1f, PowerupManager.GetCreditMultiplier());
-	}
-
-	[Fact]
-	public void BoosterFrenzyUnlocksAtSixAfterUpgradeFrenzy()
-	{
-		Run("seconds 3");
-		Assert.Contains("achievement_upgrade_frenzy unlocked", Printed(() =>
-			Singleton<RankingCloudAdapter>.Instance.p_rankingInstance.AchievementUnlock(Achievements.achievement_upgrade_frenzy)));
-		Assert.Contains("achievement_booster_frenzy unlocked", Printed(() =>
-		{
-			for (int i = 0; i < 5; i++)
-				PowerupManager.SetCreditMultiplier();
-		}));
 	}
 
 	[Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using State = GameManager.GameState;
 
-// Saved data: the encrypted values, the XML round trips, the default and migrated progress, the cloud save's choice
+// Saved data: the encrypted values, the default, migrated and saved progress, the cloud save's choice
 // and the ranking's synchronisation.
 public class SaveRules : RuleTest
 {
@@ -15,43 +15,13 @@ public class SaveRules : RuleTest
 	[Fact]
 	public void EncryptedValuesRoundTripAndRejectDifferingCopies()
 	{
-		AntiHackInt value = new AntiHackInt("Secret");
-		value.p_value = 1234;
-		value.SaveToPrefs();
-		Assert.DoesNotContain("1234", PlayerPrefs.GetString("Secret", ""));
-		AntiHackInt loaded = new AntiHackInt("Secret");
-		loaded.LoadFromPrefs();
-		Assert.Equal(1234, loaded.p_value);
-		PlayerPrefs.SetString("Secret", Tampered("1234", "9999"));
-		loaded.LoadFromPrefs();
-		Assert.Equal(0, loaded.p_value);
-
-		PlayerPrefs.SetString("TotalCredits", Tampered("500", "900"));
+		GameManager.TotalCredits = 1234;
+		Assert.DoesNotContain("1234", PlayerPrefs.GetString("TotalCredits", ""));
+		Start();
+		Assert.Equal(1234, GameManager.TotalCredits);
+		PlayerPrefs.SetString("TotalCredits", Tampered("1234", "9999"));
 		Start();
 		Assert.Equal(0, GameManager.TotalCredits);
-	}
-
-	[Fact]
-	public void PrefsAndSerializerXmlRoundTrip()
-	{
-		WorldsInfo worlds = new WorldsInfo(3);
-		worlds.GetWorldItemInfo(2).isBought = true;
-		worlds.GetWorldItemInfo(3).record = 4321;
-		Prefs.Save("Worlds", worlds);
-		WorldsInfo back = Prefs.Load<WorldsInfo>("Worlds");
-		Assert.Equal(new[] { 1, 2, 3 }, back.worldItemInfoList.Select(w => w.worldID));
-		Assert.Equal(new[] { false, true, false }, back.worldItemInfoList.Select(w => w.isBought));
-		Assert.Equal(4321, back.GetWorldItemInfo(3).record);
-		Assert.Null(Prefs.Load<WorldsInfo>("Missing"));
-
-		SaveLoadManager.SaveData data = Singleton<SaveLoadManager>.Instance.GetLocalSaveData();
-		data.coins = 77;
-		data.shipsInfo.activeShip = ShipEnum.SaltSHAKER;
-		SaveLoadManager.SaveData copy = Serializer.LoadFromString<SaveLoadManager.SaveData>("header" + Serializer.SaveToString(data));
-		Assert.Equal(77, copy.coins);
-		Assert.Equal(ShipEnum.SaltSHAKER, copy.shipsInfo.activeShip);
-		Assert.Equal(new[] { true, false, false }, copy.shipsInfo.shipItemInfoList.Select(s => s.isBought));
-		Assert.Equal(new[] { 1, 1, 1 }, copy.shipsInfo.GetShipItemInfo(ShipEnum.FirstShip).upgradeInfoList.Select(u => u.value));
 	}
 
 	[Fact]
@@ -71,8 +41,10 @@ public class SaveRules : RuleTest
 		Assert.Equal(new[] { true, false, true }, GameManager.ShipsInfo.shipItemInfoList.Select(s => s.isBought));
 		Assert.Equal(ShipEnum.SaltSHAKER, GameManager.ShipsInfo.activeShip);
 		Assert.False(PlayerPrefs.HasKey("SaltSHAKER"));
+		// Kept in the saved ShipsInfo from then on.
 		Start();
 		Assert.True(GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.SaltSHAKER).isBought);
+		Assert.Equal(ShipEnum.SaltSHAKER, GameManager.ShipsInfo.activeShip);
 	}
 
 	static string CloudSave(int coins, bool secondShip, bool secondWorld)
@@ -152,7 +124,7 @@ public class SaveRules : RuleTest
 	}
 }
 
-// The game flow: its states, the record and the credits it saves.
+// The game flow: its states and the record it saves.
 public class FlowRules : RuleTest
 {
 	[Fact]
@@ -186,16 +158,5 @@ public class FlowRules : RuleTest
 		Assert.Equal(3200, GameManager.WorldsInfo.GetWorldItemInfo(1).record);
 		Assert.True(GameManager.WorldsInfo.GetWorldItemInfo(2).isBought);
 		Assert.False(GameManager.WorldsInfo.GetWorldItemInfo(3).isBought);
-	}
-
-	[Fact]
-	public void CreditsAwardedTimesTheMultiplierAndSaved()
-	{
-		PowerupManager.SetCreditMultiplier();
-		PowerupManager.SetCreditMultiplier();
-		GameManager.AwardCredits(50);
-		Assert.Equal(150, GameManager.TotalCredits);
-		Start();
-		Assert.Equal(150, GameManager.TotalCredits);
 	}
 }

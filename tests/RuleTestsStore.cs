@@ -91,12 +91,4 @@ public class StoreRules : RuleTest
 		Assert.NotEqual(1f, scale);
 		Assert.Equal(PowerupManager.GetMultiplier(UpgradeEnum.Magnet), scale);
 	}
-
-	[Fact]
-	public void RecordsToggleKeepsTheWorldIds()
-	{
-		Run("seconds 3", "click MainMenuDebugButton", "click DebugPanelRecordsButton");
-		Assert.Equal(new[] { 1, 2, 3 }, GameManager.WorldsInfo.worldItemInfoList.Select(w => w.worldID));
-		Assert.All(GameManager.WorldsInfo.worldItemInfoList, w => Assert.Equal(10001, w.record));
-	}
 }

@@ -115,11 +115,22 @@ public static class Commands
 			output.Add("error: unknown key " + name);
 	}
 
-	// Touch and mouse button 0 together: the ship carousel reads the mouse, other code the touches.
+	static GameObject s_pressed;
+
+	// Touch and mouse button 0 together: the ship carousel reads the mouse, other code the touches. As the event system does,
+	// the press goes to the last made active handler under the finger (a world item: tap or swipe), the release to the pressed one.
 	static void Touch(Vector3 position, TouchPhase phase, Vector2 delta)
 	{
 		Input.SetMouse(position, phase != TouchPhase.Ended);
-		Then(() => Input.SetTouches(new UnityEngine.Touch { position = position, phase = phase, deltaPosition = delta }));
+		Then(() =>
+		{
+			Input.SetTouches(new UnityEngine.Touch { position = position, phase = phase, deltaPosition = delta });
+			if (phase == TouchPhase.Began)
+				ExecuteEvents.PointerDown(s_pressed = Object.FindObjectsOfType<MonoBehaviour>().Where(b => b is IPointerDownHandler && b.gameObject.activeInHierarchy
+					&& RectTransformUtility.RectangleContainsScreenPoint(b.GetComponent<RectTransform>(), position, null)).Select(b => b.gameObject).LastOrDefault());
+			else if (phase == TouchPhase.Ended)
+				ExecuteEvents.PointerUp(s_pressed);
+		});
 	}
 
 	// Presses at the start, moves in ten frames (dragging the ScrollRects under the start point), and holds until release.
@@ -152,14 +163,17 @@ public static class Commands
 			output.Add("player: " + (player.gameObject.activeInHierarchy ? "" : "(off) ") + "x " + Fmt(player.transform.position.x) + " z " + Fmt(player.transform.position.z)
 				+ " tilt " + Fmt(player.GetHorizontalTilt()) + (player.isInvincible ? " invincible" : ""));
 		foreach (Text text in Object.FindObjectsOfType<Text>())
-			if (text.isActiveAndEnabled && !string.IsNullOrEmpty(text.text))
+			if (text.isActiveAndEnabled && !string.IsNullOrEmpty(text.text) && text.transform.lossyScale.x * text.transform.lossyScale.y != 0f)
 				output.Add("  " + text.name + ": " + text.text.Replace("\n", " / "));
 		output.Add("sliders: " + string.Join(", ", Object.FindObjectsOfType<Slider>().Where(s => s.gameObject.activeInHierarchy)
 			.Select(s => s.name + " " + s.value.ToString("0.00", CultureInfo.InvariantCulture))));
 		// Buttons and the other objects that take pointer events (option toggles, carousel items); sliders are left out.
-		output.Add("buttons: " + string.Join(", ", Object.FindObjectsOfType<MonoBehaviour>()
-			.Where(b => b.gameObject.activeInHierarchy && b is IEventSystemHandler && (b is Button || !(b is Selectable)))
-			.GroupBy(b => b.gameObject).Select(g => g.Key.name + (g.OfType<Button>().Any(b => !b.enabled || !b.interactable) ? " (off)" : ""))));
+		// A name shown twice (the upgrade slots' "ButtonInfo") gets its parent's, as click takes it: "Parent/Name"; "(pad)" marks the pad's highlight.
+		List<IGrouping<GameObject, MonoBehaviour>> shown = Object.FindObjectsOfType<MonoBehaviour>()
+			.Where(b => b.gameObject.activeInHierarchy && b is IEventSystemHandler && (b is Button || !(b is Selectable))).GroupBy(b => b.gameObject).ToList();
+		output.Add("buttons: " + string.Join(", ", shown.Select(g => (shown.Count(o => o.Key.name == g.Key.name) > 1 ? g.Key.transform.parent.name + "/" : "")
+			+ g.Key.name + (g.OfType<Button>().Any(b => !b.enabled || !b.interactable) ? " (off)" : "")
+			+ (g.Key.transform.Cast<Transform>().Any(t => t.gameObject.activeSelf && t.tag == "Highlight") ? " (pad)" : ""))));
 	}
 
 	static string Names(IEnumerable<Component> components)

@@ -110,8 +110,9 @@ public static partial class Scene
 		GameObject title = UiText("PauseTitle", screen.transform, 640f, 560f, "PAUSED").gameObject;
 		GameObject resume = UiButton("PauseResumeButton", screen.transform, 640f, 400f, gm.OnResumePressed);
 		GameObject exit = UiButton("PauseExitButton", screen.transform, 640f, 300f, gm.OnExitToMenuPressed);
-		// Made before the pause PadMenu, so a pad's resume starts its count in the same frame as GameManager's.
-		UnpauseCounting counting = gm.unpauseCounting = screen.AddComponent<UnpauseCounting>();
+		// Made before the pause PadMenu, so a pad's resume starts its count in the same frame as GameManager's; on its own
+		// object beside the screens, so a count that a crash cuts short still ends and brings the pause button back.
+		UnpauseCounting counting = gm.unpauseCounting = UiObj("PauseCounting", c, 640f, 360f, 10f, 10f).AddComponent<UnpauseCounting>();
 		counting.numbers = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 			counting.numbers[i] = UiText("PauseCount" + (3 - i), screen.transform, 640f, 360f, (3 - i).ToString()).gameObject;

@@ -250,12 +250,13 @@ public static partial class Scene
 		buyVisual.normalBuyCoins = buyVisual.buyCoinsImage.sprite = UiSprite("BTN_buyCoins");
 		buyVisual.disabledBuyCoins = UiSprite("BTN_buyCoins_bw");
 
-		GameObject ranking = UiObj("WorldSelectionRanking", screen.transform, 1000f, 420f, 200f, 100f);
+		// Below the carousel, so a tap on the next world's card reaches the card.
+		GameObject ranking = UiObj("WorldSelectionRanking", screen.transform, 1000f, 270f, 200f, 100f);
 		ranking.AddComponent<CanvasGroup>();
 		RankingVisual rankingVisual = ranking.AddComponent<RankingVisual>();
-		rankingVisual.holder = UiObj("WorldSelectionRankingHolder", ranking.transform, 1000f, 420f, 200f, 100f);
-		rankingVisual.rankingText = UiText("WorldSelectionRank", rankingVisual.holder.transform, 1000f, 440f, "");
-		rankingVisual.rankingButton = UiButton("WorldSelectionRankingButton", rankingVisual.holder.transform, 1000f, 390f, rankingVisual.OnRankingPressed).GetComponent<Button>();
+		rankingVisual.holder = UiObj("WorldSelectionRankingHolder", ranking.transform, 1000f, 270f, 200f, 100f);
+		rankingVisual.rankingText = UiText("WorldSelectionRank", rankingVisual.holder.transform, 1000f, 290f, "");
+		rankingVisual.rankingButton = UiButton("WorldSelectionRankingButton", rankingVisual.holder.transform, 1000f, 250f, rankingVisual.OnRankingPressed).GetComponent<Button>();
 
 		GameObject rankInfo = UiObj("WorldSelectionRankInfo", screen.transform, 640f, 620f, 400f, 40f);
 		RankingUpdater updater = rankInfo.AddComponent<RankingUpdater>();

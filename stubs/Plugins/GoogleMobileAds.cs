@@ -26,7 +26,7 @@ namespace GoogleMobileAds.Api
 
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
-		public string Message { get; set; }
+		public string Message { get; }
 	}
 
 	public class BannerView

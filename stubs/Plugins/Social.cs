@@ -22,8 +22,8 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILeaderboard
 	{
 		string id { get; set; }
-		TimeScope timeScope { get; set; }
-		UserScope userScope { get; set; }
+		TimeScope timeScope { set; }
+		UserScope userScope { set; }
 		IScore localUserScore { get; }
 		void SetUserFilter(string[] userIDs);
 		void LoadScores(Action<bool> callback);
@@ -67,8 +67,8 @@ namespace UnityEngine
 		class Leaderboard : ILeaderboard
 		{
 			public string id { get; set; }
-			public TimeScope timeScope { get; set; }
-			public UserScope userScope { get; set; }
+			public TimeScope timeScope { set { } }
+			public UserScope userScope { set { } }
 			public IScore localUserScore { get { return null; } }
 			public void SetUserFilter(string[] userIDs) { }
 			public void LoadScores(Action<bool> callback) { callback(false); }

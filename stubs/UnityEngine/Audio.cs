@@ -14,7 +14,6 @@ namespace UnityEngine
         public void Play() => isPlaying = true;
         public void Stop() { isPlaying = false; time = 0; }
         public void Pause() => isPlaying = false;
-        public void UnPause() => isPlaying = true;
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 }

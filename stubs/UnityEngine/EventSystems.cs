@@ -4,10 +4,7 @@ using System.Collections.Generic;
 namespace UnityEngine.EventSystems
 {
     public abstract class UIBehaviour : MonoBehaviour { }
-    public class PointerEventData
-    {
-        public Vector2 position { get; set; }
-    }
+    public class PointerEventData { }
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
@@ -30,7 +27,7 @@ namespace UnityEngine.EventSystems
             var handlers = new List<T>();
             foreach (MonoBehaviour b in target.GetComponentsInChildren<MonoBehaviour>())
                 if (b.gameObject == target && b is T h && b.isActiveAndEnabled) handlers.Add(h);
-            var data = new PointerEventData { position = Input.mousePosition };
+            var data = new PointerEventData();
             foreach (T h in handlers) handle(h, data);
         }
     }

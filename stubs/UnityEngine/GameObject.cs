@@ -141,7 +141,6 @@ namespace UnityEngine
             foreach (var ch in m_Transform.m_Children) ch.m_GameObject.AddInChildren(list, includeInactive);
         }
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {

@@ -2,15 +2,14 @@
 using System.Collections.Generic;
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Mouse0 = 323, JoystickButton0 = 330 }
+    public enum KeyCode { Escape = 27, Mouse0 = 323, JoystickButton0 = 330 }
 
     public sealed class Input
     {

@@ -15,17 +15,16 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 size { get; set; } = new Vector3(1, 1, 1);
-        public Vector3 center { get; set; }
         public override Bounds bounds
         {
             get
             {
                 transform.World(out var p, out var q, out var s);
                 var h = Vector3.Scale(s, size) * 0.5f;
-                if (q.x == 0 && q.y == 0 && q.z == 0) return new Bounds(p + Vector3.Scale(s, center), new Vector3(Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z)) * 2f);
+                if (q.x == 0 && q.y == 0 && q.z == 0) return new Bounds(p, new Vector3(Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z)) * 2f);
                 var ax = q * new Vector3(h.x, 0, 0); var ay = q * new Vector3(0, h.y, 0); var az = q * new Vector3(0, 0, h.z);
                 var e = new Vector3(Math.Abs(ax.x) + Math.Abs(ay.x) + Math.Abs(az.x), Math.Abs(ax.y) + Math.Abs(ay.y) + Math.Abs(az.y), Math.Abs(ax.z) + Math.Abs(ay.z) + Math.Abs(az.z));
-                return new Bounds(p + q * Vector3.Scale(s, center), e * 2f);
+                return new Bounds(p, e * 2f);
             }
         }
     }

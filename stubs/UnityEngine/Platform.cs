@@ -5,14 +5,13 @@ namespace UnityEngine
     public struct Resolution
     {
         public int width { get; set; }
-        public int height { get; set; }
     }
     public sealed class Screen
     {
         public static int width { get; private set; } = 1280;
         public static int height { get; private set; } = 720;
         public static float dpi { get; private set; } = 160f;
-        public static Resolution currentResolution => new Resolution { width = width, height = height };
+        public static Resolution currentResolution => new Resolution { width = width };
         public static void Set(int width, int height, float dpi) { Screen.width = width; Screen.height = height; Screen.dpi = dpi; }
     }
     public sealed class Application

@@ -23,7 +23,7 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         [field: SerializeField] public bool interactable { get; set; } = true;
-        [field: SerializeField] public Graphic targetGraphic { get; set; }
+        [field: SerializeField] public Graphic targetGraphic { get; }
         public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
     }
@@ -32,7 +32,7 @@ namespace UnityEngine.UI
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+        public ButtonClickedEvent onClick => m_OnClick;
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (isActiveAndEnabled && interactable) m_OnClick.Invoke();
@@ -42,12 +42,11 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
-        [SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
+        [SerializeField] float m_MinValue = 0f, m_MaxValue = 1f, m_Value;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
         [field: SerializeField] public RectTransform fillRect { get; set; }
-        public SliderEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
-        public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
-        public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
+        public SliderEvent onValueChanged => m_OnValueChanged;
+        public float minValue => m_MinValue;
         public float value
         {
             get => m_Value;
@@ -65,17 +64,13 @@ namespace UnityEngine.UI
     public class ScrollRect : UIBehaviour
     {
         [field: SerializeField] public RectTransform content { get; set; }
-        [field: SerializeField] public RectTransform viewport { get; set; }
-        [field: SerializeField] public bool horizontal { get; set; } = true;
-        [field: SerializeField] public bool vertical { get; set; } = true;
         Vector2 m_Velocity;
-        public Vector2 velocity { get => m_Velocity; set => m_Velocity = Axes(value); }
-        public float verticalNormalizedPosition { get => GetNormalized(1); set => SetNormalized(1, value); }
+        public Vector2 velocity { get => m_Velocity; set => m_Velocity = value; }
+        public float verticalNormalizedPosition { set => SetNormalized(1, value); }
 
         // A one-second drag by delta, then release: the content moves by delta and keeps delta per second as its velocity.
         public void Drag(Vector2 delta)
         {
-            delta = Axes(delta);
             content.position += (Vector3)delta;
             m_Velocity = delta;
         }
@@ -90,15 +85,9 @@ namespace UnityEngine.UI
             if (Mathf.Abs(m_Velocity.y) < 1) m_Velocity.y = 0;
         }
 
-        Vector2 Axes(Vector2 v) => new Vector2(horizontal ? v.x : 0, vertical ? v.y : 0);
-        RectTransform View => viewport != null ? viewport : (RectTransform)transform;
+        RectTransform View => (RectTransform)transform;
         // Free travel: the content's size minus the view's; position 0 puts the content's left/bottom edge on the view's.
         float Travel(int axis) => (content.sizeDelta[axis] - View.sizeDelta[axis]) * 0.5f;
-        float GetNormalized(int axis)
-        {
-            float travel = Travel(axis);
-            return travel <= 0 ? 0 : ((View.position[axis] - content.position[axis]) / travel + 1) * 0.5f;
-        }
         void SetNormalized(int axis, float value)
         {
             Vector3 p = content.position;
