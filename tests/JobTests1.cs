@@ -20,28 +20,6 @@ public class JobTests1 : PlayerTest
 		Run(TO_STORE, "seconds 1", FIRST_SHIP, "release", "seconds 1", "click ShipStoreStartButton", "seconds 1");
 	}
 
-	// A run in the first world; debug starts the player as --debug does (the developer panel's god mode is on).
-	void StartRun(bool debug = false)
-	{
-		if (debug)
-			Scene.Build(Path.Combine(dir, "PlayerPrefs.txt"), 1, true);
-		Run("seconds 3");
-		ToWorlds();
-		Run("click WorldSelectionStartButton");
-		Assert.True(Until(() => GameManager.CurrentState == State.Playing, 5f));
-	}
-
-	static bool Until(Func<bool> done, float seconds)
-	{
-		for (int i = 0; i < seconds * 60f; i++)
-		{
-			if (done())
-				return true;
-			PlayerLoop.Frame();
-		}
-		return done();
-	}
-
 	static string Text(string name)
 	{
 		return GameObject.Find(name).GetComponent<Text>().text;
@@ -210,7 +188,8 @@ public class JobTests1 : PlayerTest
 	[Fact]
 	public void Job07_SteerLeftAndRight()
 	{
-		StartRun(debug: true);
+		Start(debug: true);
+		StartRun();
 		Transform ship = GameManager.Player.transform;
 		Run("seconds 3");
 		float x = ship.position.x;
@@ -228,7 +207,8 @@ public class JobTests1 : PlayerTest
 	[Fact]
 	public void Job08_CollectCreditsAndAMultiplier()
 	{
-		StartRun(debug: true);
+		Start(debug: true);
+		StartRun();
 		Assert.True(Until(() => GameManager.TotalCredits > 0, 20f));
 		Assert.Equal(50, GameManager.TotalCredits);
 		Assert.Equal("CREDITS +50", Text("HUDInfoText"));
@@ -268,7 +248,8 @@ public class JobTests1 : PlayerTest
 	[Fact]
 	public void Job10_ContinueAfterTheRewardedAd()
 	{
-		StartRun(debug: true);
+		Start(debug: true);
+		StartRun();
 		Assert.True(Until(() => GameManager.CurrentDistance > 310f, 60f));
 		// Far enough for the offer; the developer panel's god mode off (SwitchGodMode), the next obstacle crashes.
 		MyDebug.GodMode = false;

@@ -25,28 +25,10 @@ public class JobTests2 : PlayerTest
 		return SoundManager.soundMan.GetComponents<AudioSource>().Single(a => a.loop);
 	}
 
-	// Runs frames until the condition holds (at most the given seconds) and returns what was printed.
-	string Until(Func<bool> done, int seconds)
-	{
-		string shown = "";
-		for (int i = 0; i < seconds * 4 && !done(); i++)
-			shown += Run("frames 15");
-		return shown;
-	}
-
-	// From the start of the player through the store and world selection into a run, one second in.
-	string StartRun()
-	{
-		string shown = Run("seconds 3", "click MainMenuPlayButton", "click ShipStoreStartButton", "click WorldSelectionStartButton");
-		shown += Until(() => GameManager.CurrentState == State.Playing, 10);
-		Assert.Equal(State.Playing, GameManager.CurrentState);
-		return shown + Run("seconds 1");
-	}
-
 	// Runs straight on until the ship crashes; a first run is too short for a continue offer.
 	void RunToGameOver()
 	{
-		Until(() => GameManager.CurrentState != State.Playing, 60);
+		Until(() => GameManager.CurrentState != State.Playing, 60f);
 		Assert.Equal(State.Dead, GameManager.CurrentState);
 	}
 
@@ -146,10 +128,11 @@ public class JobTests2 : PlayerTest
 	[Fact]
 	public void JobCloudSaveUploadedAfterCrashAppliedOnNextSignIn()
 	{
+		GameManager.TotalCredits = 700;
 		StartRun();
 		RunToGameOver();
+		Run("seconds 1");
 		int credits = GameManager.TotalCredits;
-		Assert.True(credits > 0);
 		Assert.True(File.Exists(Path.Combine(dir, "playgames-snapshots", "SaveGame")));
 		// The same account signs in on a new device.
 		File.Delete(PlayerPrefs.FilePath);

@@ -19,10 +19,32 @@ public abstract class PlayerTest : IDisposable
 		Start();
 	}
 
-	// Starts the player (again): a second start sees the first one's saved progress.
-	protected void Start()
+	// Starts the player (again): a second start sees the first one's saved progress; debug as --debug does.
+	protected void Start(bool debug = false)
 	{
-		Scene.Build(Path.Combine(dir, "PlayerPrefs.txt"), 1, false);
+		Scene.Build(Path.Combine(dir, "PlayerPrefs.txt"), 1, debug);
+	}
+
+	// From the start of the player through the store and world selection into a run, one second in; returns what was printed.
+	protected string StartRun()
+	{
+		int from = output.GetStringBuilder().Length;
+		Run("seconds 3", "click MainMenuPlayButton", "click ShipStoreStartButton", "click WorldSelectionStartButton");
+		Assert.True(Until(() => GameManager.CurrentState == GameManager.GameState.Playing, 10f));
+		Run("seconds 1");
+		return output.ToString().Substring(from);
+	}
+
+	// Runs frames until the condition holds, for at most the given seconds.
+	protected static bool Until(Func<bool> done, float seconds)
+	{
+		for (int i = 0; i < seconds * 60f; i++)
+		{
+			if (done())
+				return true;
+			PlayerLoop.Frame();
+		}
+		return done();
 	}
 
 	protected string Run(params string[] commands)

@@ -19,12 +19,6 @@ public abstract class RuleTest : PlayerTest
 		return Array.Find(Menu(screen).GetComponentsInChildren<T>(true), c => name == null || c.gameObject.name == name);
 	}
 
-	protected void StartRun()
-	{
-		Run("seconds 3", "click MainMenuPlayButton", "click ShipStoreStartButton", "click WorldSelectionStartButton", "seconds 2");
-		Assert.Equal(GameManager.GameState.Playing, GameManager.CurrentState);
-	}
-
 	protected string Printed(Action action)
 	{
 		int from = output.GetStringBuilder().Length;
