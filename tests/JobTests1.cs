@@ -20,11 +20,6 @@ public class JobTests1 : PlayerTest
 		Run(TO_STORE, "seconds 1", FIRST_SHIP, "release", "seconds 1", "click ShipStoreStartButton", "seconds 1");
 	}
 
-	static string Text(string name)
-	{
-		return GameObject.Find(name).GetComponent<Text>().text;
-	}
-
 	static ShipItemInfo Ship(ShipEnum ship)
 	{
 		return GameManager.ShipsInfo.GetShipItemInfo(ship);

@@ -15,11 +15,6 @@ public class JobTests2 : PlayerTest
 		return GameObject.Find(name) != null;
 	}
 
-	static string Text(string name)
-	{
-		return GameObject.Find(name).GetComponent<Text>().text;
-	}
-
 	static AudioSource Music()
 	{
 		return SoundManager.soundMan.GetComponents<AudioSource>().Single(a => a.loop);
@@ -211,7 +206,7 @@ public class JobTests2 : PlayerTest
 	public void JobDeveloperPanelToggles()
 	{
 		// The player started with --debug.
-		Scene.Build(PlayerPrefs.FilePath, 1, true);
+		Start(debug: true);
 		Run("seconds 3", "click MainMenuDebugButton");
 		Assert.Equal("True", Text("DebugPanelGodMode"));
 		Run("click DebugPanelGodModeButton");

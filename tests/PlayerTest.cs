@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,11 +29,12 @@ public abstract class PlayerTest : IDisposable
 	// From the start of the player through the store and world selection into a run, one second in; returns what was printed.
 	protected string StartRun()
 	{
-		int from = output.GetStringBuilder().Length;
-		Run("seconds 3", "click MainMenuPlayButton", "click ShipStoreStartButton", "click WorldSelectionStartButton");
-		Assert.True(Until(() => GameManager.CurrentState == GameManager.GameState.Playing, 10f));
-		Run("seconds 1");
-		return output.ToString().Substring(from);
+		return Printed(() =>
+		{
+			Run("seconds 3", "click MainMenuPlayButton", "click ShipStoreStartButton", "click WorldSelectionStartButton");
+			Assert.True(Until(() => GameManager.CurrentState == GameManager.GameState.Playing, 10f));
+			Run("seconds 1");
+		});
 	}
 
 	// Runs frames until the condition holds, for at most the given seconds.
@@ -49,10 +51,24 @@ public abstract class PlayerTest : IDisposable
 
 	protected string Run(params string[] commands)
 	{
+		return Printed(() =>
+		{
+			foreach (string c in commands)
+				Commands.Execute(c);
+		});
+	}
+
+	// What the action printed.
+	protected string Printed(Action action)
+	{
 		int from = output.GetStringBuilder().Length;
-		foreach (string c in commands)
-			Commands.Execute(c);
+		action();
 		return output.ToString().Substring(from);
+	}
+
+	protected static string Text(string name)
+	{
+		return GameObject.Find(name).GetComponent<Text>().text;
 	}
 
 	protected static T Find<T>() where T : UnityEngine.Object

@@ -3,8 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Shared steps of the rule tests (RuleTests*.cs): screens by name, a run started through the menus, what a call printed,
-// and the private members a rule lives in.
+// Shared steps of the rule tests (RuleTests*.cs): screens by name and the private members a rule lives in.
 public abstract class RuleTest : PlayerTest
 {
 	const BindingFlags ANY = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -17,13 +16,6 @@ public abstract class RuleTest : PlayerTest
 	protected static T In<T>(string screen, string name = null) where T : Component
 	{
 		return Array.Find(Menu(screen).GetComponentsInChildren<T>(true), c => name == null || c.gameObject.name == name);
-	}
-
-	protected string Printed(Action action)
-	{
-		int from = output.GetStringBuilder().Length;
-		action();
-		return output.ToString().Substring(from);
 	}
 
 	protected static T Get<T>(object target, string field)

@@ -36,8 +36,7 @@ public class PlayRules : RuleTest
 		GameManager.SaveShipsInfo();
 		// Past the grace time of the first enable, at load.
 		Run("seconds 7", "click MainMenuPlayButton", "click ShipStoreStartButton", "click WorldSelectionStartButton");
-		for (int i = 0; i < 300 && GameManager.CurrentState != GameManager.GameState.Playing; i++)
-			PlayerLoop.Frame();
+		Assert.True(Until(() => GameManager.CurrentState == GameManager.GameState.Playing, 5f));
 		GameManager.Player.isInvincible = true;
 		PlayerEnergy energy = GameManager.Player.GetComponent<PlayerEnergy>();
 		List<float> levels = new List<float>();

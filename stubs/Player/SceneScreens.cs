@@ -13,7 +13,7 @@ public static partial class Scene
 	static void BuildScreens()
 	{
 		GameManager gm = Object.FindObjectOfType<GameManager>();
-		PadController pc = GameObject.Find("PadController").GetComponent<PadController>();
+		PadController pc = gm.padController;
 		GameObject canvas = UiObj("Canvas", null, 640f, 360f, 1280f, 720f);
 		canvas.AddComponent<Canvas>();
 		gm.menuSystem = canvas.AddComponent<MenuSystem>();
@@ -211,14 +211,14 @@ public static partial class Scene
 		Set(info, "coinReward", UiText("RewardCoins", banner.transform, 640f, 360f, "COINS!").gameObject);
 		Set(info, "shipReward", UiText("RewardShip", banner.transform, 640f, 360f, "NEW SHIP!").gameObject);
 		Set(info, "worldReward", UiText("RewardWorld", banner.transform, 640f, 360f, "NEW WORLD!").gameObject);
-		Set(info, "xPositionOverTime", AnimationCurve.Linear(0f, 0f, 1f, 1f));
-		Set(info, "backgroundFade", AnimationCurve.Linear(0f, 1f, 1f, 0f));
+		Set(info, "xPositionOverTime", Linear());
+		Set(info, "backgroundFade", Linear(1f, 0f));
 		Set(info, "duration", 2f);
 
 		GameObject particle = UiImage("CoinParticle", null, 0f, 0f, 20f, 20f, Color.yellow).gameObject;
 		CanvasParticles2 canvasParticle = particle.AddComponent<CanvasParticles2>();
-		Set(canvasParticle, "scaleCurve", AnimationCurve.Linear(0f, 1f, 1f, 0f));
-		Set(canvasParticle, "fadeCurve", AnimationCurve.Linear(0f, 1f, 1f, 0f));
+		Set(canvasParticle, "scaleCurve", Linear(1f, 0f));
+		Set(canvasParticle, "fadeCurve", Linear(1f, 0f));
 		Set(canvasParticle, "minDuration", 0.5f);
 		Set(canvasParticle, "maxDuration", 1f);
 		PlayerLoop.MakePrefab(particle);
@@ -279,8 +279,8 @@ public static partial class Scene
 
 		PrizeMachine machine = screen.AddComponent<PrizeMachine>();
 		// It starts at 0.1: the strip reads prizes from howManySpawn/2 cards left of the position, so it must be 3 or more.
-		Set(machine, "selectedCurveOverTime", AnimationCurve.Linear(0f, 0.1f, 1f, 1f));
-		Set(machine, "snapCurve", AnimationCurve.Linear(0f, 0f, 1f, 0f));
+		Set(machine, "selectedCurveOverTime", Linear(0.1f, 1f));
+		Set(machine, "snapCurve", Linear(0f, 0f));
 		Set(machine, "prizeMachineClip", new AudioClip { name = "PrizeMachineClick" });
 		Set(machine, "itemAmmount", 30);
 		Set(machine, "machineTime", 3f);
@@ -291,7 +291,7 @@ public static partial class Scene
 		Set(machine, "audioSource", screen.AddComponent<AudioSource>());
 		PrizeWonAnimation won = screen.AddComponent<PrizeWonAnimation>();
 		Set(won, "scaleFrequency", 1f);
-		Set(won, "scaleCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
+		Set(won, "scaleCurve", Linear());
 		Set(won, "maxScale", new Vector3(1.2f, 1.2f, 1f));
 		Set(won, "minScale", Vector3.one);
 	}

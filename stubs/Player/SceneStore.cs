@@ -11,7 +11,7 @@ public static partial class Scene
 	{
 		Transform canvas = GameObject.Find("Canvas").transform;
 		GameManager gm = Object.FindObjectOfType<GameManager>();
-		PadController pc = GameObject.Find("PadController").GetComponent<PadController>();
+		PadController pc = gm.padController;
 		ShipStoreManager ssm = BuildShipStore(canvas, gm);
 		BuildUpgradeInfo(canvas, ssm);
 		BuildWorldSelection(canvas, gm, pc);
@@ -22,7 +22,7 @@ public static partial class Scene
 
 	static ShipStoreManager BuildShipStore(Transform canvas, GameManager gm)
 	{
-		GameObject store = UiObj("ShipStore", canvas, 640f, 360f, 1280f, 720f);
+		GameObject store = UiScreen("ShipStore", canvas);
 		store.AddComponent<ShipStoreMenu>();
 		PadMenuShipStore pad = store.AddComponent<PadMenuShipStore>();
 		ShipStoreManager ssm = store.AddComponent<ShipStoreManager>();
@@ -35,8 +35,8 @@ public static partial class Scene
 		RoundedScroll rs = scroll.AddComponent<RoundedScroll>();
 		rs.content = content;
 		rs.values16_9 = new RoundedScroll.RoundedScrollValues();
-		rs.values16_9.xCurve = AnimationCurve.Linear(0f, 1.25f, 1f, -0.25f);
-		rs.values16_9.yCurve = AnimationCurve.Linear(0f, 0.5f, 1f, 0.5f);
+		rs.values16_9.xCurve = Linear(1.25f, -0.25f);
+		rs.values16_9.yCurve = Linear(0.5f, 0.5f);
 		rs.values4_3 = rs.values16_9;
 		RatioScaler ratio = store.AddComponent<RatioScaler>();
 		ratio.target = scroll.GetComponent<RectTransform>();
@@ -148,8 +148,8 @@ public static partial class Scene
 		ShipStoreAnimation animation = card.AddComponent<ShipStoreAnimation>();
 		animation.animateStuff = UiObj(holder, card.transform, 0f, y, 300f, 60f).GetComponent<RectTransform>();
 		animation.animationSpeed = 20f;
-		animation.xMoveCurve = AnimationCurve.Linear(0f, 0f, 1f, 0f);
-		animation.scaleCurve = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+		animation.xMoveCurve = Linear(0f, 0f);
+		animation.scaleCurve = Linear();
 		animation.startScale = 0.5f;
 		animation.endScale = 1f;
 		return animation;
@@ -191,7 +191,7 @@ public static partial class Scene
 
 	static void BuildUpgradeInfo(Transform canvas, ShipStoreManager ssm)
 	{
-		GameObject screen = UiObj("UpgradeInfoScreen", canvas, 640f, 360f, 1280f, 720f);
+		GameObject screen = UiScreen("UpgradeInfoScreen", canvas);
 		UpgradeInfoScreen info = screen.AddComponent<UpgradeInfoScreen>();
 		Set(info, "upgradeName", UiText("UpgradeInfoName", screen.transform, 640f, 500f, ""));
 		Set(info, "commentText", UiText("UpgradeInfoComment", screen.transform, 640f, 400f, ""));
@@ -204,7 +204,7 @@ public static partial class Scene
 
 	static void BuildWorldSelection(Transform canvas, GameManager gm, PadController pc)
 	{
-		GameObject screen = UiObj("WorldSelection", canvas, 640f, 360f, 1280f, 720f);
+		GameObject screen = UiScreen("WorldSelection", canvas);
 		WorldMenu menu = screen.AddComponent<WorldMenu>();
 		WorldSelectManager manager = screen.AddComponent<WorldSelectManager>();
 		UiText("WorldSelectionTitle", screen.transform, 640f, 680f, "SELECT WORLD");
@@ -286,7 +286,7 @@ public static partial class Scene
 
 	static void BuildPremiumShop(Transform canvas, GameManager gm)
 	{
-		GameObject screen = UiObj("PremiumShop", canvas, 640f, 360f, 1280f, 720f);
+		GameObject screen = UiScreen("PremiumShop", canvas);
 		screen.AddComponent<MenuScreen>();
 		PremiumShop shop = screen.AddComponent<PremiumShop>();
 		IAPManager iap = screen.AddComponent<IAPManager>();
@@ -324,7 +324,7 @@ public static partial class Scene
 
 	static void BuildCloudConflict(Transform canvas, GameManager gm)
 	{
-		GameObject screen = UiObj("CloudConflict", canvas, 640f, 360f, 1280f, 720f);
+		GameObject screen = UiScreen("CloudConflict", canvas);
 		screen.AddComponent<MenuScreen>();
 		CloudSaveConflictManager conflict = screen.AddComponent<CloudSaveConflictManager>();
 		UiText("CloudConflictTitle", screen.transform, 640f, 680f, "SAVED GAMES DIFFER");
@@ -368,7 +368,7 @@ public static partial class Scene
 		GameObject sections = UiObj("DebugLevelSections", canvas, 100f, 500f, 200f, 300f);
 		UiText("levelSectionNames", sections.transform, 100f, 500f, "");
 
-		GameObject screen = UiObj("DebugPanel", canvas, 640f, 360f, 1280f, 720f);
+		GameObject screen = UiScreen("DebugPanel", canvas);
 		screen.AddComponent<MenuScreen>();
 		UiText("DebugPanelTitle", screen.transform, 640f, 680f, "DEVELOPER PANEL");
 		MyDebug debug = screen.AddComponent<MyDebug>();

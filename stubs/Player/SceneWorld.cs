@@ -68,7 +68,7 @@ public static partial class Scene
 		materials.obstacleMaterialList = new List<Material> { Mat("Obstacle", Color.red) };
 		PlanePulseOnPickup pulse = Obj("PlanePulseOnPickup").AddComponent<PlanePulseOnPickup>();
 		pulse.pulseTime = 0.5f;
-		pulse.pulseCurve = AnimationCurve.Linear(0f, 1f, 1f, 0f);
+		pulse.pulseCurve = Linear(1f, 0f);
 		BuildPowerups();
 
 		// The camera wakes before the player: PlayerControl.Awake resets the camera to the offset CameraMover.Awake takes.

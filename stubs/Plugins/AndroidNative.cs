@@ -205,7 +205,8 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	{
 		GPAchievement a = m_achievements.Find(x => x.name == achievementName);
 		a.currentSteps = a.totalSteps;
-		SetState(a, GPAchievementState.STATE_UNLOCKED);
+		a.state = GPAchievementState.STATE_UNLOCKED;
+		SaveAchievements();
 		Console.WriteLine("PlayGames: achievement " + achievementName + " unlocked");
 		ActionAchievementUpdated?.Invoke(new GP_GamesResult { isSuccess = true });
 	}
@@ -214,7 +215,10 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	{
 		GPAchievement a = m_achievements.Find(x => x.name == achievementName);
 		if (a.state == GPAchievementState.STATE_HIDDEN)
-			SetState(a, GPAchievementState.STATE_REVEALED);
+		{
+			a.state = GPAchievementState.STATE_REVEALED;
+			SaveAchievements();
+		}
 	}
 
 	public void IncrementAchievement(string achievementName, int numsteps)
@@ -226,13 +230,12 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 			return;
 		}
 		a.currentSteps += numsteps;
-		SetState(a, a.state);
+		SaveAchievements();
 		ActionAchievementUpdated?.Invoke(new GP_GamesResult { isSuccess = true });
 	}
 
-	void SetState(GPAchievement a, GPAchievementState state)
+	void SaveAchievements()
 	{
-		a.state = state;
 		File.WriteAllLines(StatePath("playgames-achievements.txt"), m_achievements.Select(x => x.id + " " + x.state + " " + x.currentSteps));
 	}
 

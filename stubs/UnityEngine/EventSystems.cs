@@ -25,8 +25,8 @@ namespace UnityEngine.EventSystems
         {
             if (target == null || !target.activeInHierarchy) return;
             var handlers = new List<T>();
-            foreach (MonoBehaviour b in target.GetComponentsInChildren<MonoBehaviour>())
-                if (b.gameObject == target && b is T h && b.isActiveAndEnabled) handlers.Add(h);
+            foreach (MonoBehaviour b in target.GetComponents<MonoBehaviour>())
+                if (b is T h && b.isActiveAndEnabled) handlers.Add(h);
             var data = new PointerEventData();
             foreach (T h in handlers) handle(h, data);
         }

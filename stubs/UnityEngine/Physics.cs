@@ -5,9 +5,8 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        bool m_Enabled = true;
         [NonSerialized] internal int m_Id;
-        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
+        public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
@@ -41,7 +40,6 @@ namespace UnityEngine
 
         internal static void Register(Collider c) { c.m_Id = ++s_NextId; s_Colliders.Add(c); }
         static bool Live(Collider c) => !c.m_Destroyed && c.enabled && c.m_GameObject.m_ActiveInHierarchy && !c.m_GameObject.m_Prefab;
-        static float Axis(Vector3 v, int a) => a == 0 ? v.x : a == 1 ? v.y : v.z;
 
         internal static void Step()
         {
@@ -63,13 +61,13 @@ namespace UnityEngine
             }
             var spread = hi - lo;
             int axis = spread.x >= spread.y && spread.x >= spread.z ? 0 : spread.y >= spread.z ? 1 : 2;
-            for (int i = 0; i < n; i++) { s_Keys[i] = Axis(s_Min[i], axis); s_Order[i] = i; }
+            for (int i = 0; i < n; i++) { s_Keys[i] = s_Min[i][axis]; s_Order[i] = i; }
             Array.Sort(s_Keys, s_Order, 0, n);
             var pairs = new Dictionary<long, (Collider a, Collider b)>();
             for (int i = 0; i < n; i++)
             {
                 int a = s_Order[i];
-                float end = Axis(s_Max[a], axis);
+                float end = s_Max[a][axis];
                 for (int j = i + 1; j < n && s_Keys[j] < end; j++)
                 {
                     int b = s_Order[j];

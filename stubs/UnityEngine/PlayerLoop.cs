@@ -88,8 +88,7 @@ namespace UnityEngine
             {
                 var g = c.m_GameObject;
                 if (c.m_Destroyed || g.m_Prefab || !g.m_ActiveInHierarchy) continue;
-                if (!c.m_Awoken) Awake(c);
-                if (g.m_ActiveInHierarchy) Enable(c);
+                AwakeAndEnable(c);
             }
         }
         public static void MakePrefab(GameObject root)
@@ -172,7 +171,13 @@ namespace UnityEngine
             var g = c.m_GameObject;
             if (!lifecycle || g.m_Prefab) return;
             if (s_Loading) s_LoadPending.Add(c);
-            else if (g.m_ActiveInHierarchy) { Awake(c); if (g.m_ActiveInHierarchy) Enable(c); }
+            else if (g.m_ActiveInHierarchy) AwakeAndEnable(c);
+        }
+        // Awake unless done, then OnEnable if Awake left the object active.
+        static void AwakeAndEnable(Component c)
+        {
+            if (!c.m_Awoken) Awake(c);
+            if (c.m_GameObject.m_ActiveInHierarchy) Enable(c);
         }
         static void Awake(Component c)
         {
@@ -199,8 +204,8 @@ namespace UnityEngine
             {
                 if (c.m_Destroyed || c.m_GameObject != g) continue;
                 if (!g.m_ActiveInHierarchy) return;
-                if (!c.m_Awoken) { if (s_Loading) continue; Awake(c); }
-                if (g.m_ActiveInHierarchy) Enable(c);
+                if (!c.m_Awoken && s_Loading) continue;
+                AwakeAndEnable(c);
             }
         }
         internal static void Deactivate(GameObject g)
