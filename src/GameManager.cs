@@ -1,7 +1,7 @@
 /*
- * The game's flow: loads the saved worlds, ships and credits in Awake, closes the screens at Start,
- * leads from the splash to the menus, starts, pauses, continues and ends runs, and keeps the static
- * references and data the other scripts read.
+ * The game's flow: loads the saved worlds, ships and credits and gives AdMob its ad unit ids in
+ * Awake, closes the screens at Start, leads from the splash to the menus, starts, pauses, continues
+ * and ends runs, and keeps the static references and data the other scripts read.
  */
 using System;
 using UnityEngine;
@@ -64,12 +64,16 @@ public class GameManager : MonoBehaviour
 	public UnpauseCounting unpauseCounting;
 	public RestartMenu restartMenu;
 	public string websiteName;
+	public string adMobBannerId;
+	public string adMobInterstitialId;
+	public bool adMobBlockQuit;
 
 	private static GameManager s_instance;
 	private static AntiHackInt s_totalCredits;
 	private static int s_selectedWorldID;
 
 	private WorldSelectManager worldSelectManager;
+	private AdAdapter adAdapter;
 	private string infoMessage;
 	private float infoTimeLeft;
 	private bool infoCountdown;
@@ -136,6 +140,9 @@ public class GameManager : MonoBehaviour
 		CameraMover = cameraMover;
 		MenuSystem = menuSystem;
 		worldSelectManager = FindObjectOfType<WorldSelectManager>();
+		adAdapter = FindObjectOfType<AdAdapter>();
+		// Before RankingCloudAdapter.Start asks for the first ads.
+		FindObjectOfType<AdMobObject>().InitSdk(adMobBannerId, adMobInterstitialId, adMobBlockQuit);
 
 		PlayerPrefs.SetInt(RUN_APP_TIMES_KEY, PlayerPrefs.GetInt(RUN_APP_TIMES_KEY, 0) + 1);
 
@@ -383,7 +390,8 @@ public class GameManager : MonoBehaviour
 
 	/// <summary>
 	/// Saves the selected world's record when beaten and buys the next world when the run reached
-	/// its distanceToWin, then shows the restart menu and maybe the rate-me popup over it.
+	/// its distanceToWin, then shows the restart menu and maybe the rate-me popup over it, and an
+	/// interstitial when the ad adapter allows one.
 	/// </summary>
 	public static void OnGameOver()
 	{
@@ -407,6 +415,7 @@ public class GameManager : MonoBehaviour
 		s_instance.restartMenu.SetValues(distance, world.record);
 		s_instance.ShowOnly(RESTART);
 		Singleton<RateMeLikeMe>.Instance.TryShowRateMePopup(distance, isNewRecord);
+		s_instance.adAdapter.ShowInterstitial(false);
 	}
 
 	public void OnReplayPressed()

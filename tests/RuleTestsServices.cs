@@ -34,17 +34,21 @@ public class AdRules : RuleTest
 	}
 
 	[Fact]
-	public void InterstitialWaitsAfterInstallAndBetweenAds()
+	public void GameOverShowsTheInterstitialOnlyAfterInstallAndBetweenAdsTimes()
 	{
-		Run("seconds 3");
 		AdAdapter ads = Find<AdAdapter>();
-		Assert.False(ads.ShowInterstitial(false));
+		const string SHOWN = "AdMob: interstitial shown";
+		// Plays on until the ship crashes into the course's first obstacle, too soon for a continue offer.
+		string GameOver()
+		{
+			return Printed(() => Assert.True(Until(() => GameManager.CurrentState == State.Dead, 20f)));
+		}
+		Assert.DoesNotContain(SHOWN, StartRun() + GameOver());
 		PlayerPrefs.SetString("_adsFreeTime", Ago(ads.m_timeAfterGameInstalled + 1));
-		Assert.Contains("AdMob: interstitial shown", Printed(() => Assert.True(ads.ShowInterstitial(false))));
-		Run("frames 2");
-		Assert.False(ads.IsTimeAllowShowFullAds());
+		Assert.Contains(SHOWN, Run("click RestartReplayButton") + GameOver());
+		Assert.DoesNotContain(SHOWN, Run("click RestartReplayButton") + GameOver());
 		PlayerPrefs.SetString("_adsShownTime", Ago(ads.m_timeBetweenAds + 1));
-		Assert.True(ads.ShowInterstitial(false));
+		Assert.Contains(SHOWN, Run("click RestartReplayButton") + GameOver());
 	}
 
 	[Fact]

@@ -25,6 +25,10 @@ public static partial class Scene
 		adAdapter.m_timeBetweenAds = 90f;
 		ads.AddComponent<UnityAdsManager>();
 		ads.AddComponent<AdMobObject>();
+		// Google's published sample ad units for a banner and an interstitial.
+		gm.adMobBannerId = "ca-app-pub-3940256099942544/6300978111";
+		gm.adMobInterstitialId = "ca-app-pub-3940256099942544/1033173712";
+		gm.adMobBlockQuit = true;
 
 		GameObject products = Obj("ProductManager");
 		ProductManager productManager = products.AddComponent<ProductManager>();

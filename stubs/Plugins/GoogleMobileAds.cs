@@ -1,4 +1,4 @@
-// Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api): ads load at once; shows print a line; an interstitial closes on a later frame.
+// Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api): ads load at once (an empty ad unit id fails to load); shows print a line; an interstitial closes on a later frame.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -26,7 +26,7 @@ namespace GoogleMobileAds.Api
 
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
-		public string Message { get; }
+		public string Message { get; set; }
 	}
 
 	public class BannerView
@@ -35,11 +35,20 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
 
 		bool m_shown;
+		readonly string m_adUnitId;
 
-		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+		public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+		{
+			m_adUnitId = adUnitId;
+		}
 
 		public void LoadAd(AdRequest request)
 		{
+			if (string.IsNullOrEmpty(m_adUnitId))
+			{
+				AdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "Invalid ad unit id" });
+				return;
+			}
 			AdLoaded?.Invoke(this, EventArgs.Empty);
 		}
 
@@ -66,11 +75,20 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
 
 		bool m_loaded;
+		readonly string m_adUnitId;
 
-		public InterstitialAd(string adUnitId) { }
+		public InterstitialAd(string adUnitId)
+		{
+			m_adUnitId = adUnitId;
+		}
 
 		public void LoadAd(AdRequest request)
 		{
+			if (string.IsNullOrEmpty(m_adUnitId))
+			{
+				AdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "Invalid ad unit id" });
+				return;
+			}
 			m_loaded = true;
 			AdLoaded?.Invoke(this, EventArgs.Empty);
 		}
