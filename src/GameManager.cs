@@ -455,6 +455,16 @@ public class GameManager : MonoBehaviour
 		ranking.p_rankingInstance.ShowLeaderboards(ranking.LEADERBOARDS[worldID - 1]);
 	}
 
+	public void OnShowLeaderboardsPressed()
+	{
+		Singleton<RankingCloudAdapter>.Instance.p_rankingInstance.ShowLeaderboards();
+	}
+
+	public void OnShowAchievementsPressed()
+	{
+		Singleton<RankingCloudAdapter>.Instance.p_rankingInstance.ShowAchievements();
+	}
+
 	public static void OnShowWorldSelectionPressedStatic()
 	{
 		s_instance.menuSystem.Show("WorldSelection", false);

@@ -13,4 +13,6 @@ public interface IRanking
 	void AchievementUnlock(Achievements achievementName);
 	void CheckAchievementNeedReveal();
 	void ShowLeaderboards(string leaderboardName);
+	void ShowLeaderboards();
+	void ShowAchievements();
 }

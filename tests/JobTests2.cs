@@ -121,6 +121,20 @@ public class JobTests2 : PlayerTest
 	}
 
 	[Fact]
+	public void JobMainMenuOpensAchievementsAndLeaderboardsWithNoAdOnReturn()
+	{
+		Run("seconds 4");
+		foreach (string list in new[] { "Achievements", "Leaderboards" })
+		{
+			string shown = Run("click MainMenu" + list + "Button", "background", "foreground", "seconds 1");
+			Assert.Contains("PlayGames: " + list.ToLower() + " shown", shown);
+			Assert.DoesNotContain("AdMob: interstitial shown", shown);
+		}
+		// A return from anywhere else shows it.
+		Assert.Contains("AdMob: interstitial shown", Run("background", "foreground"));
+	}
+
+	[Fact]
 	public void JobCloudSaveUploadedAfterCrashAppliedOnNextSignIn()
 	{
 		GameManager.TotalCredits = 700;

@@ -62,14 +62,18 @@ public static partial class Scene
 		PadButton options = UiPad(UiButton("MainMenuOptionsButton", menu.transform, 440f, 250f, gm.OnShowOptionsPressed), PadButton.ButtonType.Default, 1);
 		PadButton shop = UiPad(UiButton("MainMenuPremiumShopButton", menu.transform, 640f, 250f, gm.OnShowPremiumShopPressed), PadButton.ButtonType.Default, 2);
 		PadButton debug = UiPad(UiButton("MainMenuDebugButton", menu.transform, 840f, 250f, gm.OnShowDebugPanelPressed), PadButton.ButtonType.Default, 3);
+		PadButton achievements = UiPad(UiButton("MainMenuAchievementsButton", menu.transform, 440f, 400f, gm.OnShowAchievementsPressed), PadButton.ButtonType.Default, 4);
+		PadButton leaderboards = UiPad(UiButton("MainMenuLeaderboardsButton", menu.transform, 840f, 400f, gm.OnShowLeaderboardsPressed), PadButton.ButtonType.Default, 5);
 		WebPlayerIconGR web = UiImage("MainMenuWebIcon", menu.transform, 100f, 100f, 80f, 80f, Color.green).gameObject.AddComponent<WebPlayerIconGR>();
 		web.gameManager = gm;
 		web.gameObject.AddComponent<Button>().onClick.AddPersistentListener(web.webIconOnClik);
 		UiPadMenu(menu, PadMenu.MenuType.MainMenu, play,
-			new[] { null, null, shop, null },
+			new[] { null, leaderboards, shop, achievements },
 			new[] { play, shop, null, null },
 			new[] { play, debug, null, options },
-			new[] { play, null, null, shop });
+			new[] { play, null, null, shop },
+			new[] { null, play, options, null },
+			new[] { null, null, debug, play });
 	}
 
 	static PadMenu BuildHUD(Transform c, GameManager gm)
