@@ -228,7 +228,9 @@ public class JobTests1 : PlayerTest
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType<ParticleSystem>(), p => p.name.StartsWith("Explosion"));
 		Assert.Contains("screens: Restart", Run("show"));
 
-		Run("click RestartReplayButton");
+		// The replay button takes taps half a second after the screen opens; its press vibrates.
+		Run("seconds 0.5");
+		Assert.Contains("Vibration: effect 1\n", Run("click RestartReplayButton"));
 		Assert.True(Until(() => GameManager.CurrentState == State.Playing, 5f));
 		PlayerEnergy energy = GameManager.Player.GetComponent<PlayerEnergy>();
 		Assert.True(Until(() => energy.GetEnergyAmount() < 1f, 8f));
@@ -272,7 +274,7 @@ public class JobTests1 : PlayerTest
 		Assert.Equal(distance + "M", Text("RestartDistance"));
 		Assert.Equal(distance + "M", Text("RestartRecord"));
 		Assert.Equal(GameManager.TotalCredits.ToString(), Text("RestartCredits"));
-		Assert.Contains("state: InMenus | screens: MainMenu", Run("click RestartMenuButton", "show"));
+		Assert.Contains("state: InMenus | screens: MainMenu", Run("seconds 0.5", "click RestartMenuButton", "show"));
 
 		Start();
 		Run("seconds 3");

@@ -79,6 +79,17 @@ public class JobTests2 : PlayerTest
 		Assert.False(Active("RestartFreeGiftButton"));
 		DateTime next = DateTime.Parse(PlayerPrefs.GetString("NextFreeGiftTimeFreeGift", ""));
 		Assert.InRange(next, DateTime.UtcNow.AddMinutes(9), DateTime.UtcNow.AddMinutes(21));
+
+		// The next gift, from a machine without coin prizes: a ship or a world leaves the counter as it is.
+		PlayerPrefs.SetString("NextFreeGiftTimeFreeGift", DateTime.UtcNow.AddSeconds(-1).ToString());
+		foreach (CoinsPrize coins in PrizeMachine.Instance.GetComponentsInChildren<CoinsPrize>(true))
+			coins.transform.SetParent(null);
+		Run("seconds 0.5", "click RestartReplayButton");
+		Assert.True(Until(() => GameManager.CurrentState == State.Playing, 5f));
+		RunToGameOver();
+		credits = GameManager.TotalCredits;
+		Assert.DoesNotContain("PRIZE NAME: COINS", Run("click RestartFreeGiftButton", "seconds 2"));
+		Assert.Equal(credits.ToString(), Text("RestartCredits"));
 	}
 
 	[Fact]
@@ -166,6 +177,7 @@ public class JobTests2 : PlayerTest
 	[Fact]
 	public void JobPadMovesHighlightAndPressesButton()
 	{
+		Start(debug: true);
 		// D-pad down from the play button to the premium shop button, then right to the debug button.
 		Run("seconds 3", "pad Xbox 360 For Windows", "padaxis 6th 1", "padaxis 6th 0", "padaxis 5th 1", "padaxis 5th 0");
 		Assert.True(Active("MainMenuDebugButtonHighlight"));

@@ -195,6 +195,7 @@ public class PadRules : RuleTest
 	[Fact]
 	public void MenuMovesOnlyToShownNeighbours()
 	{
+		Start(debug: true);
 		Run("seconds 3", "pad Xbox", "frames 1");
 		PadMenu menu = Menu("MainMenu").GetComponent<PadMenu>();
 		string Move(string hat, int value)
@@ -220,8 +221,11 @@ public class PadRules : RuleTest
 		Run("pad Xbox", "click HUDPauseButton", "frames 1");
 		PadMenu menu = Menu("Pause").GetComponent<PadMenu>();
 		Assert.Equal("PauseResumeButton", menu.Selected.name);
+		// With a pad the exit button takes no touch until the pad selects it.
+		Assert.Contains("PauseExitButton (off)", Run("click PauseExitButton", "show"));
 		Run("padaxis Y 1");
 		Assert.Equal("PauseExitButton", menu.Selected.name);
+		Assert.DoesNotContain("PauseExitButton (off)", Run("frames 1", "show"));
 		// Time stands still; the next stick step waits 0.3 s of unscaled time.
 		Run("padaxis Y -1", "frames 10");
 		Assert.Equal("PauseExitButton", menu.Selected.name);

@@ -165,6 +165,11 @@ public static class Commands
 		foreach (Text text in Object.FindObjectsOfType<Text>())
 			if (text.isActiveAndEnabled && !string.IsNullOrEmpty(text.text) && text.transform.lossyScale.x * text.transform.lossyScale.y != 0f)
 				output.Add("  " + text.name + ": " + text.text.Replace("\n", " / "));
+		// SoundManager's sources: effects first, then the looping music.
+		AudioSource[] audio = SoundManager.soundMan.GetComponents<AudioSource>();
+		AudioSource music = audio.Single(a => a.loop);
+		output.Add("audio: music " + (music.clip == null ? "none" : music.clip.name + (music.isPlaying ? "" : " (paused)"))
+			+ " | music volume " + music.volume.ToString("0.00", CultureInfo.InvariantCulture) + " | sound volume " + audio[0].volume.ToString("0.00", CultureInfo.InvariantCulture));
 		output.Add("sliders: " + string.Join(", ", Object.FindObjectsOfType<Slider>().Where(s => s.gameObject.activeInHierarchy)
 			.Select(s => s.name + " " + s.value.ToString("0.00", CultureInfo.InvariantCulture))));
 		// Buttons and the other objects that take pointer events (option toggles, carousel items); sliders are left out.

@@ -61,10 +61,17 @@ public static partial class Scene
 		PadButton play = UiPad(UiButton("MainMenuPlayButton", menu.transform, 640f, 400f, gm.OnShowShipStorePressed), PadButton.ButtonType.Default, 0);
 		PadButton options = UiPad(UiButton("MainMenuOptionsButton", menu.transform, 440f, 250f, gm.OnShowOptionsPressed), PadButton.ButtonType.Default, 1);
 		PadButton shop = UiPad(UiButton("MainMenuPremiumShopButton", menu.transform, 640f, 250f, gm.OnShowPremiumShopPressed), PadButton.ButtonType.Default, 2);
-		PadButton debug = UiPad(UiButton("MainMenuDebugButton", menu.transform, 840f, 250f, gm.OnShowDebugPanelPressed), PadButton.ButtonType.Default, 3);
+		// The developer panel's button is part of a debug build only.
+		PadButton debug = GameManager.DEBUG_MODE ? UiPad(UiButton("MainMenuDebugButton", menu.transform, 840f, 250f, gm.OnShowDebugPanelPressed), PadButton.ButtonType.Default, 3) : null;
 		WebPlayerIconGR web = UiImage("MainMenuWebIcon", menu.transform, 100f, 100f, 80f, 80f, Color.green).gameObject.AddComponent<WebPlayerIconGR>();
 		web.gameManager = gm;
 		web.gameObject.AddComponent<Button>().onClick.AddPersistentListener(web.webIconOnClik);
+		GameObject ftlButton = UiButton("MainMenuFTLButton", menu.transform, 1180f, 100f);
+		FTLIconButton ftl = ftlButton.AddComponent<FTLIconButton>();
+		ftl.padController = gm.padController;
+		ftlButton.GetComponent<Button>().onClick.AddPersistentListener(ftl.OnFTLButtonPressed);
+		// The "new in store" badge on the play button.
+		menu.AddComponent<ShipStoreInfo>().objectsToActivate = new[] { UiText("MainMenuPlayNew", play.transform, 640f, 440f, "NEW!").gameObject };
 		UiPadMenu(menu, PadMenu.MenuType.MainMenu, play,
 			new[] { null, null, shop, null },
 			new[] { play, shop, null, null },
@@ -122,7 +129,9 @@ public static partial class Scene
 		counting.background = background.gameObject;
 		PadButton padResume = UiPad(resume, PadButton.ButtonType.Default, 0);
 		PadButton padExit = UiPad(exit, PadButton.ButtonType.Default, 1);
-		UiPadMenu(screen, PadMenu.MenuType.PauseMenu, padResume, new[] { null, null, padExit, null }, new[] { padResume, null, null, null });
+		ExitButtonDeactivator exitDeactivator = exit.AddComponent<ExitButtonDeactivator>();
+		exitDeactivator.pausePadMenu = UiPadMenu(screen, PadMenu.MenuType.PauseMenu, padResume, new[] { null, null, padExit, null }, new[] { padResume, null, null, null });
+		exitDeactivator.padController = gm.padController;
 	}
 
 	static void BuildContinue(Transform c, GameManager gm)
@@ -135,7 +144,7 @@ public static partial class Scene
 		test.slider = UiSlider("ContinueSlider", screen.transform, 640f, 480f);
 		test.m_continueTime = 10f;
 		test.m_delayAtStart = 1f;
-		PadButton ad = UiPad(UiButton("ContinueAdButton", screen.transform, 640f, 360f, test.AdButtonClicked), PadButton.ButtonType.Default, 0);
+		PadButton ad = UiPad(UiButton<ButtonOnceClicked>("ContinueAdButton", screen.transform, 640f, 360f, test.AdButtonClicked), PadButton.ButtonType.OnceClicked, 0);
 		PadButton close = UiPad(UiButton("ContinueCloseButton", screen.transform, 640f, 240f, test.CloseButtonClicked), PadButton.ButtonType.Default, 1);
 		UiPadMenu(screen, PadMenu.MenuType.ContinueAdMenu, ad, new[] { null, null, close, null }, new[] { ad, null, null, null });
 	}
@@ -148,8 +157,11 @@ public static partial class Scene
 		restart.distanceText = UiText("RestartDistance", screen.transform, 440f, 560f, "0M");
 		restart.recordText = UiText("RestartRecord", screen.transform, 840f, 560f, "0M");
 		restart.creditsText = UiText("RestartCredits", screen.transform, 640f, 500f, "0");
-		PadButton replay = UiPad(UiButton("RestartReplayButton", screen.transform, 540f, 380f, gm.OnReplayPressed), PadButton.ButtonType.Default, 0);
+		PadButton replay = UiPad(UiButton<ButtonOnceClicked>("RestartReplayButton", screen.transform, 540f, 380f, gm.OnReplayPressed), PadButton.ButtonType.OnceClicked, 0);
 		PadButton back = UiPad(UiButton("RestartMenuButton", screen.transform, 740f, 380f, gm.OnRestartMenuBackPressed), PadButton.ButtonType.Default, 1);
+		// Taps in the first half second after the screen opens are ignored.
+		replay.gameObject.AddComponent<ButtonActivator>();
+		back.gameObject.AddComponent<ButtonActivator>();
 
 		// The three bonus buttons, one of which SpecialButtonActivator shows; the pad reaches the shown one through the bridge.
 		GameObject special = UiObj("RestartSpecial", screen.transform, 640f, 220f, 400f, 120f);
@@ -175,6 +187,13 @@ public static partial class Scene
 		Set(gift, "coinReward", 100);
 		Set(gift, "adAdapter", Object.FindObjectOfType<AdAdapter>());
 		Set(gift, "playButton", adButton.AddComponent<ButtonOnceClickedTimeActivator>());
+		// The gift wobbles once it can be taken, and is upright each time it shows again.
+		GraphicObjectsRotator rotator = adGift.AddComponent<GraphicObjectsRotator>();
+		Set(rotator, "objectsToRotate", new[] { adButton });
+		Set(rotator, "rotatingCurve", new AnimationCurve(new Keyframe(0f, 0f, 0f, 0f), new Keyframe(0.5f, 1f, 0f, 0f), new Keyframe(1f, 0f, 0f, 0f)));
+		Set(rotator, "maxDegrees", 15f);
+		Set(rotator, "repeat", true);
+		Set(adButton.AddComponent<ResetObject>(), "resetRotation", true);
 
 		GameObject like = UiObj("RestartFacebook", special.transform, 640f, 220f, 200f, 100f);
 		FacebookButton facebook = like.AddComponent<FacebookButton>();
@@ -248,7 +267,7 @@ public static partial class Scene
 		Set(supplier, "fakePower", 0.5f);
 		UiPrize<CoinsPrize>(prizes.transform, "PrizeCoins", "COINS", 500, 8f);
 		UiPrize<CoinsPrize>(prizes.transform, "PrizeFewCoins", "COINS", 100, 12f);
-		ShipPrize ship = UiPrize<ShipPrize>(prizes.transform, "PrizeShip", "SHIP", 1, 2f);
+		ShipPrize ship = UiPrize<ShipPrize>(prizes.transform, "PrizeShip", "SHIP", 0, 2f);
 		IList shipIcons = NewList(typeof(ShipPrize), "shipIcon");
 		foreach (ShipEnum type in Enum.GetValues(typeof(ShipEnum)))
 		{
@@ -258,7 +277,7 @@ public static partial class Scene
 			shipIcons.Add(icon);
 		}
 		Set(ship, "shipIconList", shipIcons);
-		WorldPrize world = UiPrize<WorldPrize>(prizes.transform, "PrizeWorld", "WORLD", 1, 1f);
+		WorldPrize world = UiPrize<WorldPrize>(prizes.transform, "PrizeWorld", "WORLD", 0, 1f);
 		IList worldIcons = NewList(typeof(WorldPrize), "worldIcon");
 		for (int id = 2; id <= 3; id++)
 		{
@@ -319,6 +338,8 @@ public static partial class Scene
 		Set(sound, "soundSlider", sfx);
 		PadButton musicMute = UiPad(UiButton("OptionsMusicMuteButton", screen.transform, 400f, 580f, sound.Mute_UnmuteMusic), PadButton.ButtonType.MusicToggle, 0);
 		PadButton soundMute = UiPad(UiButton("OptionsSoundMuteButton", screen.transform, 400f, 500f, sound.Mute_UnmuteSound), PadButton.ButtonType.SoundToggle, 1);
+		UiSliderVisual(music, musicMute.transform, "OptionsMusic", "MUSIC");
+		UiSliderVisual(sfx, soundMute.transform, "OptionsSound", "SOUND");
 
 		GameObject steering = UiObj("OptionsSteering", screen.transform, 640f, 400f, 400f, 60f);
 		GUIButtonPressedOptions steeringButton = UiToggle(steering.transform, "OptionsSteeringButton", "Steering", PlayerInput.TOUCH_INPUT, 640f, 400f);
@@ -343,6 +364,15 @@ public static partial class Scene
 			new[] { touch, null, null, null });
 		pad.musicSlider = music;
 		pad.soundSlider = sfx;
+	}
+
+	// A sound slider snaps low values to 0 (off), and the texts under its mute button follow it.
+	static void UiSliderVisual(Slider slider, Transform button, string name, string label)
+	{
+		slider.gameObject.AddComponent<SliderFillDeactivator>().turnOffValue = 0.05f;
+		Button_SliderVisual visual = slider.gameObject.AddComponent<Button_SliderVisual>();
+		Set(visual, "objectsInActiveState", new[] { UiText(name + "On", button, button.position.x, button.position.y, label + " ON").gameObject });
+		Set(visual, "objectsInDeactiveState", new[] { UiText(name + "Off", button, button.position.x, button.position.y, label + " OFF").gameObject });
 	}
 
 	// An on/off option saved under key as 1 or 0: pointer down shows the pressed look, pointer up flips it.
@@ -426,8 +456,13 @@ public static partial class Scene
 
 	static GameObject UiButton(string name, Transform parent, float x, float y, params UnityAction[] calls)
 	{
+		return UiButton<Button>(name, parent, x, y, calls);
+	}
+
+	static GameObject UiButton<T>(string name, Transform parent, float x, float y, params UnityAction[] calls) where T : Button
+	{
 		GameObject go = UiImage(name, parent, x, y, 160f, 60f, new Color(0.2f, 0.6f, 0.2f)).gameObject;
-		Button button = go.AddComponent<Button>();
+		Button button = go.AddComponent<T>();
 		foreach (UnityAction call in calls)
 			button.onClick.AddPersistentListener(call);
 		return go;

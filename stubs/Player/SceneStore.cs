@@ -1,4 +1,4 @@
-// Stand-in for the Unity player: the store screens of the scene (ship store, upgrade info, world selection, premium shop, cloud conflict, developer panel).
+// Stand-in for the Unity player: the store screens of the scene (ship store, upgrade info, world selection, premium shop, cloud conflict, developer panel with --debug).
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -17,7 +17,8 @@ public static partial class Scene
 		BuildWorldSelection(canvas, gm, pc);
 		BuildPremiumShop(canvas, gm);
 		BuildCloudConflict(canvas, gm);
-		BuildDebugPanel(canvas, gm);
+		if (GameManager.DEBUG_MODE)
+			BuildDebugPanel(canvas, gm);
 	}
 
 	static ShipStoreManager BuildShipStore(Transform canvas, GameManager gm)
@@ -76,6 +77,10 @@ public static partial class Scene
 		// Pad ids 1 (the centred ship), 2 (back) and 3 (start); the cards' buttons add their own.
 		GameObject center = UiObj("ShipStoreCenter", store.transform, 640f, 360f, 320f, 420f);
 		StorePadShip(center, 1, null).highlight = center.transform.GetChild(0).gameObject;
+		// The camera that renders the 3D ship into the centre window.
+		ShipRenderCamera render = Obj("ShipStoreCamera", store.transform).AddComponent<ShipRenderCamera>();
+		render.renderWindow = center.GetComponent<RectTransform>();
+		render.cameraSource = render.gameObject.AddComponent<Camera>();
 		GameObject back = UiButton("ShipStoreBackButton", store.transform, 100f, 60f, gm.OnBackPressed);
 		StorePadShip(back, 2, null).resetable = true;
 		GameObject start = UiButton("ShipStoreStartButton", store.transform, 1180f, 60f, ssm.OnShopExitConfirmed, GameManager.OnShowWorldSelectionPressedStatic);
