@@ -85,7 +85,7 @@ public class PlayRules : RuleTest
 	}
 }
 
-// The course: LevelSection's rows and positions, the section-start message, LevelManager's pool, rows and continue.
+// The course: LevelSection's rows and positions, the section-start message, the speed-up per course section, LevelManager's pool, rows and continue.
 public class CourseRules : RuleTest
 {
 	List<GameObject> Rows()
@@ -99,9 +99,6 @@ public class CourseRules : RuleTest
 	public void SectionCountsItsRowsAndAnnouncesItsStart()
 	{
 		LevelSection section = Find<LevelInfo>().GetComponentsInChildren<LevelSection>()[1];
-		section.gameObject.AddComponent<SectionMessage>().message = "SECTION TWO";
-		section.gameObject.AddComponent<SpeedIncreaser>();
-		float speed = GameManager.Player.speed;
 		section.Reset();
 		List<int> ids = new List<int>();
 		for (int row = 0; row < section.Length; row++)
@@ -112,13 +109,28 @@ public class CourseRules : RuleTest
 		}
 		Assert.True(section.IsCompleted());
 		Assert.Equal(Enumerable.Range(0, section.Length).Select(i => section.blocks[i % section.blocks.Length].id), ids);
-		Assert.Equal(speed * 1.1f, GameManager.Player.speed, 3);
 		Run("seconds 1.2");
-		Assert.Equal("SECTION TWO", Find<GameManager>().infoText.text);
+		Assert.Equal("OBSTACLES AHEAD", Find<GameManager>().infoText.text);
 		section.Reset();
 		Assert.False(section.IsCompleted());
 		section.StartNewBlockRow(1f);
 		Assert.Equal(section.blocks[0].id, section.GetBlockID());
+	}
+
+	[Fact]
+	public void EachCourseSectionSpeedsTheShipUpByATenth()
+	{
+		// God mode: the ship runs on through the obstacles.
+		Start(debug: true);
+		StartRun();
+		PlayerControl ship = GameManager.Player;
+		// The first course section starts right after the three start rows (the scene's speed is 100).
+		Assert.Equal(110f, ship.speed, 3);
+		Assert.True(Until(() => ship.speed > 111f, 20f));
+		Assert.Equal(121f, ship.speed, 3);
+		Assert.Equal("Speed Increased!", Text("HUDInfoText"));
+		// Not at the next loop's start section: at the course after it, 15 rows on, generated a horizon ahead.
+		Assert.True(ship.transform.position.z > 1500f - GameManager.LevelManager.horizonDist);
 	}
 
 	[Fact]

@@ -85,6 +85,8 @@ public static partial class Scene
 		cam.AddComponent<CameraShake>();
 		gm.cameraMover = mover;
 		BuildPlayer(gm, player, mover);
+		// A lens flare that keeps its place ahead of the ship.
+		Obj("Flare", null, 0f, 40f, 300f).AddComponent<FlareMover>().player = player.transform;
 		BuildCourse(gm);
 	}
 
@@ -177,6 +179,18 @@ public static partial class Scene
 		GameObject magnet = Obj("Magnet", player.transform);
 		Box(magnet, 10f, 4f, 10f, true);
 		gm.pickupMagnet = magnet.AddComponent<PickupMagnet>();
+
+		// A near-miss sensor wider than the ship: it sounds past the obstacles tagged ObstacleCollider (the tunnels' walls).
+		GameObject whoosh = Obj("Whoosh", player.transform);
+		Box(whoosh, 14f, 4f, 6f, true);
+		AudioSource whooshAudio = whoosh.AddComponent<AudioSource>();
+		whooshAudio.clip = new AudioClip { name = "Whoosh" };
+		whooshAudio.playOnAwake = false;
+		whoosh.AddComponent<PlayWhoosh>();
+		// The course's draw distance: the extra obstacles' meshes show as this box ahead of the ship reaches them.
+		GameObject activator = Obj("ObstaclesActivator", player.transform, 0f, 0f, 60f);
+		activator.tag = "ObstaclesActivator";
+		Box(activator, 90f, 40f, 20f, true);
 	}
 
 	static void BuildCourse(GameManager gm)
@@ -200,7 +214,7 @@ public static partial class Scene
 			string p = WORLDS[w] + "_";
 			BlockDetails plain = Piece(p + "Road", w * 10, 2);
 			BlockDetails blocks = Piece(p + "Blocks", w * 10 + 1, 1);
-			Obstacles(blocks, Block("Block", -LANE, 0f), Block("Block", LANE, 0f));
+			Obstacles(blocks, Block("Block", -LANE, 0f), Block("Block", LANE, 0f), SlidingBlock(-LANE, -25f), SlideInBlock(LANE, 25f));
 			BlockDetails movers = Piece(p + "Movers", w * 10 + 2, 1);
 			GameObject wall = Block("MovingWall", -LANE, -20f);
 			Mover wallMover = wall.AddComponent<Mover>();
@@ -212,7 +226,7 @@ public static partial class Scene
 			MovingBlock tip = tipping.AddComponent<MovingBlock>();
 			tip.Direction = Directions.forward;
 			tip.speed = 90f;
-			Obstacles(movers, wall, tipping);
+			Obstacles(movers, wall, tipping, Pulser(-LANE, 25f));
 			BlockDetails pillars = Piece(p + "Pillars", w * 10 + 3, 1);
 			GameObject pillar = Block("Pillar", -LANE, 0f);
 			pillar.GetComponent<BoxCollider>().size = new Vector3(4f, 20f, 4f);
@@ -221,7 +235,13 @@ public static partial class Scene
 			fall.Zoffset = 120f;
 			fall.Direction = Directions.left;
 			fall.DegreesToRotate = 90f;
-			Obstacles(pillars, pillar, Block("Block", 0f, 30f));
+			pillar.AddComponent<VibrationDistanceBased>();
+			Obstacles(pillars, pillar, Block("Block", 0f, 30f), Gate(PIECE_WIDTH / 2f, -25f), Twister(LANE, 15f));
+			if (w == 1)
+				Obj("Robot", pillars.transform, -PIECE_WIDTH / 2f, 0f, 0f).AddComponent<RobotStompVibrations>().duration = 1.5f;
+			// Only in the last world: its Start draws from Random, which the first world's seeded runs also use.
+			if (w == 2)
+				Obj("Crystal", pillars.transform, -PIECE_WIDTH / 2f, 0f, 0f).AddComponent<RandomScaler>().maxScale = new Vector3(3f, 6f, 3f);
 			// The invincibility pickup sits on its piece, not in a pool: typed Magnet, which PowerUpsBank.ReturnPowerUp leaves alone.
 			BlockDetails bonus = Piece(p + "Bonus", w * 10 + 4, 1);
 			GameObject shield = Pickup<InsensivityBonus>("InsensivityBonus", UpgradeEnum.Magnet, Color.white, "INVINCIBLE", false);
@@ -231,23 +251,28 @@ public static partial class Scene
 			invincible.insensivityTime = 5f;
 			invincible.fadeInTime = 0.3f;
 			invincible.creditBonus = 100;
+			Obj("Beacon", bonus.transform, 0f, 12f, 0f).AddComponent<RotateAround>();
+			Obstacles(bonus, Spinner(-LANE, -25f), Tunnel(LANE, 20f));
 			BlockDetails empty = Piece(p + "EmptyPlane", 990 + w, 0);
 			BlockDetails[] pieces = { plain, blocks, movers, pillars, bonus, empty };
 			foreach (BlockDetails piece in pieces)
 				PlayerLoop.MakePrefab(piece.gameObject);
 			info.prefabsUsedInLevel = Array.ConvertAll(pieces, b => b.gameObject);
 			Section(world, "Start", 3, plain);
-			Section(world, "Course", 12, blocks, plain, movers, plain, pillars, bonus);
+			GameObject section = Section(world, "Course", 12, blocks, plain, movers, plain, pillars, bonus);
+			section.AddComponent<SpeedIncreaser>();
+			section.AddComponent<SectionMessage>().message = "OBSTACLES AHEAD";
 		}
 	}
 
-	static void Section(GameObject world, string name, int rows, params BlockDetails[] blocks)
+	static GameObject Section(GameObject world, string name, int rows, params BlockDetails[] blocks)
 	{
 		GameObject go = Obj(name, world.transform);
 		LevelSection section = go.AddComponent<LevelSection>();
 		section.Length = rows;
 		section.blocks = blocks;
 		Obj("PowerupSpawner", go.transform).AddComponent<PowerupSpawner>();
+		return go;
 	}
 
 	// A course piece (prefab root) with its credit spawn points in the three lanes and energy points in the middle one.
@@ -275,6 +300,113 @@ public static partial class Scene
 		ObstacleUtilities utilities = go.AddComponent<ObstacleUtilities>();
 		Set(utilities, "Zoffset", 100f);
 		Set(utilities, "Xoffset", 50f);
+		return go;
+	}
+
+	// The extra obstacles beside the middle lane: each keeps its box clear of it, so the middle lane's blocks stay as they were.
+	// Their meshes show once the player's ObstaclesActivator box reaches them.
+	static GameObject Extra(string name, float x, float z)
+	{
+		GameObject go = Block(name, x, z);
+		go.AddComponent<MeshRenderer>().enabled = false;
+		go.AddComponent<MeshActivator>();
+		return go;
+	}
+
+	// Slides to and fro between a side lane and the next one outwards, the neighbouring piece's other side lane.
+	static GameObject SlidingBlock(float x, float z)
+	{
+		GameObject go = Extra("SlidingBlock", x, z);
+		ObstacleMove move = go.AddComponent<ObstacleMove>();
+		move.XmovingCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 0f), new Keyframe(1f, 1f, 0f, 0f), new Keyframe(2f, 0f, 0f, 0f));
+		move.YmovingCurve = new AnimationCurve();
+		move.ZmovingCurve = new AnimationCurve();
+		move.DistanceScaler = new Vector3(Mathf.Sign(x) * LANE, 0f, 0f);
+		move.loopContinuousX = true;
+		return go;
+	}
+
+	// Slides from its side lane into the next one over as the ship nears.
+	static GameObject SlideInBlock(float x, float z)
+	{
+		GameObject go = Extra("SlideInBlock", x, z);
+		MoverDistanceBased mover = go.AddComponent<MoverDistanceBased>();
+		mover.motionCurve = Linear();
+		mover.distance = new Vector3(Mathf.Sign(x) * LANE, 0f, 0f);
+		mover.Zoffset = 100f;
+		return go;
+	}
+
+	// Swells with the music's beat and flashes its own material's colour.
+	static GameObject Pulser(float x, float z)
+	{
+		GameObject go = Extra("PulsingBlock", x, z);
+		go.GetComponent<MeshRenderer>().sharedMaterial = Mat("Pulse", Color.red);
+		PulsingBlock pulse = go.AddComponent<PulsingBlock>();
+		pulse.maxScaleDifference = new Vector3(0.5f, 0.5f, 0.5f);
+		pulse.motionCurve = Linear(1f, 0f);
+		PulsingBlockColors colors = go.AddComponent<PulsingBlockColors>();
+		colors.beatsPerMinute = 120f;
+		colors.startingColor = Color.red;
+		colors.maxColorDifference = Color.white;
+		colors.motionCurve = Linear(1f, 0f);
+		return go;
+	}
+
+	// A long bar on the pieces' edge that swings across both side lanes as the ship nears.
+	static GameObject Gate(float x, float z)
+	{
+		GameObject go = Extra("Gate", x, z);
+		go.GetComponent<BoxCollider>().size = new Vector3(2f, 8f, 12f);
+		RotationDistanceBased swing = go.AddComponent<RotationDistanceBased>();
+		swing.motionCurve = Linear();
+		swing.rotationSpeedScaler = new Vector3(0f, 90f, 0f);
+		swing.Zoffset = 100f;
+		return go;
+	}
+
+	// Spins up about its upright axis as the ship nears.
+	static GameObject Twister(float x, float z)
+	{
+		GameObject go = Extra("Twister", x, z);
+		RotationDistanceBased2 spin = go.AddComponent<RotationDistanceBased2>();
+		spin.motionCurve = Linear();
+		spin.rotationSpeedScaler = new Vector3(0f, 6f, 0f);
+		spin.Zoffset = 100f;
+		return go;
+	}
+
+	// Spins about its upright axis all the time (Rotation's X curve turns the Y axis).
+	static GameObject Spinner(float x, float z)
+	{
+		GameObject go = Extra("Spinner", x, z);
+		Rotation rotation = go.AddComponent<Rotation>();
+		rotation.XrotationCurve = Linear(1f, 1f);
+		rotation.YrotationCurve = new AnimationCurve();
+		rotation.ZrotationCurve = new AnimationCurve();
+		rotation.RotationScaler = new Vector3(3f, 0f, 0f);
+		return go;
+	}
+
+	// A tunnel turning about its length: its two walls close the lane but for the gap windows of the turn.
+	static GameObject Tunnel(float x, float z)
+	{
+		GameObject go = Obj("Tunnel", null, x, 6f, z);
+		Rotation rotation = go.AddComponent<Rotation>();
+		rotation.XrotationCurve = new AnimationCurve();
+		rotation.YrotationCurve = new AnimationCurve();
+		rotation.ZrotationCurve = Linear(1f, 1f);
+		rotation.RotationScaler = new Vector3(0f, 0f, 3f);
+		RotatingTunnel tunnel = go.AddComponent<RotatingTunnel>();
+		tunnel.colliders = new Collider[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject wall = Obj("TunnelWall", go.transform, 0f, i == 0 ? 1.5f : -1.5f, 0f);
+			wall.tag = "ObstacleCollider";
+			tunnel.colliders[i] = Box(wall, 6f, 3f, 4f, false);
+		}
+		tunnel.minRotation = 60f;
+		tunnel.maxRotation = 120f;
 		return go;
 	}
 
