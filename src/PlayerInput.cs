@@ -92,7 +92,7 @@ public class PlayerInput : MonoBehaviour
 
 
 	/// <summary>
-	/// Only the keyboard axis feeds steering here; the result is -1, 0 or 1.
+	/// Only the Horizontal axis (the keys, or a pad's left stick) feeds steering here; the result is -1, 0 or 1.
 	/// </summary>
 	public float GetSteerInput()
 	{

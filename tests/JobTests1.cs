@@ -195,7 +195,11 @@ public class JobTests1 : PlayerTest
 		Run("key right up", "key left down", "seconds 2");
 		Assert.True(ship.position.x < x - 5f);
 		Assert.True(GameManager.Player.GetHorizontalTilt() > 5f);
-		Run("key left up");
+		x = ship.position.x;
+		// A pad's left stick steers as the keys do.
+		Run("key left up", "pad Xbox 360 Controller", "padaxis X 1", "seconds 1");
+		Assert.True(GameManager.Player.GetHorizontalTilt() < -5f);
+		Assert.True(ship.position.x > x + 1f);
 		Assert.Equal((int)ship.position.z / 10, (int)GameManager.CurrentDistance);
 	}
 

@@ -102,7 +102,8 @@ public class JobTests2 : PlayerTest
 	[Fact]
 	public void JobSignInReportsRecordStoresRankUnlocksAchievements()
 	{
-		// A record saved before the player ever signed in.
+		// A record saved before the player ever signed in; two other players scored higher.
+		File.WriteAllText(Path.Combine(dir, "playgames-leaderboards.txt"), "YOUR_CUBUS_LEADERBOARD_ID ann 9000\nYOUR_CUBUS_LEADERBOARD_ID bob 4000\n");
 		GameManager.WorldsInfo.GetWorldItemInfo(1).record = 3500;
 		GameManager.SaveWorldsInfo();
 		Start();
@@ -114,9 +115,9 @@ public class JobTests2 : PlayerTest
 		// 2k is hidden until 1k is unlocked; 4k is revealed then but not reached.
 		Assert.Contains("PlayGames: achievement achievement_2k_racer unlocked", shown);
 		Assert.DoesNotContain("achievement_4k_racer unlocked", shown);
-		Assert.Equal(1, PlayerPrefsAdapter.GetWorldDistanceRank(1));
+		Assert.Equal(3, PlayerPrefsAdapter.GetWorldDistanceRank(1));
 		Run("click MainMenuPlayButton", "click ShipStoreStartButton");
-		Assert.Equal("1st", Text("WorldSelectionRank"));
+		Assert.Equal("3rd", Text("WorldSelectionRank"));
 		Assert.Contains("PlayGames: leaderboard leaderboard_cubus_score shown", Run("click WorldSelectionRankingButton"));
 	}
 
@@ -144,8 +145,7 @@ public class JobTests2 : PlayerTest
 	{
 		Run("seconds 3", "click MainMenuOptionsButton");
 		Assert.True(Active("OptionsVibrationsButtonOn"));
-		GameObject.Find("OptionsMusicSlider").GetComponent<Slider>().value = 0.25f;
-		Run("click OptionsVibrationsButton");
+		Run("drag 840 580 540 580", "release", "click OptionsVibrationsButton");
 		Assert.Equal(0.25f, Music().volume);
 		Assert.Equal(0f, PlayerPrefs.GetFloat("Vibrations"));
 		Assert.True(Active("OptionsVibrationsButtonOff"));

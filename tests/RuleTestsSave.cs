@@ -111,7 +111,7 @@ public class SaveRules : RuleTest
 	public void RankingReportsUnderTheCapAndAdoptsHigherServerScores()
 	{
 		// The server holds 3500 for world 1 from another device.
-		System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "playgames-leaderboards.txt"), "YOUR_CUBUS_LEADERBOARD_ID 3500\n");
+		System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "playgames-leaderboards.txt"), "YOUR_CUBUS_LEADERBOARD_ID local 3500\n");
 		GameManager.WorldsInfo.GetWorldItemInfo(1).record = 500;
 		GameManager.WorldsInfo.GetWorldItemInfo(2).record = 90000;
 		GameManager.SaveWorldsInfo();

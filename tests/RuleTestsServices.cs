@@ -91,17 +91,11 @@ public class AdRules : RuleTest
 	[Fact]
 	public void OnePurchaseCreditedOnceAfterTheShopOpenedTwice()
 	{
-		AndroidInAppPurchaseManager.AnswerPaid = true;
-		try
-		{
-			Run("seconds 3", "click MainMenuPremiumShopButton", "click PremiumShopBackButton", "click MainMenuPremiumShopButton");
-			Assert.Contains(" paid", Run("click PremiumShopLittlePackButton", "frames 2"));
-			Assert.Equal(Find<ProductDatabase>().getCoinsAmount(ProductDatabase.CoinsPackagesEnum.Coins_Pack_1), GameManager.TotalCredits);
-		}
-		finally
-		{
-			AndroidInAppPurchaseManager.AnswerPaid = false;
-		}
+		Run("seconds 3", "click MainMenuPremiumShopButton", "click PremiumShopBackButton", "click MainMenuPremiumShopButton");
+		// Google Play's answer to a paid purchase of the little pack.
+		AndroidInAppPurchaseManager.ActionProductPurchased(new BillingResult { response = BillingResponse.OK, purchase = new GooglePurchaseTemplate { SKU = "com.runner.coins1", signature = "signature", token = "token" } });
+		Run("frames 2");
+		Assert.Equal(Find<ProductDatabase>().getCoinsAmount(ProductDatabase.CoinsPackagesEnum.Coins_Pack_1), GameManager.TotalCredits);
 	}
 }
 
@@ -214,10 +208,12 @@ public class PadRules : RuleTest
 	}
 
 	[Fact]
-	public void StickRepeatsWhilePausedAfterItsDelay()
+	public void PadPauseTakenOnceAndStickRepeatsAfterItsDelay()
 	{
 		StartRun();
-		Run("pad Xbox", "click HUDPauseButton", "frames 1");
+		// Paused by the pad a second time: the release that opens the pause screen presses nothing on it.
+		Run("pad Xbox", "padbutton 0 down", "padbutton 0 up", "click PauseResumeButton", "seconds 4", "padbutton 0 down", "padbutton 0 up", "frames 1");
+		Assert.NotNull(GameObject.Find("PauseResumeButton"));
 		PadMenu menu = Menu("Pause").GetComponent<PadMenu>();
 		Assert.Equal("PauseResumeButton", menu.Selected.name);
 		Run("padaxis Y 1");

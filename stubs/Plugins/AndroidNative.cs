@@ -4,10 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using UnityEngine;
-
-[assembly: InternalsVisibleTo("GameTests")]
 
 public class SA_Singleton<T> : MonoBehaviour where T : SA_Singleton<T>
 {
@@ -110,11 +107,14 @@ public class GPScore
 public class GPLeaderBoard
 {
 	internal string id, name;
-	internal long? best;
+	// Each player's best score on this board; the local player is GooglePlayManager.LOCAL_PLAYER.
+	internal readonly Dictionary<string, long> best = new Dictionary<string, long>();
 
+	// The rank is 1 plus the number of players with a higher score.
 	public GPScore GetCurrentPlayerScore(GPBoardTimeSpan span, GPCollectionType collection)
 	{
-		return best == null ? null : new GPScore { score = best.Value, rank = 1 };
+		long mine;
+		return best.TryGetValue(GooglePlayManager.LOCAL_PLAYER, out mine) ? new GPScore { score = mine, rank = 1 + best.Values.Count(s => s > mine) } : null;
 	}
 }
 
@@ -127,6 +127,8 @@ public class GPAchievement
 
 public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 {
+	internal const string LOCAL_PLAYER = "local";
+
 	public static Action<GP_GamesResult> ActionPlayerScoreUpdated;
 	public static Action<GP_GamesResult> ActionScoreSubmited;
 	public static Action<GP_GamesResult> ActionAchievementUpdated;
@@ -149,7 +151,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 				m_achievements.Add(new GPAchievement { name = f[1], id = f[2], state = f[3] == "hidden" ? GPAchievementState.STATE_HIDDEN : GPAchievementState.STATE_REVEALED, totalSteps = f.Length > 4 ? int.Parse(f[4]) : 1 });
 		}
 		foreach (string[] f in ReadState("playgames-leaderboards.txt"))
-			GetLeaderBoard(f[0]).best = long.Parse(f[1]);
+			GetLeaderBoard(f[0]).best[f[1]] = long.Parse(f[2]);
 		foreach (string[] f in ReadState("playgames-achievements.txt"))
 		{
 			GPAchievement a = GetAchievement(f[0]);
@@ -178,10 +180,11 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	{
 		GPLeaderBoard board = m_boards.Find(b => b.name == leaderboardName);
 		Console.WriteLine("PlayGames: score " + score + " submitted to " + leaderboardName);
-		if (board.best == null || score > board.best)
+		long best;
+		if (!board.best.TryGetValue(LOCAL_PLAYER, out best) || score > best)
 		{
-			board.best = score;
-			File.WriteAllLines(StatePath("playgames-leaderboards.txt"), m_boards.Where(b => b.best != null).Select(b => b.id + " " + b.best));
+			board.best[LOCAL_PLAYER] = score;
+			File.WriteAllLines(StatePath("playgames-leaderboards.txt"), m_boards.SelectMany(b => b.best.Select(p => b.id + " " + p.Key + " " + p.Value)));
 		}
 		ActionScoreSubmited?.Invoke(new GP_GamesResult { isSuccess = true, leaderboardId = board.id });
 	}
@@ -361,8 +364,6 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 {
 	const int USER_CANCELED = 1;
 
-	internal static bool AnswerPaid;
-
 	public static Action<BillingResult> ActionBillingSetupFinished;
 	public static Action<BillingResult> ActionRetrieveProducsFinished;
 	public static Action<BillingResult> ActionProductPurchased;
@@ -383,15 +384,7 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
 	public void purchase(string SKU)
 	{
-		if (!AnswerPaid)
-		{
-			Console.WriteLine("Billing: purchase " + SKU + " not paid");
-			ActionProductPurchased?.Invoke(new BillingResult { response = USER_CANCELED, message = "Purchase not paid." });
-			return;
-		}
-		GooglePurchaseTemplate p = new GooglePurchaseTemplate { SKU = SKU, signature = "signature-" + SKU, token = "token-" + SKU, originalJson = "{\"productId\":\"" + SKU + "\"}" };
-		inventory.purchases.Add(p);
-		Console.WriteLine("Billing: purchase " + SKU + " paid");
-		ActionProductPurchased?.Invoke(new BillingResult { response = BillingResponse.OK, message = "Purchase paid.", purchase = p });
+		Console.WriteLine("Billing: purchase " + SKU + " not paid");
+		ActionProductPurchased?.Invoke(new BillingResult { response = USER_CANCELED, message = "Purchase not paid." });
 	}
 }

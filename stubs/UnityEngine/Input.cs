@@ -51,7 +51,13 @@ namespace UnityEngine
             s_Touches = new Touch[0]; s_JoystickNames = new string[0]; mousePosition = Vector3.zero; acceleration = Vector3.zero;
         }
 
-        public static float GetAxis(string axisName) => s_Axes.TryGetValue(axisName, out float v) ? v : 0f;
+        // "Horizontal" has the keys' value, or else the connected joysticks' X axis, as Unity's default input settings give it.
+        public static float GetAxis(string axisName)
+        {
+            float v = s_Axes.TryGetValue(axisName, out float k) ? k : 0f;
+            for (int i = 1; axisName == "Horizontal" && v == 0f && i <= s_JoystickNames.Length; i++) v = GetAxis(i + "_X axis");
+            return v;
+        }
         public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         public static bool GetButton(string buttonName) => s_Buttons.Contains(buttonName);
         public static bool GetKey(KeyCode key) => s_Held.Contains(key);

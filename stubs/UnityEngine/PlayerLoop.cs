@@ -227,17 +227,19 @@ namespace UnityEngine
             }
         }
         static Component[] s_Buffer = new Component[0];
+        // The pass calls the behaviours enabled and started when it began: one enabled during it is first called next frame.
         static void RunPhase(int phase)
         {
             s_Behaviours.RemoveAll(c => c.m_Destroyed);
-            int n = s_Behaviours.Count;
-            if (s_Buffer.Length < n) s_Buffer = new Component[n * 2];
-            s_Behaviours.CopyTo(s_Buffer);
+            if (s_Buffer.Length < s_Behaviours.Count) s_Buffer = new Component[s_Behaviours.Count * 2];
+            int n = 0;
+            foreach (var c in s_Behaviours)
+                if (c.m_OnEnabled && c.m_Started) s_Buffer[n++] = c;
             for (int i = 0; i < n; i++)
             {
                 var c = s_Buffer[i];
                 var a = phase == 0 ? c.m_Update : phase == 1 ? c.m_FixedUpdate : c.m_LateUpdate;
-                if (a == null || !c.m_OnEnabled || !c.m_Started || c.m_Destroyed) continue;
+                if (a == null || !c.m_OnEnabled || c.m_Destroyed) continue;
                 try { a(); } catch (Exception e) { Report(e); }
             }
             Array.Clear(s_Buffer, 0, n);

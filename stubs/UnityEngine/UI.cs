@@ -45,6 +45,7 @@ namespace UnityEngine.UI
         [SerializeField] float m_MinValue = 0f, m_MaxValue = 1f, m_Value;
         [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
         [field: SerializeField] public RectTransform fillRect { get; set; }
+        bool m_Pressed;
         public SliderEvent onValueChanged => m_OnValueChanged;
         public float minValue => m_MinValue;
         public float value
@@ -57,6 +58,20 @@ namespace UnityEngine.UI
                 m_Value = v;
                 m_OnValueChanged.Invoke(v);
             }
+        }
+
+        // Pressed, it follows the pointer's x across its rectangle (min at the left edge, max at the right) until released.
+        public override void OnPointerDown(PointerEventData eventData)
+        {
+            m_Pressed = isActiveAndEnabled && interactable;
+            Update();
+        }
+        public override void OnPointerUp(PointerEventData eventData) => m_Pressed = false;
+        void Update()
+        {
+            if (!m_Pressed) return;
+            Bounds b = ((RectTransform)transform).WorldBox();
+            value = Mathf.Lerp(m_MinValue, m_MaxValue, Mathf.InverseLerp(b.min.x, b.max.x, Input.mousePosition.x));
         }
     }
 
