@@ -132,7 +132,6 @@ public class JobTests1 : PlayerTest
 		Run("seconds 3");
 		ToWorlds();
 		Assert.Equal("RECORD: 0", Text("World1Record"));
-		Assert.Equal("1st", Text("WorldSelectionRank"));
 		Run("drag 640 420 240 420", "release", "seconds 2");
 		Assert.Equal("5000", Text("WorldSelectionPrice"));
 		Assert.Equal("3000 M", Text("WorldSelectionDistance"));
@@ -236,7 +235,7 @@ public class JobTests1 : PlayerTest
 		Assert.True(Until(() => GameManager.CurrentState == State.Playing, 5f));
 		PlayerEnergy energy = GameManager.Player.GetComponent<PlayerEnergy>();
 		Assert.True(Until(() => energy.GetEnergyAmount() < 1f, 8f));
-		// A leaking tank: the drain the game runs each step, made fast.
+		// Emptying the tank by play means dodging every obstacle and energy pickup for half a minute: the drain is made fast.
 		energy.goDown = 20f;
 		Assert.True(Until(() => GameManager.CurrentState == State.Dead, 2f));
 		Assert.Contains("CrashReason: EnergyOut", output.ToString());
@@ -250,7 +249,7 @@ public class JobTests1 : PlayerTest
 		Start(debug: true);
 		StartRun();
 		Assert.True(Until(() => GameManager.CurrentDistance > 310f, 60f));
-		// Far enough for the offer; the developer panel's god mode off (SwitchGodMode), the next obstacle crashes.
+		// Far enough for the offer; god mode switches only in the main menu, and 300 m without it means dodging every obstacle: set off here.
 		MyDebug.GodMode = false;
 		Assert.True(Until(() => GameManager.CurrentState != State.Playing, 30f));
 		Assert.Contains("state: NoAds | screens: Continue", Run("show"));

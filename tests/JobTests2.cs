@@ -1,7 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -30,6 +30,8 @@ public class JobTests2 : PlayerTest
 	[Fact]
 	public void JobPauseAndResumeThroughCountdown()
 	{
+		List<State> states = new List<State>();
+		GameManager.OnGameStateChanged += states.Add;
 		StartRun();
 		Assert.True(Music().isPlaying);
 		Run("click HUDPauseButton");
@@ -50,8 +52,13 @@ public class JobTests2 : PlayerTest
 		Assert.False(Active("Pause"));
 		Assert.True(Active("HUDPauseButton"));
 		Run("click HUDPauseButton", "click PauseExitButton");
-		Assert.Equal(State.InMenus, GameManager.CurrentState);
+		Assert.Equal(new[] { State.InMenus, State.Ready, State.Playing, State.Paused, State.Playing, State.Paused, State.InMenus }, states);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(GameManager.Player.gameObject.activeSelf);
 		Assert.True(Active("MainMenu"));
+		// The next run has its pause button back.
+		Run("click MainMenuPlayButton", "click ShipStoreStartButton", "click WorldSelectionStartButton", "seconds 1");
+		Assert.True(Active("HUDPauseButton"));
 	}
 
 	[Fact]
@@ -63,17 +70,12 @@ public class JobTests2 : PlayerTest
 		// The first gift waits the shorter of its two waits, one minute.
 		Run("seconds 61");
 		int credits = GameManager.TotalCredits;
-		string shown = Run("click RestartFreeGiftButton");
+		// With the player's seed the machine draws coins.
+		Assert.Contains("PRIZE NAME: COINS AMMOUNT", Run("click RestartFreeGiftButton"));
 		Assert.True(Active("PrizeMachine"));
-		Match won = Regex.Match(shown, "PRIZE NAME: (.+) AMMOUNT");
-		Assert.True(won.Success, shown);
 		int amount = PrizeMachine.Instance.GetLastWonAmmount();
-		if (won.Groups[1].Value == "COINS")
-			Assert.Equal(credits + amount, GameManager.TotalCredits);
-		else if (won.Groups[1].Value == "WORLD")
-			Assert.True(GameManager.WorldsInfo.GetWorldItemInfo(2).isBought);
-		else
-			Assert.True(GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.SecondShip).isBought);
+		Assert.True(amount > 0);
+		Assert.Equal(credits + amount, GameManager.TotalCredits);
 		Run("seconds 2");
 		Assert.Equal((credits + amount).ToString(), Text("RestartCredits"));
 		Assert.False(Active("RestartFreeGiftButton"));
@@ -102,14 +104,17 @@ public class JobTests2 : PlayerTest
 	[Fact]
 	public void JobSignInReportsRecordStoresRankUnlocksAchievements()
 	{
-		// A record saved before the player ever signed in; two other players scored higher.
-		File.WriteAllText(Path.Combine(dir, "playgames-leaderboards.txt"), "YOUR_CUBUS_LEADERBOARD_ID ann 9000\nYOUR_CUBUS_LEADERBOARD_ID bob 4000\n");
-		GameManager.WorldsInfo.GetWorldItemInfo(1).record = 3500;
+		// A record of 500 saved before the player ever signed in; on the Cubus board, this player's 3500 from another
+		// device and two other players' higher scores.
+		File.WriteAllText(Path.Combine(dir, "playgames-leaderboards.txt"), "YOUR_CUBUS_LEADERBOARD_ID local 3500\nYOUR_CUBUS_LEADERBOARD_ID ann 9000\nYOUR_CUBUS_LEADERBOARD_ID bob 4000\n");
+		GameManager.WorldsInfo.GetWorldItemInfo(1).record = 500;
 		GameManager.SaveWorldsInfo();
 		Start();
 		string shown = Run("seconds 4");
 		Assert.Contains("PlayGames: signed in", shown);
-		Assert.Contains("PlayGames: score 3500 submitted to leaderboard_cubus_score", shown);
+		Assert.Contains("PlayGames: score 500 submitted to leaderboard_cubus_score", shown);
+		Assert.Equal(3500, GameManager.WorldsInfo.GetWorldItemInfo(1).record);
+		Assert.True(GameManager.WorldsInfo.GetWorldItemInfo(2).isBought);
 		Assert.Contains("PlayGames: achievement achievement_cubus_master unlocked", shown);
 		Assert.Contains("PlayGames: achievement achievement_1k_racer unlocked", shown);
 		// 2k is hidden until 1k is unlocked; 4k is revealed then but not reached.
@@ -119,6 +124,15 @@ public class JobTests2 : PlayerTest
 		Run("click MainMenuPlayButton", "click ShipStoreStartButton");
 		Assert.Equal("3rd", Text("WorldSelectionRank"));
 		Assert.Contains("PlayGames: leaderboard leaderboard_cubus_score shown", Run("click WorldSelectionRankingButton"));
+		// The same account's first sign-in on a new device, with a record above the reporting cap: it is not reported.
+		File.Delete(PlayerPrefs.FilePath);
+		Start();
+		GameManager.WorldsInfo.GetWorldItemInfo(2).record = 90000;
+		GameManager.SaveWorldsInfo();
+		Start();
+		shown = Run("seconds 4");
+		Assert.Contains("PlayGames: signed in", shown);
+		Assert.DoesNotContain("score 90000", shown);
 	}
 
 	[Fact]

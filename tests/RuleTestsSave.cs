@@ -106,45 +106,11 @@ public class SaveRules : RuleTest
 		Assert.False(GameManager.ShipsInfo.GetShipItemInfo(ShipEnum.SecondShip).isBought);
 		Assert.Equal("MainMenu", GameManager.MenuSystem.p_current.name);
 	}
-
-	[Fact]
-	public void RankingReportsUnderTheCapAndAdoptsHigherServerScores()
-	{
-		// The server holds 3500 for world 1 from another device.
-		System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "playgames-leaderboards.txt"), "YOUR_CUBUS_LEADERBOARD_ID local 3500\n");
-		GameManager.WorldsInfo.GetWorldItemInfo(1).record = 500;
-		GameManager.WorldsInfo.GetWorldItemInfo(2).record = 90000;
-		GameManager.SaveWorldsInfo();
-		Start();
-		string shown = Run("seconds 3");
-		Assert.Contains("score 500 submitted to leaderboard_cubus_score", shown);
-		Assert.DoesNotContain("score 90000", shown);
-		Assert.Equal(3500, GameManager.WorldsInfo.GetWorldItemInfo(1).record);
-		Assert.True(GameManager.WorldsInfo.GetWorldItemInfo(2).isBought);
-	}
 }
 
-// The game flow: its states and the record it saves.
+// The game flow: the record it saves.
 public class FlowRules : RuleTest
 {
-	[Fact]
-	public void StatesFollowTheFlowAndThePlayerRestsOutsideARun()
-	{
-		Assert.Equal(State.Splash, GameManager.CurrentState);
-		System.Collections.Generic.List<State> states = new System.Collections.Generic.List<State>();
-		GameManager.OnGameStateChanged += states.Add;
-		StartRun();
-		Run("click HUDPauseButton");
-		Assert.Equal(0f, Time.timeScale);
-		Run("click PauseExitButton");
-		Assert.Equal(new[] { State.InMenus, State.Ready, State.Playing, State.Paused, State.InMenus }, states);
-		Assert.Equal(1f, Time.timeScale);
-		Assert.False(GameManager.Player.gameObject.activeSelf);
-		// The next run has its pause button back.
-		Run("click MainMenuPlayButton", "click ShipStoreStartButton", "click WorldSelectionStartButton", "seconds 1");
-		Assert.NotNull(GameObject.Find("HUDPauseButton"));
-	}
-
 	[Fact]
 	public void RecordSavedOnlyWhenBeatenAndDistanceUnlocksTheNextWorld()
 	{

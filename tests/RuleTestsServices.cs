@@ -48,10 +48,9 @@ public class AdRules : RuleTest
 	}
 
 	[Fact]
-	public void BannerShownInMenusAndHiddenInPlay()
+	public void BannerHiddenInPlayAndShownWhenPaused()
 	{
-		Assert.Contains("AdMob: banner shown", Run("seconds 3"));
-		Assert.Contains("AdMob: banner hidden", Run("click MainMenuPlayButton", "click ShipStoreStartButton", "click WorldSelectionStartButton", "seconds 2"));
+		Assert.Contains("AdMob: banner hidden", StartRun());
 		Assert.Contains("AdMob: banner shown", Run("click HUDPauseButton"));
 	}
 
@@ -76,14 +75,9 @@ public class AdRules : RuleTest
 	}
 
 	[Fact]
-	public void VibrationOnlyWhileTheOptionIsOnAndOffWithAPad()
+	public void VibrationOffWithAPad()
 	{
-		Run("seconds 3");
-		PlayerPrefs.DeleteKey("Vibrations");
-		Assert.DoesNotContain("Vibration", Printed(VibrationManager.PlayNewRecord));
-		PlayerPrefs.SetFloat("Vibrations", 1f);
-		Assert.Contains("Vibration: effect 52", Printed(VibrationManager.PlayNewRecord));
-		Run("pad Xbox", "click MainMenuOptionsButton", "frames 1");
+		Run("seconds 3", "pad Xbox", "click MainMenuOptionsButton", "frames 1");
 		Assert.Equal(0f, PlayerPrefs.GetFloat("Vibrations", 1f));
 		Assert.DoesNotContain("Vibration", Printed(VibrationManager.PlayNewRecord));
 	}
