@@ -336,8 +336,8 @@ public static partial class Scene
 		screen.AddComponent<MenuScreen>();
 		UiText("OptionsTitle", screen.transform, 640f, 660f, "OPTIONS");
 		SoundManager sound = Object.FindObjectOfType<SoundManager>();
-		Slider music = UiSlider("OptionsMusicSlider", screen.transform, 640f, 580f);
-		Slider sfx = UiSlider("OptionsSoundSlider", screen.transform, 640f, 500f);
+		Slider music = UiSlider("OptionsMusicSlider", screen.transform, 640f, 580f, true);
+		Slider sfx = UiSlider("OptionsSoundSlider", screen.transform, 640f, 500f, true);
 		Set(sound, "musicSlider", music);
 		Set(sound, "soundSlider", sfx);
 		PadButton musicMute = UiPad(UiButton("OptionsMusicMuteButton", screen.transform, 400f, 580f, sound.Mute_UnmuteMusic), PadButton.ButtonType.MusicToggle, 0);
@@ -473,10 +473,12 @@ public static partial class Scene
 	}
 
 	// A 0..1 slider with its "Fill" image (EnergySlider blinks the child of that name).
-	static Slider UiSlider(string name, Transform parent, float x, float y)
+	// Only the options' sliders take the pointer; the others are progress bars.
+	static Slider UiSlider(string name, Transform parent, float x, float y, bool interactable = false)
 	{
 		GameObject go = UiObj(name, parent, x, y, 400f, 30f);
 		Slider slider = go.AddComponent<Slider>();
+		slider.interactable = interactable;
 		slider.fillRect = UiImage("Fill", go.transform, x, y, 400f, 30f, Color.yellow).GetComponent<RectTransform>();
 		return slider;
 	}
