@@ -149,6 +149,22 @@ public class CourseRules : RuleTest
 	}
 
 	[Fact]
+	public void AShipOneLaneOverPassesAPillarsRow()
+	{
+		StartRun();
+		Transform ship = GameManager.Player.transform;
+		List<GameObject> active = Rows();
+		GameObject middle = null;
+		// The middle of the first Pillars row's three pieces, once it is a row ahead of the ship.
+		Assert.True(Until(() => (middle = active.Where((b, i) => i % 3 == 1).FirstOrDefault(b => b.name.StartsWith("Cubus_Pillars"))) != null
+			&& middle.transform.position.z - ship.position.z < 100f, 20f));
+		// One lane over, a third of the piece's width right of its middle, as a player steers around its middle block.
+		ship.position = new Vector3(middle.transform.position.x + middle.GetComponent<BlockDetails>().GetWidth() / 3f, ship.position.y, ship.position.z);
+		Until(() => GameManager.CurrentState != GameManager.GameState.Playing || ship.position.z > middle.transform.position.z + 60f, 3f);
+		Assert.Equal(GameManager.GameState.Playing, GameManager.CurrentState);
+	}
+
+	[Fact]
 	public void PoolHoldsTenCopiesOfEachPiece()
 	{
 		StartRun();

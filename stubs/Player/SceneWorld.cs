@@ -218,7 +218,7 @@ public static partial class Scene
 			string p = WORLDS[w] + "_";
 			BlockDetails plain = Piece(p + "Road", w * 10, 2);
 			BlockDetails blocks = Piece(p + "Blocks", w * 10 + 1, 1);
-			Obstacles(blocks, Block("Block", -LANE, 0f), Block("Block", LANE, 0f), SlidingBlock(-LANE, -25f), SlideInBlock(LANE, 25f));
+			Obstacles(blocks, Block("Block", -LANE, 0f), Block("Block", LANE, 0f), SlidingBlock(-LANE, -25f), SlideInBlock(LANE, -25f));
 			BlockDetails movers = Piece(p + "Movers", w * 10 + 2, 1);
 			GameObject wall = Block("MovingWall", -LANE, -20f);
 			Mover wallMover = wall.AddComponent<Mover>();
@@ -240,7 +240,7 @@ public static partial class Scene
 			fall.Direction = Directions.left;
 			fall.DegreesToRotate = 90f;
 			pillar.AddComponent<VibrationDistanceBased>();
-			Obstacles(pillars, pillar, Block("Block", 0f, 30f), Gate(PIECE_WIDTH / 2f, -25f), Twister(LANE, 15f));
+			Obstacles(pillars, pillar, Block("Block", 0f, 30f), Gate(-LANE, -25f), Twister(-LANE, 15f));
 			if (w == 1)
 				Obj("Robot", pillars.transform, -PIECE_WIDTH / 2f, 0f, 0f).AddComponent<RobotStompVibrations>().duration = 1.5f;
 			// Only in the last world: its Start draws from Random, which the first world's seeded runs also use.
@@ -357,7 +357,7 @@ public static partial class Scene
 		return go;
 	}
 
-	// A long bar on the pieces' edge that swings across both side lanes as the ship nears.
+	// A long bar in a side lane that swings across it as the ship nears.
 	static GameObject Gate(float x, float z)
 	{
 		GameObject go = Extra("Gate", x, z);
