@@ -36,7 +36,14 @@ public abstract class AntiHackBase <T>
             p_value = default(T);
             return;
         }
-        string decString = encerypt.Decrypt(dataString);
+        // A value the game didn't write fails to decode and is rejected like differing copies.
+        string decString = "";
+        try
+        {
+            decString = encerypt.Decrypt(dataString);
+        }
+        catch (FormatException) { }
+        catch (System.Security.Cryptography.CryptographicException) { }
         string[] decryptString = decString.Split(new string[] { DELIMITER }, StringSplitOptions.RemoveEmptyEntries);
 
         if (decryptString.Length < 2 || !decryptString[0].Equals(decryptString[1]))

@@ -26,6 +26,7 @@ public class InsensivityBonus : Powerup
 
     public override void Cancel()
     {
+        CancelInvoke("PowerUpEnd");
         GameManager.Player.isInvincible = false;
     }
 	void PowerUpEnd()

@@ -590,6 +590,7 @@ public class LevelManager : MonoBehaviour
         if (isNewLVL())
         {
             changeSkyboxColor();
+            levelMessage();
         }
 
 	}

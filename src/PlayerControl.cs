@@ -131,11 +131,9 @@ public class PlayerControl : MonoBehaviour {
 
 		inputMultiplier = 0f;
 		time = 0f;
-		// A freshly created enumerator never matches the running coroutine, so this stop does not
-		// halt a ramp already in progress. Repeated Resets can leave two ramps running, both
-		// advancing the shared time field.
-		StopCoroutine(InputMultiplier());
-		StartCoroutine(InputMultiplier());
+		// Stopped by name, so a ramp already in progress ends before the new one starts.
+		StopCoroutine("InputMultiplier");
+		StartCoroutine("InputMultiplier");
 	}
 
 
@@ -422,6 +420,13 @@ public class PlayerControl : MonoBehaviour {
 	}
 
 	private bool boostOn = false;
+
+	// A crash deactivates the ship mid-boost, and FixedUpdate no longer turns the boosters off.
+	void OnDisable()
+	{
+		ApplyBoosters(false);
+	}
+
 	/// <summary>
 	/// Acts only when the state changes, so vibration and shake start or stop once, not every
 	/// frame.

@@ -72,6 +72,7 @@ public class PowerupManager : MonoBehaviour
         SoundManager.PlayPickupSfx(0);
         collectedBonusesInRow++;
         collectingTimer = 0;
+        StopCoroutine("changePitch");
         StartCoroutine("changePitch");
 
         powerup.ApplyPowerup();

@@ -182,8 +182,10 @@ public class PrizeMachine : MonoBehaviour {
             pii.transform.localPosition = newPos;
 
             // Card i shows prizeList[(int)value - howManySpawn/2 + i]. With value 42.3 and 6
-            // cards, cards 0 to 5 show entries 39 to 44.
+            // cards, cards 0 to 5 show entries 39 to 44; near the start the leftmost cards wrap to
+            // the fake entries at the end of the list.
             int itemIndex = (int)value - (howManySpawn / 2) + 1 + i;
+            if (itemIndex < 1) itemIndex += prizeList.Count;
             pii.nameText.text = prizeList[itemIndex - 1].GetName();
             pii.ammountText.text = prizeList[itemIndex - 1].GetAmmountAsString();
             pii.iconImage.sprite = prizeList[itemIndex - 1].GetIconSprite();

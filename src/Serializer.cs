@@ -21,6 +21,7 @@ public class Serializer{
 				using(Stream stream = File.OpenRead(filename))
 				{
 					BinaryFormatter	serializer	= new BinaryFormatter();
+					serializer.Binder = new GameTypesBinder();
 
 					return serializer.Deserialize(stream) as T;
 				}
@@ -38,11 +39,22 @@ public class Serializer{
 
 	public static void Save<T>(string filename, T data)where T: class
 	{
-		// OpenWrite does not truncate, so a shorter payload leaves old trailing bytes in the file.
-		using(Stream stream = File.OpenWrite(filename))
+		using(Stream stream = File.Create(filename))
 		{
 			BinaryFormatter	serializer	= new BinaryFormatter();
 			serializer.Serialize(stream, data);
+		}
+	}
+
+	// A file read by Load may only build the game's own types and plain values, not any type it names.
+	class GameTypesBinder : System.Runtime.Serialization.SerializationBinder
+	{
+		public override Type BindToType(string assemblyName, string typeName)
+		{
+			Type type = Type.GetType(typeName + ", " + assemblyName);
+			if (type != null && (type.Assembly == typeof(Serializer).Assembly || type.IsPrimitive || type == typeof(string)))
+				return type;
+			throw new System.Runtime.Serialization.SerializationException("Type not allowed in a save: " + typeName);
 		}
 	}
 

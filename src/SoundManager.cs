@@ -266,8 +266,7 @@ public class SoundManager : MonoBehaviour {
 
     public static void PlaySfx(SoundEffects soundEffect)
     {
-        // The enum's ordinal indexes sounds, so the array must follow the enum's order; these
-        // effects play on the pickup source.
+        // The enum's ordinal indexes sounds, so the array must follow the enum's order.
         int numInArray = (int)soundEffect;
 
         // No manager check
@@ -277,7 +276,7 @@ public class SoundManager : MonoBehaviour {
             return;
         }
 
-        soundMan.PlaySound(soundMan.sounds[numInArray], soundMan.pickupAudio);
+        soundMan.PlaySound(soundMan.sounds[numInArray], soundMan.sfxAudio);
     }
 
     public static void PlayPickupSfx(int PickupSfxNumberInArray)
@@ -400,7 +399,7 @@ public class SoundManager : MonoBehaviour {
 
     private void unfading()
     {
-        soundMan.StartCoroutine("UnfadeMusic");
+        soundMan.StartCoroutine(UnfadeMusic(0.5f));
     }
 
     /// <summary>

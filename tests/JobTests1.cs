@@ -217,14 +217,29 @@ public class JobTests1 : PlayerTest
 		int credits = GameManager.TotalCredits;
 		Assert.True(Until(() => { bool doubled = Text("HUDInfoText") == "CREDITS +100" && GameManager.TotalCredits == credits + 100; credits = GameManager.TotalCredits; return doubled; }, 5f));
 		Assert.True(Until(() => PowerupManager.GetCreditMultiplier() == 1f, 30f));
+		// Pickups under 2 s apart keep one combo count going: its timer restarts with each.
+		float last = Time.time;
+		int count = PowerupManager.collectedBonusesInRow;
+		Assert.False(Until(() =>
+		{
+			if (PowerupManager.collectedBonusesInRow > count)
+				last = Time.time;
+			bool early = PowerupManager.collectedBonusesInRow < count && Time.time - last < 2f;
+			count = PowerupManager.collectedBonusesInRow;
+			return early;
+		}, 10f));
 	}
 
 	[Fact]
 	public void Job09_CrashIntoAnObstacleThenRunOutOfEnergy()
 	{
 		StartRun();
+		// Held at full lock, the boosters fire; the crash turns them off.
+		Run("key left down");
 		Assert.True(Until(() => GameManager.CurrentState == State.Dead, 20f));
+		Run("key left up");
 		string crash = output.ToString();
+		Assert.Contains("Vibration: stop", crash.Substring(crash.IndexOf("Vibration: effect 111")));
 		Assert.Contains("CrashReason: Explosion", crash);
 		Assert.Contains("Vibration: effect", crash);
 		Assert.False(GameManager.Player.gameObject.activeSelf);

@@ -301,8 +301,7 @@ public static partial class Scene
 		PlayerLoop.MakePrefab(card);
 
 		PrizeMachine machine = screen.AddComponent<PrizeMachine>();
-		// It starts at 0.1: the strip reads prizes from howManySpawn/2 cards left of the position, so it must be 3 or more.
-		Set(machine, "selectedCurveOverTime", Linear(0.1f, 1f));
+		Set(machine, "selectedCurveOverTime", Linear());
 		Set(machine, "snapCurve", Linear(0f, 0f));
 		Set(machine, "prizeMachineClip", new AudioClip { name = "PrizeMachineClick" });
 		Set(machine, "itemAmmount", 30);
