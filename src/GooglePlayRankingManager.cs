@@ -13,7 +13,7 @@ public class GooglePlayRankingManager : MonoBehaviour
 	const float TIME_BEETWEN_SCORE_REPORT = 60.0f;
 
 	DateTime time;
-	TimeSpan timeSpan;
+	TimeSpan timeSpan = TimeSpan.FromSeconds(TIME_BEETWEN_SCORE_REPORT);
 	IRanking googlePlayRanking = null;
 
 	void Awake()
@@ -32,6 +32,13 @@ public class GooglePlayRankingManager : MonoBehaviour
 		RankingCloudAdapter.OnPlayerScoreUpdated += OnPlayerScoreUpdated;
 		RankingCloudAdapter.OnAuthenticationChanged += OnAuthenticationChanged;
 		RankingCloudAdapter.OnGCActivityWillShow += OnGCActivityWillShow;
+	}
+
+	void OnDestroy()
+	{
+		RankingCloudAdapter.OnPlayerScoreUpdated -= OnPlayerScoreUpdated;
+		RankingCloudAdapter.OnAuthenticationChanged -= OnAuthenticationChanged;
+		RankingCloudAdapter.OnGCActivityWillShow -= OnGCActivityWillShow;
 	}
 
 	void ReconnectGameCenter()

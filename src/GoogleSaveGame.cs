@@ -86,11 +86,15 @@ public class GoogleSaveGame : MonoBehaviour, ISavedGames
 
 	private void ActionGameSaveLoaded(GP_SpanshotLoadResult result)
 	{
-		// A failed load raises neither callback and leaves p_loadedGamestate null.
+		// A failed load raises OnSaveLoadFailed and leaves p_loadedGamestate null.
 		if (result.isSuccess)
 		{
 			p_loadedGamestate = result.Snapshot.stringData;
 			OnSaveSuccessfullyLoaded.Invoke();
+		}
+		else
+		{
+			OnSaveLoadFailed.Invoke();
 		}
 	}
 	

@@ -185,6 +185,7 @@ public class TimeFromReboot : MonoBehaviour
         if (!Mathf.Approximately(min, 0))
         {
             this.nextFreeGiftTime = this.timeFromLastReboot.AddMinutes(min);
+            this.timeSpan = TimeSpan.FromMinutes(min);
             // Stored in milliseconds: 45 minutes gives 2,700,000.
             this.timeToWait = this.GetInMiliseconds(min);
 
@@ -252,14 +253,14 @@ public class TimeFromReboot : MonoBehaviour
         {
             this.timeText.text = time;
 
-            // With TimeSpan text such as 00:12:34, the second hour digit is checked: 01:12:34
-            // shows 1:12:34, while 00:12:34 shows only 12:34.
-            var shouldCut = time[1] > '0';
+            // With TimeSpan text such as 00:12:34, the hour digits are checked: 01:12:34 shows
+            // 1:12:34 and 10:12:34 shows 10:12:34, while 00:12:34 shows only 12:34.
+            var shouldCut = time[0] > '0' || time[1] > '0';
 
             string cutedResult = null;
             if(shouldCut)
             {
-                cutedResult = time.Substring(1, 7);
+                cutedResult = time.Substring(0, time.IndexOf(':') + 6).TrimStart('0');
             }
             else
             {

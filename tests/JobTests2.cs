@@ -132,6 +132,10 @@ public class JobTests2 : PlayerTest
 		Assert.Contains("PlayGames: achievement achievement_2k_racer unlocked", shown);
 		Assert.DoesNotContain("achievement_4k_racer unlocked", shown);
 		Assert.Equal(3, PlayerPrefsAdapter.GetWorldDistanceRank(1));
+		// Local bests go to the boards at most once a minute.
+		GooglePlayRankingManager ranking = Find<GooglePlayRankingManager>();
+		shown = Printed(() => { ranking.RefreshRankings(); ranking.RefreshRankings(); Run("seconds 2"); });
+		Assert.Single(shown.Split('\n'), l => l.Contains("score 3500 submitted to leaderboard_cubus_score"));
 		Run("click MainMenuPlayButton", "click ShipStoreStartButton");
 		Assert.Equal("3rd", Text("WorldSelectionRank"));
 		Assert.Contains("PlayGames: leaderboard leaderboard_cubus_score shown", Run("click WorldSelectionRankingButton"));
@@ -177,6 +181,12 @@ public class JobTests2 : PlayerTest
 		Assert.Equal(credits, GameManager.TotalCredits);
 		Start();
 		Assert.Equal(credits, GameManager.TotalCredits);
+		// A snapshot that is gone by the time it loads ends the load.
+		Run("seconds 4");
+		Singleton<SaveLoadManager>.Instance.StartLoadingGameSave();
+		File.Delete(Path.Combine(dir, "playgames-snapshots", "SaveGame"));
+		Run("frames 3");
+		Assert.False(Singleton<SaveLoadManager>.Instance.IsLoading());
 	}
 
 	[Fact]

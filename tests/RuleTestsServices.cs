@@ -115,6 +115,10 @@ public class GiftRules : RuleTest
 		PlayerPrefs.SetString("NextFreeGiftTimeFreeGift", DateTime.UtcNow.AddSeconds(-1).ToString());
 		Assert.True(timer.IsReady());
 		Assert.Equal("00:00", In<UnityEngine.UI.Text>("Restart", "RestartFreeGiftTimer").text);
+		// A wait chosen after the last one ended counts down from its own length.
+		timer.ChooseNewTime(false);
+		Call(timer, "Update");
+		Assert.False(timer.IsCountingDone);
 	}
 
 	[Fact]
