@@ -90,7 +90,7 @@ public class ProductManager : MonoBehaviour {
     }
 
 	void OnDestroy(){
-		instance = null;
+		if (instance == this) instance = null;
 		
 	}
     /// <summary>
@@ -164,7 +164,7 @@ public class ProductManager : MonoBehaviour {
 
         if (currency == E_Currency.Coins)
         {
-            ProductPurchased(prodInfo, currency, amountByCoins);
+            ProductPurchased(prodInfo, currency, 1);
             
         }
         else if (currency == E_Currency.Money)
@@ -281,7 +281,7 @@ public class ProductManager : MonoBehaviour {
         if(!m_allProductsBase.Any(cl => name.Equals(cl.name)))
         {
             Debug.LogError("There is no product with name " + name);
-            return 0;
+            return -1;
         }
         return m_allProductsBase.First(cl => name.Equals(cl.name)).id;
     }

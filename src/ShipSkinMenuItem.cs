@@ -20,7 +20,7 @@ public class ShipSkinMenuItem : ShopMenuItem
             item.Count = 1;
         }
 
-        if (item.activeByDeafult && skin.IsAnyActivSkin())
+        if (item.activeByDeafult && skin && skin.IsAnyActivSkin())
         {
             // The 0.01 s Invoke runs ActivateItem after Awake has finished.
             Invoke("ActivateItem", 0.01f);

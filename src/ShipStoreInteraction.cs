@@ -28,7 +28,7 @@ public class ShipStoreInteraction : MonoBehaviour
     public bool IsIntersecting(Vector2 position)
     {
         // The first Canvas found supplies the UI camera for the hit test.
-        Camera renderCameraUI = FindObjectOfType<Canvas>().camera;
+        Camera renderCameraUI = FindObjectOfType<Canvas>().worldCamera;
         if (RectTransformUtility.RectangleContainsScreenPoint(button, position, renderCameraUI))
             return true;
 

@@ -103,14 +103,14 @@ public class ShipStoreManager : Singleton<ShipStoreManager> {
     /// definition actually has this upgrade.
     /// </summary>
     public bool TryBuyUpgrade(ShipEnum type, UpgradeEnum upgradeType) {
-        if (!IsUpgradeable(type, upgradeType)) {
-            return false;
-        }
-
         ShipDefinition shipDef = shipsDefinitionList.Find(x => x.ShipEnum == type);
         Upgrade upgrade = shipDef.GetUpgrade(upgradeType);
         if (upgrade == null) {
             Debug.LogWarning("ShipType :" + type.ToString() + " doesnt have :" + upgradeType.ToString() + " upgrade!");
+            return false;
+        }
+
+        if (!IsUpgradeable(type, upgradeType)) {
             return false;
         }
 

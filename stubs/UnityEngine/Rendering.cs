@@ -34,6 +34,7 @@ namespace UnityEngine
     }
     public sealed class Canvas : Behaviour
     {
+        [field: SerializeField] public Camera worldCamera { get; set; }
         public static void ForceUpdateCanvases() { }
     }
     public sealed class CanvasGroup : Behaviour
