@@ -96,8 +96,8 @@ public class PadHighlight : MonoBehaviour
     /// <summary>
     /// For every active menu, hides the highlight on the previous button and shows it on the button
     /// at IntSelect, then recomputes inGame. The main menu goes through SelectMM, which bounds the
-    /// index. The other menus index their array directly, so IntSelect must already be within the
-    /// active menu's length.
+    /// index. The restart, pause and world menus bound it the same way, so an index left from a
+    /// longer menu returns to 0.
     /// </summary>
     private void PrequesitesAndHighlight()
     {
@@ -131,6 +131,8 @@ public class PadHighlight : MonoBehaviour
             }
 
             // Selects new button
+            if (IntSelect >= PauseMenu.Length)
+                IntSelect = 0;
             Selected = PauseMenu[IntSelect];
 
             // Highlight 
@@ -151,6 +153,8 @@ public class PadHighlight : MonoBehaviour
             }
 
             // Selects new button
+            if (IntSelect >= RestartMenu.Length)
+                IntSelect = 0;
             Selected = RestartMenu[IntSelect];
 
             // Highlight 
@@ -195,6 +199,8 @@ public class PadHighlight : MonoBehaviour
             }
 
             // Selects new button
+            if (IntSelect >= WorldMenu.Length)
+                IntSelect = 0;
             Selected = WorldMenu[IntSelect];
 
             // Highlight 
@@ -214,9 +220,10 @@ public class PadHighlight : MonoBehaviour
     }
 
     /// <summary>
-    /// In game, accept opens pause. Otherwise it presses the selected button of each active menu
-    /// through its onClick, then schedules the index reset. For music and sound toggles it also
-    /// flips the stored volume and swaps the toggle's on and off objects.
+    /// In game, accept opens pause. Otherwise it presses the selected button of the first active
+    /// menu through its onClick, so a menu that the click opens takes no press, then schedules the
+    /// index reset. For music and sound toggles it also flips the stored volume and swaps the
+    /// toggle's on and off objects.
     /// </summary>
     private void HandleAccept()
     {
@@ -238,25 +245,25 @@ public class PadHighlight : MonoBehaviour
             MainMenu[IntSelect].GetComponent<Button>().onClick.Invoke();
         }
 
-        if (pw.Menus[1].activeSelf)
+        else if (pw.Menus[1].activeSelf)
         {
             RestartMenu[IntSelect].GetComponent<Button>().onClick.Invoke();
         }
 
         // goBack is false right after this call pressed the pause button, so the press that opened
         // pause skips the pause entries.
-        if (pw.Menus[2].activeSelf && goBack)
+        else if (pw.Menus[2].activeSelf && goBack)
         {
             PauseMenu[IntSelect].GetComponent<Button>().onClick.Invoke();
         }
 
-        if (pw.Menus[3].activeSelf)
+        else if (pw.Menus[3].activeSelf)
         {
             // Invokes OnClick method 
             StoreMenu[IntSelect].GetComponent<Button>().onClick.Invoke();
         }
 
-        if (pw.Menus[4].activeSelf)
+        else if (pw.Menus[4].activeSelf)
         {
             // Invokes OnClick method 
             WorldMenu[IntSelect].GetComponent<Button>().onClick.Invoke();
@@ -592,19 +599,19 @@ public class PadHighlight : MonoBehaviour
         if (pw.Menus[3].activeSelf)
         {
             // In the store the scroll is set from the index before the step: above 2 goes to the
-            // top (1), below 2 goes to the bottom (0), and 2 leaves it alone.
+            // bottom (0), below 2 goes to the top (1), and 2 leaves it alone.
             if (IntSelect != this.StoreMenu.Length - 1)
             {
                 if (IntSelect > 2 && IntSelect != this.StoreMenu.Length - 1)
                 {
                     Canvas.ForceUpdateCanvases();
-                    this.ScrollList.GetComponent<ScrollRect>().verticalNormalizedPosition = 1;
+                    this.ScrollList.GetComponent<ScrollRect>().verticalNormalizedPosition = 0;
                     Canvas.ForceUpdateCanvases();
                 }
                 else if (IntSelect < 2)
                 {
                     Canvas.ForceUpdateCanvases();
-                    this.ScrollList.GetComponent<ScrollRect>().verticalNormalizedPosition = 0;
+                    this.ScrollList.GetComponent<ScrollRect>().verticalNormalizedPosition = 1;
                     Canvas.ForceUpdateCanvases();
                 }
 

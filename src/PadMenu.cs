@@ -252,7 +252,9 @@ public class PadMenu : MonoBehaviour
                         }
                         else
                         {
-                            this.Selected = this.Buttons[this.Selected.buttonId].PBArray[2];
+                            // With no down neighbour the selection takes the hidden right
+                            // neighbour, which Update passes over for a world button.
+                            this.Selected = this.Buttons[this.Selected.buttonId].PBArray[1];
                         }
                     }
                 }
@@ -474,18 +476,18 @@ public class PadMenu : MonoBehaviour
 
             // WorldButton 0 is not kept selected when the item is not owned or its sprite is named
             // "BTN_03_bw"; the selection moves to its down neighbour if that is active, otherwise
-            // to its right neighbour.
+            // to its right neighbour, and stays when it has neither.
             if (this.Selected.button == PadButton.ButtonType.WorldButton && this.Selected.buttonId == 0)
             {
                 if (!ButtonHelper.actualWorldItemInfo.isBought ||
                     this.Selected.GetComponent<Image>().sprite.name == "BTN_03_bw")
                 {
                     HighlightOff();
-                    if (this.Buttons[this.Selected.buttonId].PBArray[2].gameObject.activeSelf)
+                    if (this.Buttons[this.Selected.buttonId].PBArray[2] != null && this.Buttons[this.Selected.buttonId].PBArray[2].gameObject.activeSelf)
                     {
                         this.Selected = this.Buttons[this.Selected.buttonId].PBArray[2];
                     }
-                    else
+                    else if (this.Buttons[this.Selected.buttonId].PBArray[1] != null)
                     {
                         this.Selected = this.Buttons[this.Selected.buttonId].PBArray[1];
                     }

@@ -144,14 +144,15 @@ public class PadMenuShipStore : MonoBehaviour
     }
 
     /// <summary>
-    /// Sums the vertical axes of both sticks. Opposite deflections cancel to 0, and same-direction
+    /// Sums the vertical axes of both sticks, negated since a stick pushed up reads negative, so
+    /// that up counts as the d-pad's up. Opposite deflections cancel to 0, and same-direction
     /// ones give ±2, which ScrollMover then uses as the step.
     /// </summary>
     int GetInput()
     {
         int horizontal = GetSingleInput(padController.getAnalog(ControllerAnalogs.LEFTY));
         int vertical = GetSingleInput(padController.getAnalog(ControllerAnalogs.RIGHTY));
-        return horizontal + vertical;
+        return -(horizontal + vertical);
     }
 
     /// <summary>
@@ -476,7 +477,7 @@ public class PadMenuShipStore : MonoBehaviour
                 // down, or not at the last ship and moving up.
                 if ((int)roundedScroll.GetClosestCenterItem().GetComponent<ShipStoreInteraction>().shipEnum != 0 && input < 0 || (int)roundedScroll.GetClosestCenterItem().GetComponent<ShipStoreInteraction>().shipEnum != ssm.GetShipsQuantity() - 1 && input > 0)
                 {
-                    roundedScroll.GetShipToCenter((ShipEnum)((int)roundedScroll.GetClosestCenterItem().GetComponent<ShipStoreInteraction>().shipEnum + input));
+                    roundedScroll.GetShipToCenter((ShipEnum)Mathf.Clamp((int)roundedScroll.GetClosestCenterItem().GetComponent<ShipStoreInteraction>().shipEnum + input, 0, ssm.GetShipsQuantity() - 1));
                 }
             }
         }

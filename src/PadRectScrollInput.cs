@@ -81,7 +81,7 @@ public class PadRectScrollInput : MonoBehaviour
                     // PBArray slots are 0, 1 and 2. Slot 2 is taken when it shows or is part faded
                     // and the world isn't bought; otherwise slot 0 if bought, else slot 1.
                     if ((pm.Buttons[pm.Selected.buttonId].PBArray[2].gameObject.activeSelf ||
-                        pm.Buttons[pm.Selected.buttonId].PBArray[2].gameObject.GetComponent<Image>().color.a < 255) &&
+                        pm.Buttons[pm.Selected.buttonId].PBArray[2].gameObject.GetComponent<Image>().color.a < 1) &&
                         !pm.ButtonHelper.actualWorldItemInfo.isBought)
                     {
 						pm.Selected = pm.Buttons [pm.Selected.buttonId].PBArray [2];

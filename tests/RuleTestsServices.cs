@@ -161,7 +161,7 @@ public class GiftRules : RuleTest
 	}
 }
 
-// The pad: PadController's edges and dead zone, PadMenu's moves, and its stick repeat while paused (Invoker).
+// The pad: PadController's edges and dead zone, PadMenu's moves (and the ship store's stick), and its stick repeat while paused (Invoker).
 public class PadRules : RuleTest
 {
 	[Fact]
@@ -204,6 +204,19 @@ public class PadRules : RuleTest
 		Assert.Equal("MainMenuPremiumShopButton", Move("5th", 1));
 		Assert.Equal("MainMenuOptionsButton", Move("5th", -1));
 		Assert.Equal("MainMenuPlayButton", Move("6th", -1));
+		// The ship store's stick pushed up brings in the next ship, as the d-pad's up does.
+		Run("click MainMenuPlayButton", "seconds 1", "padaxis Y -1", "padaxis Y 0", "seconds 1");
+		Assert.Equal(ShipEnum.SaltSHAKER, Find<RoundedScroll>().GetClosestCenterItem().GetComponent<ShipStoreInteraction>().shipEnum);
+		// World selection: right from back passes over the hidden buy button to start, which stays
+		// selected while the carousel brings in a world not bought.
+		Run("click ShipStoreBackButton", "click MainMenuPlayButton", "click ShipStoreStartButton", "seconds 1");
+		menu = Menu("WorldSelection").GetComponent<PadMenu>();
+		Assert.Equal("WorldSelectionStartButton", Move("6th", 1));
+		Assert.Equal("WorldSelectionBackButton", Move("5th", -1));
+		Assert.Equal("WorldSelectionStartButton", Move("5th", 1));
+		Assert.Equal("WorldScroll", Move("6th", -1));
+		Run("padaxis X 1", "padaxis X 0", "padaxis 6th 1", "padaxis 6th 0", "seconds 2");
+		Assert.Equal("WorldSelectionStartButton", menu.Selected.name);
 	}
 
 	[Fact]
