@@ -24,8 +24,9 @@ public class ButtonOnceClicked : Button // must be placed on a button
         soundManager = FindObjectOfType<SoundManager>();
     }
 
-    void OnEnable()
+    protected override void OnEnable()
     {
+        base.OnEnable();
         clicked = false;
     }
 

@@ -49,7 +49,7 @@ public class ButtonOnceClickedTimeActivator : MonoBehaviour{
 		// the coroutine copies it as its argument; the inspector value is then put back.
 		float tt = waitTime;
 		waitTime = time;
-		StopCoroutine (coroutine);
+		if(coroutine!=null) StopCoroutine (coroutine);
 		coroutine = null;
 		OnEnable ();
 		waitTime = tt;

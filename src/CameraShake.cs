@@ -1,8 +1,8 @@
 /*
  * Shakes the object each frame by a random offset within a radius. The offset is added to position
- * with x doubled and to rotation with x halved, only while the game is playing and not paused.
- * Shakes decay toward zero unless continuous; StopShake only ends continuous mode and leaves the
- * decay to finish.
+ * with x doubled and to the start rotation with x halved, only while the game is playing and
+ * not paused. Shakes decay toward zero unless continuous; StopShake only ends continuous mode
+ * and leaves the decay to finish.
  */
 using UnityEngine;
 
@@ -22,6 +22,7 @@ public class CameraShake : Singleton<CameraShake>
 
     private void Start()
     {
+        startLocalRotation = transform.localRotation;
     }
 
     private void Update()
@@ -43,7 +44,7 @@ public class CameraShake : Singleton<CameraShake>
             {
                 Vector3 newRotation = rand;
                 newRotation.x *= 0.5f;
-                transform.localRotation = Quaternion.Euler(transform.localRotation.eulerAngles + newRotation);
+                transform.localRotation = Quaternion.Euler(startLocalRotation.eulerAngles + newRotation);
             }
 
             // At 60 fps this shrinks the radius by about 8% per frame, so 0.3 falls under 0.01 in

@@ -50,10 +50,13 @@ public class CanvasParticle : MonoBehaviour {
     {
         phase += Time.deltaTime * speedMultiplier;
         if (phase > duration)
+        {
             gameObject.SetActive(false);
+            return;
+        }
 
-        // The move still applies on the frame the particle deactivates. Phase 0.3 of a duration of
-        // 0.6 evaluates both curves at 0.5, scaled by 4 as a per-frame step.
+        // Phase 0.3 of a duration of 0.6 evaluates both curves at 0.5, scaled by 4 as a per-frame
+        // step.
         float blend = phase / duration;
         float evalhorizontal = horizontalSpeedOverlifeTime.Evaluate(blend) * 4;
         float evalvertical = verticalSpeedOverlifeTime.Evaluate(blend) * 4;

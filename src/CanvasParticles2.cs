@@ -37,6 +37,11 @@ public class CanvasParticles2 : MonoBehaviour
         StartCoroutine(Fade());
     }
 
+    private void OnDisable()
+    {
+        StopAllCoroutines();
+    }
+
     public void SetStartPosition(Vector3 startPosition)
     {
         transform.position = startPosition;

@@ -98,7 +98,7 @@ public class EnergySlider : MonoBehaviour
 
     void Reset()
     {
-        Image image = slider.GetComponentsInChildren<Image>().FirstOrDefault(t => t.name == "Fill");
+        Image image = GetComponentsInChildren<Image>().FirstOrDefault(t => t.name == "Fill");
         Color color = image.color;
         color.a = 1;
         image.color = color;

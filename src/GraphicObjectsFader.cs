@@ -49,6 +49,7 @@ public class GraphicObjectsFader : MonoBehaviour {
 	}
 
 	public void StartFade(){
+		StopFade ();
 		fadeCoroutine = StartCoroutine(FadeTo());
 	}
 
@@ -68,8 +69,8 @@ public class GraphicObjectsFader : MonoBehaviour {
 			//And it speed time in seconds
 			time += Time.deltaTime;
 			
-			// calculate the normalized position 
-			float phase = Mathf.Repeat(time , fadeTime);
+			// calculate the normalized position; a one-shot fade stops at its end
+			float phase = repeat ? Mathf.Repeat(time , fadeTime) : Mathf.Min(time, fadeTime);
 			// With fadeTime 0.5 and time 0.7, Repeat gives 0.2, so the phase is 0.4.
 			phase /= fadeTime;
 			

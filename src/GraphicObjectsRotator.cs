@@ -43,6 +43,8 @@ public class GraphicObjectsRotator : MonoBehaviour
     /// </summary>
     List<Vector3> originalRotation;
 
+    Coroutine rotation;
+
 	private void Awake()
     {
         originalRotation = new List<Vector3>();
@@ -60,7 +62,7 @@ public class GraphicObjectsRotator : MonoBehaviour
 
     private void OnDisable()
     {
-        StopCoroutine(Rotate());
+        StopRotation();
         Reset();
     }
 
@@ -68,18 +70,19 @@ public class GraphicObjectsRotator : MonoBehaviour
     {
         for (int i = 0; i < objectsToRotate.Length; i++)
         {
-            objectsToRotate[i].transform.rotation = Quaternion.Euler(originalRotation[i]);
+            objectsToRotate[i].transform.localRotation = Quaternion.Euler(originalRotation[i]);
         }
     }
 
     public void StartRotation()
     {
-        StartCoroutine(Rotate());
+        rotation = StartCoroutine(Rotate());
     }
 
     public void StopRotation()
     {
-        StopCoroutine(Rotate());
+        if (rotation != null)
+            StopCoroutine(rotation);
     }
 
     IEnumerator Rotate()

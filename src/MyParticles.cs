@@ -91,7 +91,7 @@ public class MyParticles : MonoBehaviour {
                 }
             }
             yield return null;
-            new WaitForSeconds(UnityEngine.Random.Range(0f, 0.1f));
+            yield return new WaitForSeconds(UnityEngine.Random.Range(0f, 0.1f));
         }
     }
 }

@@ -67,10 +67,11 @@ public class RotationDistanceBased2 : MonoBehaviour {
 		Vector3 RotateAxis = offset* rotationSpeedScaler;
 
 
-		// Only the position is reset, so Rotate adds onto the current rotation every physics step
-		// instead of setting an absolute angle.
-		transform.localPosition	= startLocalPosition;
-		transform.Rotate(RotateAxis);
+		// The rotation is not reset, so each physics step adds onto the current rotation instead of
+		// setting an absolute angle. The pivot child turns with the object and stays in place, and
+		// the position is reset only when the object turns about its own origin.
+		if (useObjPivot) transform.localPosition	= startLocalPosition;
+		transform.RotateAround(rotationPoint.position, transform.rotation * RotateAxis.normalized, RotateAxis.magnitude);
 	}
 
 

@@ -7,9 +7,9 @@ public class ShipRenderCamera : MonoBehaviour
 
     private void Update()
     {
-        // Top-left corner of the window, assuming a centred pivot and a sizeDelta given in screen
+        // Bottom-left corner of the window, assuming a centred pivot and a sizeDelta given in screen
         // pixels.
-        Vector2 pos = new Vector2(renderWindow.position.x - renderWindow.sizeDelta.x / 2, renderWindow.position.y + renderWindow.sizeDelta.y / 2);
+        Vector2 pos = new Vector2(renderWindow.position.x - renderWindow.sizeDelta.x / 2, renderWindow.position.y - renderWindow.sizeDelta.y / 2);
         pos.x /= Screen.width;
         pos.y /= Screen.height;
 

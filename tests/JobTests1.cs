@@ -57,6 +57,9 @@ public class JobTests1 : PlayerTest
 		Run("seconds 3", TO_STORE, "seconds 1");
 		Assert.Equal("SECOND SHIP", Text("ShipName"));
 		Assert.Equal("5000", Text("ShipPrice"));
+		// The ship is drawn into the centre window (320 x 420 about the middle): the viewport starts at its bottom-left corner.
+		Rect view = Find<ShipRenderCamera>().cameraSource.rect;
+		Assert.Equal((480f / 1280f, 150f / 720f), (view.x, view.y));
 		Run("click ShipStoreBuyButton");
 		Assert.Equal(1000, GameManager.TotalCredits);
 		Assert.True(Ship(ShipEnum.SecondShip).isBought);
@@ -224,6 +227,9 @@ public class JobTests1 : PlayerTest
 	{
 		StartRun();
 		Assert.True(Until(() => GameManager.CurrentState == State.Dead, 20f));
+		// The camera's shakes on the way have died down and left its pitch as it was.
+		float pitch = GameObject.Find("Main Camera").transform.eulerAngles.x;
+		Assert.True(Mathf.Min(pitch, 360f - pitch) < 0.1f, "pitch " + pitch);
 		string crash = output.ToString();
 		Assert.Contains("CrashReason: Explosion", crash);
 		Assert.Contains("Vibration: effect", crash);

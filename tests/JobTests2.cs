@@ -92,6 +92,16 @@ public class JobTests2 : PlayerTest
 		credits = GameManager.TotalCredits;
 		Assert.DoesNotContain("PRIZE NAME: COINS", Run("click RestartFreeGiftButton", "seconds 2"));
 		Assert.Equal(credits.ToString(), Text("RestartCredits"));
+
+		// While the free gift waits, a ready ad gift shows instead; its button takes taps 1.3 s later.
+		PlayerPrefs.SetString("NextFreeGiftTimeAdGift", DateTime.UtcNow.AddSeconds(-1).ToString());
+		Run("seconds 0.5", "click RestartReplayButton");
+		Assert.True(Until(() => GameManager.CurrentState == State.Playing, 5f));
+		RunToGameOver();
+		Button adGift = GameObject.Find("RestartAdGiftButton").GetComponent<Button>();
+		Assert.False(adGift.enabled);
+		Run("seconds 1.4");
+		Assert.True(adGift.enabled);
 	}
 
 	[Fact]

@@ -69,7 +69,7 @@ namespace UnityEngine
             return e == null ? null : Coroutine.Start(this, e, methodName);
         }
         public void StopCoroutine(IEnumerator routine) => Coroutine.Stop(c => c.m_Owner == this && c.m_Routine == routine);
-        public void StopCoroutine(Coroutine routine) { if (routine != null && routine.m_Owner == this) Coroutine.Stop(c => c == routine); }
+        public void StopCoroutine(Coroutine routine) { if (routine == null) throw new NullReferenceException("routine is null"); if (routine.m_Owner == this) Coroutine.Stop(c => c == routine); }
         public void StopCoroutine(string methodName) => Coroutine.Stop(c => c.m_Owner == this && c.m_Name == methodName);
         public void StopAllCoroutines() => Coroutine.Stop(c => c.m_Owner == this);
         public static void print(object message) => Debug.Log(message);

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 namespace UnityEngine.EventSystems
 {
-    public abstract class UIBehaviour : MonoBehaviour { }
+    public abstract class UIBehaviour : MonoBehaviour { protected virtual void OnEnable() { } }
     public class PointerEventData { }
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
