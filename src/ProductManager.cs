@@ -103,11 +103,11 @@ public class ProductManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// RequestPurchase the specified productName and currency, if it is with coins the cost must be told in the param.
+    /// RequestPurchase the specified productName and currency; with coins one item or level is bought for the product's cost.
     /// </summary>
     /// <param name="name">Name of the product which is GOING to be purchased</param>
     /// <param name="currency">Currency which is used for purchasing</param>
-    /// <param name="amountByCoins">If purchasing with coins, the current cost</param>
+    /// <param name="amountByCoins">Not used: the cost is the product's own</param>
     public void RequestPurchase(string name, E_Currency currency = E_Currency.Money, int amountByCoins = 0)
     {   
         //This product doesnt exist in the lists, but we just buy it

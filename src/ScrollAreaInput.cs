@@ -53,7 +53,7 @@ public class ScrollAreaInput : MonoBehaviour {
 	bool IntersectsIgnoreArea() {
 		bool intersects = false;
 		foreach (RectTransform rect in ignoreList) {
-			if(RectTransformUtility.RectangleContainsScreenPoint(rect,endPosition,canvas.camera))
+			if(RectTransformUtility.RectangleContainsScreenPoint(rect,endPosition,canvas.worldCamera))
 			{
 				intersects = true;
 				return intersects;
