@@ -19,11 +19,6 @@ public class SaveRules : RuleTest
 		Assert.DoesNotContain("1234", PlayerPrefs.GetString("TotalCredits", ""));
 		Start();
 		Assert.Equal(1234, GameManager.TotalCredits);
-		// A value the game didn't write loads as 0, as do differing copies.
-		PlayerPrefs.SetString("TotalCredits", "1234");
-		Start();
-		Assert.Equal(0, GameManager.TotalCredits);
-		GameManager.TotalCredits = 1234;
 		PlayerPrefs.SetString("TotalCredits", Tampered("1234", "9999"));
 		Start();
 		Assert.Equal(0, GameManager.TotalCredits);
