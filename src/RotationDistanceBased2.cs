@@ -67,11 +67,13 @@ public class RotationDistanceBased2 : MonoBehaviour {
 		Vector3 RotateAxis = offset* rotationSpeedScaler;
 
 
-		// The rotation is not reset, so each physics step adds onto the current rotation instead of
-		// setting an absolute angle. The pivot child turns with the object and stays in place, and
-		// the position is reset only when the object turns about its own origin.
+		// The rotation is not reset, so Rotate adds onto the current rotation every physics step
+		// instead of setting an absolute angle. About its own origin the position is reset; about
+		// the bounds centre the object moves back so that the pivot child stays in place.
+		Vector3 pivot = rotationPoint.position;
 		if (useObjPivot) transform.localPosition	= startLocalPosition;
-		transform.RotateAround(rotationPoint.position, transform.rotation * RotateAxis.normalized, RotateAxis.magnitude);
+		transform.Rotate(RotateAxis);
+		if (!useObjPivot) transform.position += pivot - rotationPoint.position;
 	}
 
 
