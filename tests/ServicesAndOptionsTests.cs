@@ -7,8 +7,8 @@ using UnityEngine.UI;
 using Xunit;
 using State = GameManager.GameState;
 
-// Jobs 12-22 of JOBS.md, each played through the console player's commands.
-public class JobTests2 : PlayerTest
+// Pause, gifts, the coin shop, Play Games, cloud saves, settings, the pad, ads, vibration, links and the developer panel, each played through the console player's commands.
+public class ServicesAndOptionsTests : PlayerTest
 {
 	static bool Active(string name)
 	{
@@ -28,7 +28,7 @@ public class JobTests2 : PlayerTest
 	}
 
 	[Fact]
-	public void JobPauseAndResumeThroughCountdown()
+	public void PauseAndResumeThroughCountdown()
 	{
 		List<State> states = new List<State>();
 		GameManager.OnGameStateChanged += states.Add;
@@ -62,7 +62,7 @@ public class JobTests2 : PlayerTest
 	}
 
 	[Fact]
-	public void JobFreeGiftThroughPrizeMachine()
+	public void FreeGiftThroughPrizeMachine()
 	{
 		StartRun();
 		RunToGameOver();
@@ -105,7 +105,7 @@ public class JobTests2 : PlayerTest
 	}
 
 	[Fact]
-	public void JobCoinPackUnpaidAndRestoreFindsNothing()
+	public void CoinPackUnpaidAndRestoreFindsNothing()
 	{
 		Run("seconds 3", "click MainMenuPremiumShopButton");
 		Assert.Equal("1000", Text("PremiumShopLittlePackCoins"));
@@ -123,7 +123,7 @@ public class JobTests2 : PlayerTest
 	}
 
 	[Fact]
-	public void JobSignInReportsRecordStoresRankUnlocksAchievements()
+	public void SignInReportsRecordStoresRankUnlocksAchievements()
 	{
 		// A record of 500 saved before the player ever signed in; on the Cubus board, this player's 3500 from another
 		// device and two other players' higher scores.
@@ -161,7 +161,7 @@ public class JobTests2 : PlayerTest
 	}
 
 	[Fact]
-	public void JobMainMenuOpensAchievementsAndLeaderboardsWithNoAdOnReturn()
+	public void MainMenuOpensAchievementsAndLeaderboardsWithNoAdOnReturn()
 	{
 		Run("seconds 4");
 		foreach (string list in new[] { "Achievements", "Leaderboards" })
@@ -175,7 +175,7 @@ public class JobTests2 : PlayerTest
 	}
 
 	[Fact]
-	public void JobCloudSaveUploadedAfterCrashAppliedOnNextSignIn()
+	public void CloudSaveUploadedAfterCrashAppliedOnNextSignIn()
 	{
 		GameManager.TotalCredits = 700;
 		StartRun();
@@ -200,7 +200,7 @@ public class JobTests2 : PlayerTest
 	}
 
 	[Fact]
-	public void JobVolumeSliderAndOptionToggleSaved()
+	public void VolumeSliderAndOptionToggleSaved()
 	{
 		Run("seconds 3", "click MainMenuOptionsButton");
 		Assert.True(Active("OptionsVibrationsButtonOn"));
@@ -223,7 +223,7 @@ public class JobTests2 : PlayerTest
 	}
 
 	[Fact]
-	public void JobPadMovesHighlightAndPressesButton()
+	public void PadMovesHighlightAndPressesButton()
 	{
 		Start(debug: true);
 		// D-pad down from the play button to the premium shop button, then right to the debug button.
@@ -237,7 +237,7 @@ public class JobTests2 : PlayerTest
 	}
 
 	[Fact]
-	public void JobBackQuitsAfterInterstitial()
+	public void BackQuitsAfterInterstitial()
 	{
 		Run("seconds 3");
 		string shown = Run("key Escape down", "key Escape up", "seconds 1");
@@ -248,7 +248,7 @@ public class JobTests2 : PlayerTest
 
 	// Each run starts on the same rows, whose energy pickups vibrate while the option is on.
 	[Fact]
-	public void JobVibrationOnlyWhileOptionOn()
+	public void VibrationOnlyWhileOptionOn()
 	{
 		Assert.Contains("Vibration: effect 8", StartRun() + Run("seconds 2"));
 		Run("click HUDPauseButton", "click PauseExitButton", "click MainMenuOptionsButton", "click OptionsVibrationsButton", "click OptionsBackButton");
@@ -256,14 +256,14 @@ public class JobTests2 : PlayerTest
 	}
 
 	[Fact]
-	public void JobStoreLinkCarriesReferralName()
+	public void StoreLinkCarriesReferralName()
 	{
 		string shown = Run("seconds 3", "click MainMenuWebIcon");
 		Assert.Matches(@"OpenURL: https://play\.google\.com/store/apps/details\?id=\S+&referrer=utm_source%3Dconsoleplayer%26", shown);
 	}
 
 	[Fact]
-	public void JobDeveloperPanelToggles()
+	public void DeveloperPanelToggles()
 	{
 		// The player started with --debug.
 		Start(debug: true);

@@ -7,8 +7,8 @@ using UnityEngine.UI;
 using Xunit;
 using State = GameManager.GameState;
 
-// Jobs 1-11 of JOBS.md, each played through the console player's commands.
-public class JobTests1 : PlayerTest
+// Start, the stores, world selection and a run to its game over, each played through the console player's commands.
+public class StoreAndRunTests : PlayerTest
 {
 	// Main menu -> ship store (the first visits open on the second ship; a drag to the right centres
 	// the first, owned one) -> its start button -> world selection.
@@ -26,7 +26,7 @@ public class JobTests1 : PlayerTest
 	}
 
 	[Fact]
-	public void Job01_StartShowsTheMainMenuWithTheSavedProgress()
+	public void StartShowsTheMainMenuWithTheSavedProgress()
 	{
 		Assert.Contains("state: Splash | screens: Splash", Run("show"));
 		string start = Run("seconds 3", "show");
@@ -51,7 +51,7 @@ public class JobTests1 : PlayerTest
 	}
 
 	[Fact]
-	public void Job02_BuyAShipAndBeRefusedWhenShort()
+	public void BuyAShipAndBeRefusedWhenShort()
 	{
 		GameManager.TotalCredits = 6000;
 		Run("seconds 3", TO_STORE, "seconds 1");
@@ -76,7 +76,7 @@ public class JobTests1 : PlayerTest
 	}
 
 	[Fact]
-	public void Job03_ChooseAShipAndReachWorldSelection()
+	public void ChooseAShipAndReachWorldSelection()
 	{
 		Ship(ShipEnum.SecondShip).isBought = true;
 		GameManager.SaveShipsInfo();
@@ -97,7 +97,7 @@ public class JobTests1 : PlayerTest
 	}
 
 	[Fact]
-	public void Job04_BuyUpgradeLevelsUpToMax()
+	public void BuyUpgradeLevelsUpToMax()
 	{
 		GameManager.TotalCredits = 1000000;
 		Run("seconds 3", TO_STORE, "seconds 1", FIRST_SHIP, "release", "seconds 1");
@@ -129,7 +129,7 @@ public class JobTests1 : PlayerTest
 	}
 
 	[Fact]
-	public void Job05_BuyAWorldAndSelectIt()
+	public void BuyAWorldAndSelectIt()
 	{
 		GameManager.TotalCredits = 6000;
 		Run("seconds 3");
@@ -157,7 +157,7 @@ public class JobTests1 : PlayerTest
 	}
 
 	[Fact]
-	public void Job06_StartARunThroughTheLoadingScreen()
+	public void StartARunThroughTheLoadingScreen()
 	{
 		Run("seconds 3");
 		ToWorlds();
@@ -183,7 +183,7 @@ public class JobTests1 : PlayerTest
 	}
 
 	[Fact]
-	public void Job07_SteerLeftAndRight()
+	public void SteerLeftAndRight()
 	{
 		Start(debug: true);
 		StartRun();
@@ -206,7 +206,7 @@ public class JobTests1 : PlayerTest
 	}
 
 	[Fact]
-	public void Job08_CollectCreditsAndAMultiplier()
+	public void CollectCreditsAndAMultiplier()
 	{
 		Start(debug: true);
 		StartRun();
@@ -234,7 +234,7 @@ public class JobTests1 : PlayerTest
 	}
 
 	[Fact]
-	public void Job09_CrashIntoAnObstacleThenRunOutOfEnergy()
+	public void CrashIntoAnObstacleThenRunOutOfEnergy()
 	{
 		StartRun();
 		// Held at full lock, the boosters fire; the crash turns them off.
@@ -264,7 +264,7 @@ public class JobTests1 : PlayerTest
 	}
 
 	[Fact]
-	public void Job10_ContinueAfterTheRewardedAd()
+	public void ContinueAfterTheRewardedAd()
 	{
 		Start(debug: true);
 		StartRun();
@@ -288,7 +288,7 @@ public class JobTests1 : PlayerTest
 	}
 
 	[Fact]
-	public void Job11_GameOverSavesTheRecordSeenAfterARestart()
+	public void GameOverSavesTheRecordSeenAfterARestart()
 	{
 		StartRun();
 		Assert.True(Until(() => GameManager.CurrentState == State.Dead, 20f));
