@@ -47,7 +47,7 @@ public class FacebookButton : IsReadyAble {
 	void Awake(){
 		button = GetComponentInChildren<Button>();
 
-		myParticles = myParticles = FindObjectOfType<MyParticles>();
+		myParticles = FindObjectOfType<MyParticles>();
 		rewardInfo = FindObjectOfType<RewardInfo>();
 		restartMenu = FindObjectOfType<RestartMenu>();
 	}

@@ -37,7 +37,7 @@ public class FreeGiftButton : IsReadyAble {
 		timeFromReboot = GetComponent<TimeFromReboot>();
 		button = GetComponentInChildren<Button>();
 
-		myParticles = myParticles = FindObjectOfType<MyParticles>();
+		myParticles = FindObjectOfType<MyParticles>();
 		rewardInfo = FindObjectOfType<RewardInfo>();
 		restartMenu = FindObjectOfType<RestartMenu>();
 	}
