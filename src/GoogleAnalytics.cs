@@ -12,7 +12,7 @@ public class GoogleAnalytics : Singleton<GoogleAnalytics>
 
     protected override void Awakened()
     {
-        GameObject analytics = Instantiate(m_analyticsPrefab) as GameObject;
+        GameObject analytics = Instantiate(m_analyticsPrefab);
         p_googleAnalytics = analytics.GetComponent<GoogleAnalyticsV3>();
     }
 
