@@ -47,12 +47,12 @@ public class ButtonOnceClickedTimeActivator : MonoBehaviour{
 	public void InvokeButtonAfterTime(float time){
 		// The new time only needs to be in waitTime while OnEnable starts the coroutine, because
 		// the coroutine copies it as its argument; the inspector value is then put back.
-		float tt = waitTime;
+		float savedWaitTime = waitTime;
 		waitTime = time;
 		if(coroutine!=null) StopCoroutine (coroutine);
 		coroutine = null;
 		OnEnable ();
-		waitTime = tt;
+		waitTime = savedWaitTime;
 	}
 
 	void setButtonState(bool state){
