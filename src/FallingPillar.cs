@@ -112,8 +112,7 @@ public class FallingPillar : MonoBehaviour {
 		phases = Mathf.Repeat (phases, 1);
 		float eval = motionCurve.Evaluate (phases);
 
-		eval *= DegreesToRotate;
-		float destRotDegrees = eval;
+		float destRotDegrees = eval * DegreesToRotate;
 		// Once the player has passed (diff at or below zero) the last reached angle is reapplied
 		// from the start pose instead of rotating further.
 		if (diff > 0) {
