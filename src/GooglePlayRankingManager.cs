@@ -12,8 +12,8 @@ public class GooglePlayRankingManager : MonoBehaviour
 {
 	const float TIME_BEETWEN_SCORE_REPORT = 60.0f;
 
-	DateTime time;
-	TimeSpan timeSpan = TimeSpan.FromSeconds(TIME_BEETWEN_SCORE_REPORT);
+	DateTime nextScoreReportTime;
+	TimeSpan scoreReportInterval = TimeSpan.FromSeconds(TIME_BEETWEN_SCORE_REPORT);
 	IRanking googlePlayRanking = null;
 
 	void Awake()
@@ -99,7 +99,7 @@ public class GooglePlayRankingManager : MonoBehaviour
 
 		// Reports only for a player who has logged in before, and only once the next allowed time
 		// has passed; records of zero or less are not sent.
-		if (Singleton<RankingCloudAdapter>.Instance.p_rankingInstance.p_WasLoggedIn && (DateTime.UtcNow > time))
+		if (Singleton<RankingCloudAdapter>.Instance.p_rankingInstance.p_WasLoggedIn && (DateTime.UtcNow > nextScoreReportTime))
 		{
 			if (bestRecord_1 > 0)
 			{
@@ -116,8 +116,8 @@ public class GooglePlayRankingManager : MonoBehaviour
 				Singleton<RankingCloudAdapter>.Instance.p_rankingInstance.ReportScore("leaderboard_sphaera_score", bestRecord_3);
 			}
 	
-			time = (DateTime.UtcNow + timeSpan);
-			PlayerPrefs.SetString("NextScoreReportTime", time.ToString());
+			nextScoreReportTime = (DateTime.UtcNow + scoreReportInterval);
+			PlayerPrefs.SetString("NextScoreReportTime", nextScoreReportTime.ToString());
 		}
 	}
 
