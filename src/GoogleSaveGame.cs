@@ -60,13 +60,13 @@ public class GoogleSaveGame : MonoBehaviour, ISavedGames
 	
 	public void SaveGame(string data)
 	{
-		long timeStampNow = 20000;
+		long playedTime = 20000;
 		
 		string description = "Modified data at: " + DateTime.Now.ToString("MM/dd/yyyy H:mm:ss");
 		
 		// Every save writes a snapshot under the same name, with the local time in its
 		// description.
-		SA_Singleton<GooglePlaySavedGamesManager>.instance.CreateNewSnapshot(m_currentSaveName, description, Texture2D.blackTexture, data, timeStampNow);
+		SA_Singleton<GooglePlaySavedGamesManager>.instance.CreateNewSnapshot(m_currentSaveName, description, Texture2D.blackTexture, data, playedTime);
 	}
 
 	private void ActionAvailableGameSavesLoaded(GooglePlayResult res)
