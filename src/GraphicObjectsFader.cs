@@ -65,7 +65,7 @@ public class GraphicObjectsFader : MonoBehaviour {
 		time = 0;
 		// When repeat is set, the loop never ends on its own and only StopFade or disabling stops
 		// it.
-		while(!repeat ? time <= fadeTime : true){
+		while(repeat || time <= fadeTime){
 			//And it speed time in seconds
 			time += Time.deltaTime;
 			
@@ -80,8 +80,7 @@ public class GraphicObjectsFader : MonoBehaviour {
 			// colour return to from.
 			currentColor = Color.Lerp(from, to, blend);
 			for(int i = 0; i < images_textsToFade.Length; i++){
-				Color newColor = currentColor;
-				images_textsToFade[i].color = newColor;
+				images_textsToFade[i].color = currentColor;
 			}
 			
 			yield return null;
