@@ -43,7 +43,7 @@ public class GraphicObjectsRotator : MonoBehaviour
     /// </summary>
     List<Vector3> originalRotation;
 
-    Coroutine rotation;
+    Coroutine rotationCoroutine;
 
 	private void Awake()
     {
@@ -76,13 +76,13 @@ public class GraphicObjectsRotator : MonoBehaviour
 
     public void StartRotation()
     {
-        rotation = StartCoroutine(Rotate());
+        rotationCoroutine = StartCoroutine(Rotate());
     }
 
     public void StopRotation()
     {
-        if (rotation != null)
-            StopCoroutine(rotation);
+        if (rotationCoroutine != null)
+            StopCoroutine(rotationCoroutine);
     }
 
     IEnumerator Rotate()
