@@ -139,7 +139,7 @@ public class IOSGameCenter : MonoBehaviour, IRanking
 					// scaled to percent. For example, 2500 steps gives 0.25, which is reported as
 					// 25; 12000 steps clamps to 100.
 					float progress = Mathf.InverseLerp(0f, 10000f, PlayerPrefs.GetInt("_AchProgress__" + achievementNum, 0));
-					Social.ReportProgress(achvName, (double)(progress * 100), success => {
+					Social.ReportProgress(achvName, progress * 100, success => {
 						Debug.Log("Achievement incremented status: " + success);
 					});
 
