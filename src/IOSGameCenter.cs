@@ -408,13 +408,13 @@ public class IOSGameCenter : MonoBehaviour, IRanking
                 Debug.Log("p_cubusRanking updated");
             }
 
-            ILeaderboard totalDistanceLeaderboard = Social.CreateLeaderboard();
-            totalDistanceLeaderboard.id = "leaderboard_desertum_score";
-            totalDistanceLeaderboard.SetUserFilter(new string[] { Social.localUser.id });
-            totalDistanceLeaderboard.timeScope = TimeScope.AllTime;
-            totalDistanceLeaderboard.userScope = UserScope.Global;
-            totalDistanceLeaderboard.LoadScores(__success => {
-                OnPlayerScoreUpdated(__success, totalDistanceLeaderboard);
+            ILeaderboard desertumLeaderboard = Social.CreateLeaderboard();
+            desertumLeaderboard.id = "leaderboard_desertum_score";
+            desertumLeaderboard.SetUserFilter(new string[] { Social.localUser.id });
+            desertumLeaderboard.timeScope = TimeScope.AllTime;
+            desertumLeaderboard.userScope = UserScope.Global;
+            desertumLeaderboard.LoadScores(__success => {
+                OnPlayerScoreUpdated(__success, desertumLeaderboard);
             });
         }
 
@@ -427,13 +427,13 @@ public class IOSGameCenter : MonoBehaviour, IRanking
                 Debug.Log("p_desertumRanking updated");
             }
 
-		    ILeaderboard totalDistanceLeaderboard = Social.CreateLeaderboard();
-		    totalDistanceLeaderboard.id = "leaderboard_sphaera_score";
-		    totalDistanceLeaderboard.SetUserFilter(new string[] { Social.localUser.id });
-		    totalDistanceLeaderboard.timeScope = TimeScope.AllTime;
-		    totalDistanceLeaderboard.userScope = UserScope.Global;
-		    totalDistanceLeaderboard.LoadScores(__success => {
-			    OnPlayerScoreUpdated(__success, totalDistanceLeaderboard);
+		    ILeaderboard sphaeraLeaderboard = Social.CreateLeaderboard();
+		    sphaeraLeaderboard.id = "leaderboard_sphaera_score";
+		    sphaeraLeaderboard.SetUserFilter(new string[] { Social.localUser.id });
+		    sphaeraLeaderboard.timeScope = TimeScope.AllTime;
+		    sphaeraLeaderboard.userScope = UserScope.Global;
+		    sphaeraLeaderboard.LoadScores(__success => {
+			    OnPlayerScoreUpdated(__success, sphaeraLeaderboard);
 		    });
 
         }
