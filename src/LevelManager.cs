@@ -21,7 +21,7 @@ public class LevelManager : MonoBehaviour
 	/// <summary>
 	/// Room for ids 0..999 at ten slots each.
 	/// </summary>
-	private const int BLOCK_TABLE_SIZE = 10 * 1000;
+	private const int BLOCK_TABLE_SIZE = EACH_SECTION__MAX_COPIES * 1000;
     /// <summary>
     /// Pieces per row; the index arithmetic below assumes each row takes three consecutive entries
     /// of activeBlocks.
@@ -666,7 +666,7 @@ public class LevelManager : MonoBehaviour
         }
 
         // Three widths, so the moved piece lands one width beyond the other end of its row.
-        Vector3 vec = new Vector3(direction * 3 * gmTemp.GetComponent<BlockDetails>().GetWidth(), 0, 0);
+        Vector3 vec = new Vector3(direction * SECTION_IN_ROW * gmTemp.GetComponent<BlockDetails>().GetWidth(), 0, 0);
         float val = gmTemp.transform.position.x + vec.x;
 
         gmTemp.transform.position = new Vector3(val, gmTemp.transform.position.y, gmTemp.transform.position.z);
