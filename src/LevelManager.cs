@@ -194,7 +194,7 @@ public class LevelManager : MonoBehaviour
             }
             // Fraction of prefabs handled before this one; with four prefabs it is 0, 0.25, 0.5,
             // 0.75.
-            float per = (float)i / (float)Levels[currentLVL].prefabsUsedInLevel.Length;
+            float per = (float)i / Levels[currentLVL].prefabsUsedInLevel.Length;
             loadingSlider.value = per;
             t += Time.deltaTime;
             yield return 0;
@@ -472,7 +472,7 @@ public class LevelManager : MonoBehaviour
 		// Nothing is placed when all ten copies of the id are in use.
 		if (block != null)
 		{
-			block = setBlockPosition(counter/1);
+			block = setBlockPosition(counter);
 		    
 			activateSection(block);
             
