@@ -54,8 +54,8 @@ public class MoverDistanceBased : MonoBehaviour {
             float eval = motionCurve.Evaluate(phases);
 
 
-            Vector3 distance = new Vector3(this.distance.x * eval, this.distance.y * eval, this.distance.z * eval);
-            transform.localPosition = startPos + distance;
+            Vector3 offset = new Vector3(this.distance.x * eval, this.distance.y * eval, this.distance.z * eval);
+            transform.localPosition = startPos + offset;
         }
 	}
 
