@@ -30,15 +30,15 @@ public class Mover : MonoBehaviour {
 		// An axis moves only if its curve has keys and its scaler is non-zero. The loop length is
 		// twice the last key's time, so with a last key at 1 the curve is sampled over 0 to 2.
 		if (XmovingCurve.length > 0) {
-			xMove = !(DistanceScaler.x == 0);
+			xMove = DistanceScaler.x != 0;
 			lastKeyTime.x = XmovingCurve.keys [(XmovingCurve.length - 1)].time * 2;
 		}
 		if (YmovingCurve.length > 0) {
-			yMove = !(DistanceScaler.y == 0);
+			yMove = DistanceScaler.y != 0;
 			lastKeyTime.y = YmovingCurve.keys [(YmovingCurve.length - 1)].time * 2;
 		}
 		if (ZmovingCurve.length > 0) {
-			zMove = !(DistanceScaler.z == 0);
+			zMove = DistanceScaler.z != 0;
 			lastKeyTime.z = ZmovingCurve.keys [(ZmovingCurve.length - 1)].time * 2;
 		}
 		phase = startPhase;
