@@ -66,15 +66,15 @@ public class MyParticles : MonoBehaviour {
 
     IEnumerator Spawning(int number)
     {
-        bool stopSpawning = true;
+        bool keepSpawning = true;
         int counter = 0;
-        while (number > 0 && stopSpawning)
+        while (number > 0 && keepSpawning)
         {
             // Batches are 4 or 5, because int Random.Range excludes its maximum. number is checked
             // only between batches, so a request of 6 can activate 8 to 10 particles, capped by
             // the pool size.
-            int coinsNumber = UnityEngine.Random.Range(4, 6);
-            for (int i = 0; i < coinsNumber; i++)
+            int batchSize = UnityEngine.Random.Range(4, 6);
+            for (int i = 0; i < batchSize; i++)
             {
                 // An index that is still active is retried rather than skipped, so spawning waits
                 // there until that particle finishes.
@@ -86,7 +86,7 @@ public class MyParticles : MonoBehaviour {
                 }
                 if (counter >= particles.Count)
                 {
-                    stopSpawning = false;
+                    keepSpawning = false;
                     break;
                 }
             }
