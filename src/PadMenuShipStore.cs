@@ -150,9 +150,9 @@ public class PadMenuShipStore : MonoBehaviour
     /// </summary>
     int GetInput()
     {
-        int horizontal = GetSingleInput(padController.getAnalog(ControllerAnalogs.LEFTY));
-        int vertical = GetSingleInput(padController.getAnalog(ControllerAnalogs.RIGHTY));
-        return -(horizontal + vertical);
+        int leftStick = GetSingleInput(padController.getAnalog(ControllerAnalogs.LEFTY));
+        int rightStick = GetSingleInput(padController.getAnalog(ControllerAnalogs.RIGHTY));
+        return -(leftStick + rightStick);
     }
 
     /// <summary>
