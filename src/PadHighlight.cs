@@ -114,10 +114,10 @@ public class PadHighlight : MonoBehaviour
 
             SelectMM();
 
-            foreach (Transform cycle in Selected.transform)
+            foreach (Transform highlight in Selected.transform)
             {
-                if (cycle.tag == "Highlight")
-                    cycle.gameObject.SetActive(true);
+                if (highlight.tag == "Highlight")
+                    highlight.gameObject.SetActive(true);
             }
         }
 
@@ -839,10 +839,10 @@ public class PadHighlight : MonoBehaviour
 
         int count = pc.PadCount();
 
-        bool xbox = false;
+        bool knownPad = false;
         for (int i = 0; i < count; i++)
         {
-            xbox |= pc.KnownPad(i);
+            knownPad |= pc.KnownPad(i);
         }
         if (count > 0)
         {
