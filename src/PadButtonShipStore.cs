@@ -41,7 +41,7 @@ public class PadButtonShipStore : MonoBehaviour {
 			&& id != 2 
 			&& id != 3)
 		{
-			var ship = ((GameObject)this.FindParentShipStore<ShipStoreInteraction>().gameObject);
+			var ship = this.FindParentShipStore<ShipStoreInteraction>().gameObject;
 			// Ids other than 1 to 3 move into a range for each ship; for example, id 0 with
 			// shipEnum 2 becomes 27.
 			id += (int)ship.GetComponent<ShipStoreVisual>().shipEnum * 10 + 7;
