@@ -571,7 +571,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleRight();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
             else if (this.padController.getAnalog(ControllerAnalogs.LEFTX) > 0.5f && this.analogEnable)
@@ -579,7 +579,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleRight();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
 
@@ -594,7 +594,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleLeft();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
             else if (this.padController.getAnalog(ControllerAnalogs.LEFTX) < -0.5f && this.analogEnable)
@@ -602,7 +602,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleLeft();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
 
@@ -617,7 +617,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleUp();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
             else if (this.padController.getAnalog(ControllerAnalogs.LEFTY) < -0.5f && this.analogEnable)
@@ -625,7 +625,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleUp();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
 
@@ -640,7 +640,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleDown();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
             else if (this.padController.getAnalog(ControllerAnalogs.LEFTY) > 0.5f && this.analogEnable)
@@ -648,7 +648,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleDown();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
         }
