@@ -519,9 +519,7 @@ public class PadMenu : MonoBehaviour
             // matches; when several match, the last one wins.
             if (this.Selected.button == PadButton.ButtonType.Bridge)
             {
-                PadButton[] PBTmp = this.Selected.GetComponentsInChildren<PadButton>();
-
-                foreach (PadButton t in PBTmp)
+                foreach (PadButton t in this.Selected.GetComponentsInChildren<PadButton>())
                 {
                     if (t.active)
                     {
