@@ -62,9 +62,7 @@ public class ObjectsContainer
 
     public T GetObjectAs<T>(GameObject prefab) where T : Component
     {
-        GameObject obj = GetObject();
-            
-        return obj.GetComponent<T>();
+        return GetObject().GetComponent<T>();
     }
 
 	public void ReturnObject(GameObject obj)
