@@ -519,9 +519,7 @@ public class PadMenu : MonoBehaviour
             // matches; when several match, the last one wins.
             if (this.Selected.button == PadButton.ButtonType.Bridge)
             {
-                PadButton[] PBTmp = this.Selected.GetComponentsInChildren<PadButton>();
-
-                foreach (PadButton t in PBTmp)
+                foreach (PadButton t in this.Selected.GetComponentsInChildren<PadButton>())
                 {
                     if (t.active)
                     {
@@ -571,7 +569,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleRight();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
             else if (this.padController.getAnalog(ControllerAnalogs.LEFTX) > 0.5f && this.analogEnable)
@@ -579,7 +577,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleRight();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
 
@@ -594,7 +592,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleLeft();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
             else if (this.padController.getAnalog(ControllerAnalogs.LEFTX) < -0.5f && this.analogEnable)
@@ -602,7 +600,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleLeft();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
 
@@ -617,7 +615,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleUp();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
             else if (this.padController.getAnalog(ControllerAnalogs.LEFTY) < -0.5f && this.analogEnable)
@@ -625,7 +623,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleUp();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
 
@@ -640,7 +638,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleDown();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
             else if (this.padController.getAnalog(ControllerAnalogs.LEFTY) > 0.5f && this.analogEnable)
@@ -648,7 +646,7 @@ public class PadMenu : MonoBehaviour
                 HighlightOff();
                 HandleDown();
                 this.analogEnable = false;
-                Invoker.InvokeDelayed(new Invokable(AnalogEnable), 0.3f);
+                Invoker.InvokeDelayed(AnalogEnable, 0.3f);
                 HighlightOn();
             }
         }
