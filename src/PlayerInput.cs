@@ -19,7 +19,7 @@ public class PlayerInput : MonoBehaviour
 	
 	private bool menuChanged;
 	private bool gameActivated = true;
-	private float touch, touch2, touch3, touch4, accelerometrInput;
+	private float touch, leftStickInput, pad1FifthAxis, pad2FifthAxis, accelerometrInput;
 	private int connectedPadCount;
 	private bool knownPadAttached;
 
@@ -124,13 +124,13 @@ public class PlayerInput : MonoBehaviour
 		{
 			touch = padC.getAnalog(ControllerAnalogs.RIGHTX) * 2;
 			touch = Mathf.Clamp(touch, -2, 2);
-			touch2 = padC.getAnalog(ControllerAnalogs.LEFTX) * 2;
-			touch2 = Mathf.Clamp (touch2, -2, 2);
+			leftStickInput = padC.getAnalog(ControllerAnalogs.LEFTX) * 2;
+			leftStickInput = Mathf.Clamp (leftStickInput, -2, 2);
 			
 			
 			// Each stick is doubled and clamped to ±2, then averaged, so one stick at full tilt
 			// alone reaches 1.
-			touch = (touch + touch2)/2;
+			touch = (touch + leftStickInput)/2;
 			
 			if(touch > 1)
 			{
@@ -142,8 +142,8 @@ public class PlayerInput : MonoBehaviour
 			}
 			
 			
-			touch3 = Input.GetAxis ("1_5th axis");
-			touch4 = Input.GetAxis ("2_5th axis");
+			pad1FifthAxis = Input.GetAxis ("1_5th axis");
+			pad2FifthAxis = Input.GetAxis ("2_5th axis");
 
 			
 			curveIndex = Mathf.Clamp(touch, -1, 1);
@@ -169,7 +169,7 @@ public class PlayerInput : MonoBehaviour
 			}
 			
 			// The fifth-axis values are added after curve shaping, so the total can go outside ±1.
-			return curveValue + touch3 + touch4;
+			return curveValue + pad1FifthAxis + pad2FifthAxis;
 		} 
 		else return 0;
 	} 
