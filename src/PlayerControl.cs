@@ -206,11 +206,10 @@ public class PlayerControl : MonoBehaviour {
 		// The visual tilt follows visualPressTime rather than pressTime, so in accelerometer mode
 		// the model still eases while the movement reacts instantly.
 		float targetTiltHorizontal = -visualPressTime * tiltAngle * energyFactor; 
-		float tiltSpeedSelected = tiltSpeed;
 
 		horizontalTilt = Mathf.Lerp(horizontalTilt,
 		                            targetTiltHorizontal,
-		                            tiltSpeedSelected * Time.deltaTime * PowerupManager.GetSharpTurnMultiplier());
+		                            tiltSpeed * Time.deltaTime * PowerupManager.GetSharpTurnMultiplier());
 		// Multiplying the stored tilt by the ramp value keeps the ship level during the
 		// start-of-run ease-in.
 		horizontalTilt *= inputMultiplier;
