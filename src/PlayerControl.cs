@@ -215,11 +215,11 @@ public class PlayerControl : MonoBehaviour {
 		horizontalTilt *= inputMultiplier;
 
 		
-		Vector3 temp = transform.eulerAngles;
-		temp.z = horizontalTilt;
-		temp.y = -horizontalTilt * yaw;
-		temp.x = Mathf.Abs(horizontalTilt) * pitch;
-		transform.eulerAngles = temp;
+		Vector3 angles = transform.eulerAngles;
+		angles.z = horizontalTilt;
+		angles.y = -horizontalTilt * yaw;
+		angles.x = Mathf.Abs(horizontalTilt) * pitch;
+		transform.eulerAngles = angles;
 	}
 
 	/// <summary>
