@@ -31,7 +31,7 @@ public class PickupMagnet : MonoBehaviour
 	/// </summary>
 	public void setScale(float scale)
 	{
-		base.transform.localScale = new Vector3(PowerupManager.GetMultiplier(UpgradeEnum.Magnet), 1, 1);
+		transform.localScale = new Vector3(PowerupManager.GetMultiplier(UpgradeEnum.Magnet), 1, 1);
 
 	}
 
