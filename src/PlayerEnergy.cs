@@ -84,7 +84,7 @@ public class PlayerEnergy : MonoBehaviour
 		if(energy <= 0.05f && inGame) 
 			Singleton<RankingCloudAdapter>.Instance.p_rankingInstance.AchievementUnlock (Achievements.achievement_empty_tank);
 		
-		energy = 1f;
+		energy = MAX_ENERGY;
 
 
 	}
