@@ -20,7 +20,7 @@ public class ProductStatusObserver
 
     public void RemoveObserver(IProductEvents observer, int id)
     {
-        ObserverInfo rem = observers.Find((ObserverInfo obj) => ((IProductEvents)observer == obj.Observer && id == obj.Id));
+        ObserverInfo rem = observers.Find((ObserverInfo obj) => (observer == obj.Observer && id == obj.Id));
         if(rem == null)
         {
             Debug.LogError("Observer doesnt exist on the list");
