@@ -31,8 +31,8 @@ public class Prefs {
 		s.LoadFromPrefs ();
 		// Anything before the XML declaration is skipped. If "<?xml" is absent, IndexOf gives -1
 		// and Substring throws.
-		int cryptedStringPosition = s.p_value.IndexOf ("<?xml");
-		using (MemoryStream stream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes(s.p_value.Substring(cryptedStringPosition)))) {
+		int xmlStart = s.p_value.IndexOf ("<?xml");
+		using (MemoryStream stream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes(s.p_value.Substring(xmlStart)))) {
 			XmlReaderSettings settings = new XmlReaderSettings();
 			// DTDs are prohibited and external resolution is turned off while reading.
 			settings.DtdProcessing = DtdProcessing.Prohibit;
