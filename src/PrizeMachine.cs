@@ -166,16 +166,16 @@ public class PrizeMachine : MonoBehaviour {
 
     private void Select(float value) {
         // The fractional part plus howManySpawn/2 - 1 sets the offset. Example: value 42.3 with 6
-        // cards gives tempValue 2.3 plus the snap, so card 2 sits at x = (-0.3 - snap) × width,
+        // cards gives offset 2.3 plus the snap, so card 2 sits at x = (-0.3 - snap) × width,
         // just left of centre.
-        float tempValue = value - (int)value + howManySpawn / 2 - 1;
+        float offset = value - (int)value + howManySpawn / 2 - 1;
         float snapValue = snapCurve.Evaluate(value - (int)value);
 
-        tempValue += snapValue;
+        offset += snapValue;
 
         for(int i = 0; i < prizeItemInteractionList.Count; i++) {
             PrizeItemInteraction pii = prizeItemInteractionList[i];
-            float x = (i - tempValue) * itemWidthWithSpacing;
+            float x = (i - offset) * itemWidthWithSpacing;
 
             Vector3 newPos = Vector3.zero;
             newPos.x = x;
