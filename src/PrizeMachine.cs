@@ -202,15 +202,15 @@ public class PrizeMachine : MonoBehaviour {
     /// </summary>
     private RectTransform GetCenterItem() {
         float minDistance = Mathf.Infinity;
-        RectTransform centerItemPosition = null;
+        RectTransform centerItem = null;
         foreach(PrizeItemInteraction pii in prizeItemInteractionList) {
             if(Mathf.Abs(pii.transform.localPosition.x) < minDistance) {
                 minDistance = Mathf.Abs(pii.transform.localPosition.x);
-                centerItemPosition = pii.GetComponent<RectTransform>();
+                centerItem = pii.GetComponent<RectTransform>();
             }
         }
 
-        return centerItemPosition;
+        return centerItem;
     }
 
     private void PlaySound(AudioClip clip) {
