@@ -206,21 +206,20 @@ public class PlayerControl : MonoBehaviour {
 		// The visual tilt follows visualPressTime rather than pressTime, so in accelerometer mode
 		// the model still eases while the movement reacts instantly.
 		float targetTiltHorizontal = -visualPressTime * tiltAngle * energyFactor; 
-		float tiltSpeedSelected = tiltSpeed;
 
 		horizontalTilt = Mathf.Lerp(horizontalTilt,
 		                            targetTiltHorizontal,
-		                            tiltSpeedSelected * Time.deltaTime * PowerupManager.GetSharpTurnMultiplier());
+		                            tiltSpeed * Time.deltaTime * PowerupManager.GetSharpTurnMultiplier());
 		// Multiplying the stored tilt by the ramp value keeps the ship level during the
 		// start-of-run ease-in.
 		horizontalTilt *= inputMultiplier;
 
 		
-		Vector3 temp = transform.eulerAngles;
-		temp.z = horizontalTilt;
-		temp.y = -horizontalTilt * yaw;
-		temp.x = Mathf.Abs(horizontalTilt) * pitch;
-		transform.eulerAngles = temp;
+		Vector3 angles = transform.eulerAngles;
+		angles.z = horizontalTilt;
+		angles.y = -horizontalTilt * yaw;
+		angles.x = Mathf.Abs(horizontalTilt) * pitch;
+		transform.eulerAngles = angles;
 	}
 
 	/// <summary>
