@@ -21,15 +21,15 @@ public class RandomPrizeSupplier : MonoBehaviour {
 		totalSum = 0;
 
 		for(int i = 0; i < transform.childCount; i++) {
-			var tmp = transform.GetChild(i).GetComponent<Prize>();
+			var prize = transform.GetChild(i).GetComponent<Prize>();
 
-			if(tmp == null) {
+			if(prize == null) {
 				continue;
 			}
 
-			tmp.Refresh();
+			prize.Refresh();
 
-			prizeList.Add(tmp);
+			prizeList.Add(prize);
 		}
 	}
 
