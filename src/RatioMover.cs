@@ -19,12 +19,11 @@ public class RatioMover : MonoBehaviour {
     }
     void CalculateFactor()
     {
-        float factor1 = 9f / 16f;
-        float factor2 = 3f / 4f;
-        float factorCurrent = (float)Screen.height / (float)Screen.width;
-        float space1 = factor2 - factor1;
-        float space2 = factorCurrent - factor1;
-        float currentFactor = space2 / space1;
-        ratioFactor = currentFactor;
+        float minRatio = 9f / 16f;
+        float maxRatio = 3f / 4f;
+        float currentRatio = (float)Screen.height / (float)Screen.width;
+        float ratioRange = maxRatio - minRatio;
+        float ratioOffset = currentRatio - minRatio;
+        ratioFactor = ratioOffset / ratioRange;
     }
 }

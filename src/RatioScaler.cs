@@ -33,12 +33,10 @@ public class RatioScaler : MonoBehaviour
         float actualValue = (float)Screen.height / (float)Screen.width;
 
         float rangeOfTargetValues = maxTargetValue - minTargetValue;
-        float aux = actualValue - minTargetValue;
+        float offsetFromMin = actualValue - minTargetValue;
 
         // A ratio of 9:16 (0.5625) maps to 0 and 3:4 (0.75) maps to 1; a 2:3 ratio gives about
-        // 0.56. Lerp clamps the scale, but GetScaleFactor returns r unclamped.
-        float r = aux / rangeOfTargetValues;
-
-        ratioFactor = r;
+        // 0.56. Lerp clamps the scale, but GetScaleFactor returns the factor unclamped.
+        ratioFactor = offsetFromMin / rangeOfTargetValues;
     }
 }
