@@ -21,7 +21,7 @@ public class RatioMover : MonoBehaviour {
     {
         float minRatio = 9f / 16f;
         float maxRatio = 3f / 4f;
-        float currentRatio = (float)Screen.height / (float)Screen.width;
+        float currentRatio = (float)Screen.height / Screen.width;
         float ratioRange = maxRatio - minRatio;
         float ratioOffset = currentRatio - minRatio;
         ratioFactor = ratioOffset / ratioRange;

@@ -30,7 +30,7 @@ public class RatioScaler : MonoBehaviour
         float minTargetValue = 9f / 16f;
         float maxTargetValue = 3f / 4f;
 
-        float actualValue = (float)Screen.height / (float)Screen.width;
+        float actualValue = (float)Screen.height / Screen.width;
 
         float rangeOfTargetValues = maxTargetValue - minTargetValue;
         float offsetFromMin = actualValue - minTargetValue;

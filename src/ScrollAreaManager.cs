@@ -95,7 +95,7 @@ public class ScrollAreaManager : MonoBehaviour {
 
 	public Vector2 GetPosition(){
 		// Returns the mouse position, not the tracked position field.
-		return (Vector2)Input.mousePosition;
+		return Input.mousePosition;
 	}
 
 	void MoveDetection()
@@ -143,7 +143,7 @@ public class ScrollAreaManager : MonoBehaviour {
 			anchors.y *= Screen.height;
 			size.y *= Screen.height;
 			Bounds bounds = new Bounds(anchors, size);
-			if (bounds.Contains((Vector3)position)) return receiver;
+			if (bounds.Contains(position)) return receiver;
 		}
 		return null;
 	}
