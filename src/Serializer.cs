@@ -79,8 +79,8 @@ public class Serializer{
 	XmlSerializer serializer = new XmlSerializer(typeof(T));
 	T result;
 	// Text before the XML declaration is dropped; a string without "<?xml" makes Substring throw.
-	int lastIndex = xmlString.IndexOf ("<?xml");
-	using (MemoryStream stream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes(xmlString.Substring(lastIndex)))) {
+	int declarationStart = xmlString.IndexOf ("<?xml");
+	using (MemoryStream stream = new MemoryStream(System.Text.Encoding.ASCII.GetBytes(xmlString.Substring(declarationStart)))) {
 		XmlReaderSettings settings = new XmlReaderSettings();
 		settings.DtdProcessing = DtdProcessing.Prohibit;
 		settings.XmlResolver = null;
