@@ -35,8 +35,8 @@ public class ShipPrize : Prize {
 	}
 
 	public override void ApplyPrize() {
-		var val = GameManager.ShipsInfo.shipItemInfoList.Find(x => x.type == shipEnum);
-		val.isBought = true;
+		var shipItemInfo = GameManager.ShipsInfo.shipItemInfoList.Find(x => x.type == shipEnum);
+		shipItemInfo.isBought = true;
 		GameManager.SaveShipsInfo();
 	}
 
@@ -56,7 +56,7 @@ public class ShipPrize : Prize {
 		// Ends as the highest list index whose ship is bought, because later matches overwrite
 		// earlier ones.
 		int boughtLastShip = 0;
-		List<ShipEnum> tmpList = new List<ShipEnum>();
+		List<ShipEnum> unboughtShipList = new List<ShipEnum>();
 
 		for(int i = 0; i < shipStoreBuilder.shipDefinitionList.Count; i++) {
 			ShipDefinition shipDefinition = shipStoreBuilder.shipDefinitionList[i];
@@ -64,7 +64,7 @@ public class ShipPrize : Prize {
 				boughtLastShip = i;
 			}
 			else {
-				tmpList.Add(shipDefinition.ShipEnum);
+				unboughtShipList.Add(shipDefinition.ShipEnum);
 			}
 		}
 
@@ -79,9 +79,9 @@ public class ShipPrize : Prize {
 			shipEnum = shipStoreBuilder.shipDefinitionList[id].ShipEnum;
 			availableShip = true;
 		}
-		else if(tmpList.Count > 0) {
-			id = Random.Range(0, tmpList.Count);
-			shipEnum = tmpList[id];
+		else if(unboughtShipList.Count > 0) {
+			id = Random.Range(0, unboughtShipList.Count);
+			shipEnum = unboughtShipList[id];
 			availableShip = true;
 		}
 		else {
