@@ -353,9 +353,9 @@ public class RoundedScroll : MonoBehaviour
             itemList[i].localScale = new Vector3(newScale, newScale, newScale);
         }
 
-        RectTransform lastCourse = GetClosestCenterItem();
+        RectTransform centerItem = GetClosestCenterItem();
         // Moving the centred item to the last sibling draws it on top of its neighbours.
-        lastCourse.SetSiblingIndex(lastCourse.transform.parent.childCount - 1);
+        centerItem.SetSiblingIndex(centerItem.transform.parent.childCount - 1);
     }
 
     private void FadeOutAndIn()
