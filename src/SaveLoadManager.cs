@@ -93,10 +93,9 @@ public class SaveLoadManager : Singleton<SaveLoadManager>
 
 		SaveData saveData = GetLocalSaveData();
 
-		string byteData = string.Empty;
-		byteData = Serializer.SaveToString(saveData);
+		string saveXml = Serializer.SaveToString(saveData);
 
-		Singleton<RankingCloudAdapter>.Instance.p_saveGameInstance.SaveGame(byteData);
+		Singleton<RankingCloudAdapter>.Instance.p_saveGameInstance.SaveGame(saveXml);
 	}
 
 	/// <summary>
