@@ -20,25 +20,25 @@ public class RankingUpdater : MonoBehaviour {
     /// Ordinal suffix with 11–13 handled as "th", e.g. 22 gives "22nd". From 10000 it shortens,
     /// e.g. 12345 gives "12.3k+".
     /// </summary>
-    public static string PlaceInRanking(int score)
+    public static string PlaceInRanking(int rank)
     {
         string appendix = string.Empty;
-        double result = score;
-        if (score % 10 == 1 && (score % 100 < 10 || score % 100 > 20))
+        double result = rank;
+        if (rank % 10 == 1 && (rank % 100 < 10 || rank % 100 > 20))
             appendix = "st";
-        else if (score % 10 == 2 && (score % 100 < 10 || score % 100 > 20))
+        else if (rank % 10 == 2 && (rank % 100 < 10 || rank % 100 > 20))
             appendix = "nd";
-        else if (score % 10 == 3 && (score % 100 < 10 || score % 100 > 20))
+        else if (rank % 10 == 3 && (rank % 100 < 10 || rank % 100 > 20))
             appendix = "rd";
         else
             appendix = "th";
 
-        if (score >= 10000 && score < 1000000)
+        if (rank >= 10000 && rank < 1000000)
         {
             appendix = "k+";
             result /= (1000f);
         }
-        else if(score >= 1000000)
+        else if(rank >= 1000000)
         {
             appendix = "M+";
             result /= (1000000f);
