@@ -86,11 +86,11 @@ public class ShipPosition : MonoBehaviour {
 
     void SetRotation()
     {
-        Vector3 _LocalEuler = shadowShip.transform.eulerAngles;
-        _LocalEuler.x = 90;
-        _LocalEuler.y = 0;
-        _LocalEuler.z = 0;
-        shadowShip.transform.eulerAngles = _LocalEuler;
+        Vector3 shadowEuler = shadowShip.transform.eulerAngles;
+        shadowEuler.x = 90;
+        shadowEuler.y = 0;
+        shadowEuler.z = 0;
+        shadowShip.transform.eulerAngles = shadowEuler;
     }
 
     /// <summary>
