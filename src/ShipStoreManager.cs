@@ -222,9 +222,9 @@ public class ShipStoreManager : Singleton<ShipStoreManager> {
     /// otherwise.
     /// </summary>
     private void SetStartButton() {
-        var isRotationFinished = roundedScroll.GetClosestCenterItem().GetComponent<ShipStoreVisual>().GetIsBought();
-        activeStartButton.SetActive(isRotationFinished);
-        inactiveStartButton.SetActive(!isRotationFinished);
+        var isCenteredShipBought = roundedScroll.GetClosestCenterItem().GetComponent<ShipStoreVisual>().GetIsBought();
+        activeStartButton.SetActive(isCenteredShipBought);
+        inactiveStartButton.SetActive(!isCenteredShipBought);
     }
 
     private void refreshShipVisualObjects() {
