@@ -54,7 +54,7 @@ public class ShopScroll : MonoBehaviour
         }
         // SelectedWorldID 1 centres the first tagged item; an index out of range leaves the
         // content where it is.
-        Center((int)GameManager.SelectedWorldID - 1);
+        Center(GameManager.SelectedWorldID - 1);
     }
 
     void Update()
@@ -129,7 +129,7 @@ public class ShopScroll : MonoBehaviour
         // Each frame the content closes a fixed share of the remaining gap. With the screen width
         // equal to the reference width, snapSpeed 7.5 and a 60 fps frame, t is 0.125, so 12.5% of
         // the gap closes per frame.
-        Vector3 clampedVector = Vector3.Lerp(target.position, snapPoint.position, (((float)Screen.currentResolution.width / GameManager.ReferenceResoultion.x) * snapSpeed) * Time.deltaTime);
+        Vector3 clampedVector = Vector3.Lerp(target.position, snapPoint.position, ((Screen.currentResolution.width / GameManager.ReferenceResoultion.x) * snapSpeed) * Time.deltaTime);
 
         Vector3 diff = clampedVector - target.position;
         diff.y = 0;
