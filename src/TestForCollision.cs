@@ -34,15 +34,15 @@ public class TestForCollision : MonoBehaviour {
         // With direction 1 the target is -12.25. The ratio eases there at 4 per second when
         // direction is 0, otherwise at 2 times the sharp-turn multiplier, while the object moves
         // forward 300 units per second.
-        float direction = this.direction * -0.35f * 35;
+        float targetRatio = this.direction * -0.35f * 35;
 
-        if (direction == 0)
+        if (targetRatio == 0)
         {
-            horizontalMovingRatio = Mathf.Lerp(horizontalMovingRatio, direction, 4 * Time.deltaTime);
+            horizontalMovingRatio = Mathf.Lerp(horizontalMovingRatio, targetRatio, 4 * Time.deltaTime);
         }
         else
         {
-            horizontalMovingRatio = Mathf.Lerp(horizontalMovingRatio, direction, 2 * Time.deltaTime * PowerupManager.GetSharpTurnMultiplier());
+            horizontalMovingRatio = Mathf.Lerp(horizontalMovingRatio, targetRatio, 2 * Time.deltaTime * PowerupManager.GetSharpTurnMultiplier());
         }
 
         float newRatio = -horizontalMovingRatio;
@@ -56,10 +56,10 @@ public class TestForCollision : MonoBehaviour {
 
     private void Rotate()
     {
-        float direction = this.direction * -0.5f * 35;
-        float tiltAngle = 24;
+        float targetTilt = this.direction * -0.5f * 35;
+        float tiltSpeed = 24;
        
-        horizontalTilt = Mathf.Lerp(horizontalTilt, direction, tiltAngle * Time.deltaTime * PowerupManager.GetSharpTurnMultiplier());
+        horizontalTilt = Mathf.Lerp(horizontalTilt, targetTilt, tiltSpeed * Time.deltaTime * PowerupManager.GetSharpTurnMultiplier());
 
         Vector3 currentAngle = transform.eulerAngles;
         currentAngle.z = horizontalTilt;
