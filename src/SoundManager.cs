@@ -298,9 +298,9 @@ public class SoundManager : MonoBehaviour {
         soundMan.PlaySound(clip, soundMan.sfxAudio);
     }
 
-    public static void PlayMusic(int trackNameInArray)
+    public static void PlayMusic(int trackNumberInArray)
     {
-        soundMan.PlaySound(soundMan.music[trackNameInArray], soundMan.musicAudio);
+        soundMan.PlaySound(soundMan.music[trackNumberInArray], soundMan.musicAudio);
 
         if (soundMan == null)
         {
