@@ -327,12 +327,12 @@ public class ShipStoreManager : Singleton<ShipStoreManager> {
         foreach (var item in shipsDefinitionList) {
             ShipItemInfo shInfo = GameManager.ShipsInfo.GetShipItemInfo(item.ShipEnum);
             if (!shInfo.isBought) {
-                int shOncouredPrice = item.Price;
+                int shipPrice = item.Price;
                 string nameSh = shInfo.type.ToString();
                 if (ignoreWhileCheckAffordable.Contains(nameSh)) {
                     continue;
                 }
-                bool isShAffordable = isAffordable(shOncouredPrice);
+                bool isShAffordable = isAffordable(shipPrice);
                 sh |= isShAffordable;
                 if (isShAffordable) {
                     conditionIfCheckAfforable.Add(nameSh);
