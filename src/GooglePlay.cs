@@ -75,7 +75,7 @@ public class GooglePlay : MonoBehaviour, IRanking
 
 	void CheckIfNeedReconnect()
 	{
-		if(m_needReconnect && p_WasLoggedIn && m_needReconnect)
+		if(m_needReconnect && p_WasLoggedIn)
 		{
 			Debug.LogWarning("RECONNECTING !!");
 			GooglePlayConnection.connectForce();
