@@ -24,7 +24,7 @@ public class ScrollAreaManager : MonoBehaviour {
 
 	bool touchInput;
 
-	bool enabled = true;
+	bool scrollEnabled = true;
 
 	void Awake () {
 		// A sentinel marking "no pointer"; movement is ignored when either the current or the last
@@ -41,7 +41,7 @@ public class ScrollAreaManager : MonoBehaviour {
 
 	void Update () {
 
-		if(!enabled)
+		if(!scrollEnabled)
 			return;
 
 		PCInput();
@@ -166,7 +166,7 @@ public class ScrollAreaManager : MonoBehaviour {
     //*///////////   
     public void SetEnabled(bool value)
     {
-        enabled = value;
+        scrollEnabled = value;
         // Also turns the click-to-snap input on or off.
         if (scrollAreaInput != null) scrollAreaInput.enabled = value;
     }
