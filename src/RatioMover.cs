@@ -19,11 +19,11 @@ public class RatioMover : MonoBehaviour {
     }
     void CalculateFactor()
     {
-        float minRatio = 9f / 16f;
-        float maxRatio = 3f / 4f;
-        float currentRatio = (float)Screen.height / Screen.width;
-        float ratioRange = maxRatio - minRatio;
-        float ratioOffset = currentRatio - minRatio;
-        ratioFactor = ratioOffset / ratioRange;
+        float minTargetValue = 9f / 16f;
+        float maxTargetValue = 3f / 4f;
+        float actualValue = (float)Screen.height / Screen.width;
+        float rangeOfTargetValues = maxTargetValue - minTargetValue;
+        float offsetFromMin = actualValue - minTargetValue;
+        ratioFactor = offsetFromMin / rangeOfTargetValues;
     }
 }
